@@ -1,0 +1,315 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using App.Resources;
+using App.Ui.Binding;
+using ns10;
+using ns9;
+
+namespace App.Culture
+{
+	/// <summary>
+	/// Process-wide culture state. Each unset level falls back to the next: user to station,
+	/// station to store, store to system.
+	/// </summary>
+	internal sealed class CultureManager
+	{
+		private static CultureSettings currentCulture;
+
+		private static CultureSettings previousCulture;
+
+		private static CultureSettings storeCulture;
+
+		private static CultureSettings stationCulture;
+
+		private static CultureSettings userCulture;
+
+		private static ArrayList fontAwareItems;
+
+		/// <summary>
+		/// Every level starts as the system culture, so the fallbacks only apply after a level is
+		/// set to null.
+		/// </summary>
+		static CultureManager()
+		{
+			currentCulture = CultureHelper.SystemCulture;
+			previousCulture = CultureHelper.SystemCulture;
+			storeCulture = CultureHelper.SystemCulture;
+			stationCulture = CultureHelper.SystemCulture;
+			userCulture = CultureHelper.SystemCulture;
+			fontAwareItems = new ArrayList();
+		}
+
+		public static CultureSettings SystemCulture
+		{
+			get
+			{
+				return CultureHelper.SystemCulture;
+			}
+		}
+
+		public static CultureSettings CurrentCulture
+		{
+			get
+			{
+				if (currentCulture != null)
+				{
+					return currentCulture;
+				}
+				return SystemCulture;
+			}
+			// Records the old value as previous and applies the new one. Unlike the Use and Swap
+			// methods, this setter does not refresh registered font binders.
+			set
+			{
+				previousCulture = currentCulture;
+				currentCulture = value;
+				CultureHelper.smethod_0(currentCulture);
+			}
+		}
+
+		public static CultureSettings PreviousCulture
+		{
+			get
+			{
+				if (previousCulture != null)
+				{
+					return previousCulture;
+				}
+				return SystemCulture;
+			}
+		}
+
+		public static CultureSettings StoreCulture
+		{
+			get
+			{
+				if (storeCulture != null)
+				{
+					return storeCulture;
+				}
+				return SystemCulture;
+			}
+			set
+			{
+				storeCulture = value;
+			}
+		}
+
+		public static CultureSettings StationCulture
+		{
+			get
+			{
+				if (stationCulture != null)
+				{
+					return stationCulture;
+				}
+				return StoreCulture;
+			}
+			set
+			{
+				stationCulture = value;
+			}
+		}
+
+		public static CultureSettings UserCulture
+		{
+			get
+			{
+				if (userCulture != null)
+				{
+					return userCulture;
+				}
+				return StationCulture;
+			}
+			set
+			{
+				userCulture = value;
+			}
+		}
+
+		/// <summary>
+		/// Throws instead of returning false. InitializeResources must run before any lookup below.
+		/// </summary>
+		private static bool EnsureInitialized()
+		{
+			if (ResourceProvider.Instance == null)
+			{
+				throw new NullReferenceException("ADResManager.rm is null. Need to call ADResourceCultureCollection.Initialize().");
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Exceptions from each binder are swallowed, so one failing binder does not stop the
+		/// others from refreshing.
+		/// </summary>
+		private static void RefreshFontAwareItems()
+		{
+			if (fontAwareItems == null)
+			{
+				return;
+			}
+			if (fontAwareItems.Count == 0)
+			{
+				return;
+			}
+			foreach (object item in fontAwareItems)
+			{
+				if (item is ControlFontBinder)
+				{
+					try
+					{
+						((ControlFontBinder)item).RefreshAll();
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Constructing the provider makes it ResourceProvider.Instance. Each later call replaces
+		/// the earlier provider.
+		/// </summary>
+		public static void InitializeResources(string resourceBaseName, Type resourceInitializerType)
+		{
+			new ResourceProvider(resourceBaseName, resourceInitializerType);
+		}
+
+		public static void InitializeResources(Type resourceInitializerType)
+		{
+			new ResourceProvider(resourceInitializerType);
+		}
+
+		public static void RegisterFontAware(ControlFontBinder itemManager)
+		{
+			if (fontAwareItems == null)
+			{
+				fontAwareItems = new ArrayList();
+			}
+			if (!fontAwareItems.Contains(itemManager))
+			{
+				fontAwareItems.Add(itemManager);
+			}
+		}
+
+		public static void UnregisterFontAware(ControlFontBinder itemManager)
+		{
+			if (fontAwareItems != null)
+			{
+				fontAwareItems.Remove(itemManager);
+			}
+		}
+
+		/// <summary>
+		/// Reads the stored field, not StoreCulture, so the null fallback to the system culture is
+		/// not applied when choosing it. The CurrentCulture getter still falls back when read.
+		/// </summary>
+		public static void UseStoreCulture()
+		{
+			previousCulture = currentCulture;
+			currentCulture = storeCulture;
+			CultureHelper.smethod_0(currentCulture);
+			RefreshFontAwareItems();
+		}
+
+		public static void UseStationCulture()
+		{
+			previousCulture = currentCulture;
+			currentCulture = stationCulture;
+			CultureHelper.smethod_0(currentCulture);
+			RefreshFontAwareItems();
+		}
+
+		public static void UseUserCulture()
+		{
+			previousCulture = currentCulture;
+			currentCulture = userCulture;
+			CultureHelper.smethod_0(currentCulture);
+			RefreshFontAwareItems();
+		}
+
+		/// <summary>
+		/// Swaps current and previous, so two calls in a row restore the starting culture.
+		/// </summary>
+		public static void SwapCulture()
+		{
+			CultureSettings culture = currentCulture;
+			currentCulture = previousCulture;
+			previousCulture = culture;
+			CultureHelper.smethod_0(currentCulture);
+			RefreshFontAwareItems();
+		}
+
+		public static string GetString(string resourceKey)
+		{
+			if (EnsureInitialized())
+			{
+				return ResourceProvider.Instance.GetString(resourceKey);
+			}
+			return "";
+		}
+
+		public static string GetFormattedString(string resourceKey, params object[] arTokenValues)
+		{
+			if (EnsureInitialized())
+			{
+				return ResourceProvider.Instance.GetFormattedString(resourceKey, arTokenValues);
+			}
+			return "";
+		}
+
+		public static object GetObject(string resourceKey)
+		{
+			if (EnsureInitialized())
+			{
+				return ResourceProvider.Instance.GetObject(resourceKey);
+			}
+			return null;
+		}
+
+		public static Bitmap GetBitmap(string resourceKey)
+		{
+			if (EnsureInitialized())
+			{
+				return ResourceProvider.Instance.GetBitmap(resourceKey);
+			}
+			return null;
+		}
+
+		public static Icon GetIcon(string resourceKey)
+		{
+			if (EnsureInitialized())
+			{
+				return ResourceProvider.Instance.GetIcon(resourceKey);
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Any font type not listed falls back to the UI font of the current culture.
+		/// </summary>
+		public static FontDefinition GetFont(FontType fontType)
+		{
+			FontDefinition result = null;
+			switch (fontType)
+			{
+			case FontType.const_0:
+				result = CurrentCulture.UiFont;
+				break;
+			case FontType.const_1:
+				result = CurrentCulture.POSFont;
+				break;
+			case FontType.const_2:
+				result = CurrentCulture.ReportFont;
+				break;
+			default:
+				result = CurrentCulture.UiFont;
+				break;
+			}
+			return result;
+		}
+	}
+}

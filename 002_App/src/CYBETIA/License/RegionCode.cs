@@ -1,0 +1,29 @@
+using System.Diagnostics;
+using App.Security;
+
+namespace CYBETIA.License
+{
+	/// <summary>
+	/// A new instance names Country.China with access denied until GrantAccess is set true.
+	/// </summary>
+	public sealed class RegionCode
+	{
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private Country countryCode = Country.China;
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private bool grantAccess;
+
+		public Country CountryCode
+		{
+			get => countryCode;
+			set => countryCode = value;
+		}
+
+		public bool GrantAccess
+		{
+			get => grantAccess;
+			set => grantAccess = value;
+		}
+	}
+}
