@@ -82,15 +82,15 @@ namespace App.Diagnostics
         {
             ClearLastError();
             var document = new LicenseDocument();
-            document.BeginDocument();
-            document.BeginElement("Payload");
-            document.AddElement("GatewayAction", AppHelpers.ObjectToString(AppHelpers.ToIntValue((int)action)));
-            document.AddElement("EncryptedData", encryptedData);
-            document.AddElement("PayloadVersion", PayloadVersion);
+            document.StartDocument();
+            document.StartElement("Payload");
+            document.WriteElement("GatewayAction", AppHelpers.ObjectToString(AppHelpers.ToIntValue((int)action)));
+            document.WriteElement("EncryptedData", encryptedData);
+            document.WriteElement("PayloadVersion", PayloadVersion);
             document.EndElement();
             document.EndDocument();
             var result = document.GetXml();
-            document.Dispose();
+            document.Release();
             document = null;
             return result;
         }
@@ -170,9 +170,9 @@ namespace App.Diagnostics
                 return true;
             }
             var wrapperDocument = new LicenseDocument();
-            wrapperDocument.BeginDocument();
-            wrapperDocument.BeginElement("Response");
-            wrapperDocument.AddElement("Result", content);
+            wrapperDocument.StartDocument();
+            wrapperDocument.StartElement("Response");
+            wrapperDocument.WriteElement("Result", content);
             wrapperDocument.EndElement();
             wrapperDocument.EndDocument();
             responseDocument = new LicenseDocument();
@@ -244,7 +244,7 @@ namespace App.Diagnostics
             {
                 Success = success,
                 LastError = lastError,
-                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.GetElementValue("Result") : ""
+                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.ReadElement("Result") : ""
             };
             return result;
         }
@@ -259,7 +259,7 @@ namespace App.Diagnostics
             {
                 Success = success,
                 LastError = lastError,
-                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.GetElementValue("Result") : ""
+                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.ReadElement("Result") : ""
             };
             return result;
         }
@@ -274,7 +274,7 @@ namespace App.Diagnostics
             {
                 Success = success,
                 LastError = lastError,
-                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.GetElementValue("Result") : ""
+                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.ReadElement("Result") : ""
             };
             return result;
         }
@@ -298,7 +298,7 @@ namespace App.Diagnostics
             {
                 Success = success,
                 LastError = lastError,
-                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.GetElementValue("Result") : ""
+                EncryptedLicenseResponse = (responseDocument != null) ? responseDocument.ReadElement("Result") : ""
             };
             return result;
         }
@@ -314,7 +314,7 @@ namespace App.Diagnostics
                 Success = success,
                 LastError = lastError
             };
-            response.EncryptedLicenseResponse = ((responseDocument != null) ? responseDocument.GetElementValue("Result") : "");
+            response.EncryptedLicenseResponse = ((responseDocument != null) ? responseDocument.ReadElement("Result") : "");
             return success;
         }
     }

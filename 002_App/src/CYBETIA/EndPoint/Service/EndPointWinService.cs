@@ -419,7 +419,7 @@ namespace CYBETIA.EndPoint.Service
             if (localHttpHost != null)
             {
                 localHttpHost.Stop();
-                localHttpHost.Dispose();
+                ((IDisposable)localHttpHost).Dispose();
             }
             LicenseManager.WriteEventLog("Welnoren CYBETIA Service Stopped", "Service Stopped Successfully", true);
         }

@@ -66,7 +66,7 @@ namespace CYBETIA.EndPoint.WebAPI.Controllers
                         iLicense = LicenseManager.LoadLicense();
                         String tMachineSignature = "";
                         if (iLicense != null)
-                            tMachineSignature = iLicense.MachineProfile.GetMachineSignature();
+                            tMachineSignature = iLicense.MachineProfile.ComputeProfileHash();
                         else
                             tMachineSignature = System.Environment.MachineName;
                         return new ServerResponse() { ResponseSuccess = true, ResponseErrorMessage = "", EncryptedStream = CryptoHelper.EncryptText(tMachineSignature) };
@@ -75,10 +75,10 @@ namespace CYBETIA.EndPoint.WebAPI.Controllers
             string tDecryptedPayload = CryptoHelper.DecryptText(payload.EncryptedStream);
             if ((tDecryptedPayload.Trim().Length == 0) || (tDecryptedPayload == "?")) return new ServerResponse() { ResponseSuccess = false, ResponseErrorMessage = "Process DRM Payload Failed: Unable To Decrypt Payload", EncryptedStream = "" };
             LicenseDocument tCYBETIAPayload = new LicenseDocument();
-            if (!tCYBETIAPayload.SetPayloadXML(tDecryptedPayload))
+            if (!tCYBETIAPayload.LoadXml(tDecryptedPayload))
             {
                 String tCYBETIAError;
-                tCYBETIAError = tCYBETIAPayload.LastError; tCYBETIAPayload.Dispose(); tCYBETIAPayload = null;
+                tCYBETIAError = tCYBETIAPayload.LastError; tCYBETIAPayload.Release(); tCYBETIAPayload = null;
                 return new ServerResponse() { ResponseSuccess = false, ResponseErrorMessage = "Process DRM Payload Failed: Unable To Parse Payload Into XML (" + tCYBETIAError + ")", EncryptedStream = "" };
             }
             // Now it's time to check the DRM 'Action Request' validity as well as mandatory information!;
@@ -86,28 +86,28 @@ namespace CYBETIA.EndPoint.WebAPI.Controllers
             // 2) Then, to ensure the integrity of the XML and its validity, let's get the 'DRMProductKey' and 'GeneratedOn' to check this;
             // The 'DRMProductKey' is re-computed from the primary app identifiers, the 'DRM Action Value' and 'GeneratedOn', and must match the supplied one.
 
-            DrmAction tDRMAction = AppHelpers.ToEnumValue<DrmAction>(AppHelpers.ParseWholeNumber(tCYBETIAPayload.GetElementValue("DRMActionEnum")), DrmAction.CYBETIA_NA);
-            DateTime tGeneratedOn = AppHelpers.ParseDateTime(tCYBETIAPayload.GetElementValue("Timestamp"));
-            tAppProductCode = tCYBETIAPayload.GetElementValue("ProductCode");
-            tAppEditionCode = tCYBETIAPayload.GetElementValue("EditionCode");
-            tAppVersionCode = tCYBETIAPayload.GetElementValue("VersionCode");
-            tAppBuildCode = tCYBETIAPayload.GetElementValue("BuildCode");
-            String tDRMProductKey = tCYBETIAPayload.GetElementValue("ProductKey");
-            Int32 tFeaturePrimaryId = AppHelpers.ParseWholeNumber(tCYBETIAPayload.GetElementValue("FeatureID"));
-            String tSerialNumber = tCYBETIAPayload.GetElementValue("SerialNumber");
-            String tData = tCYBETIAPayload.GetElementValue("Data");
-            tUnitID = AppHelpers.ParseWholeNumber(tCYBETIAPayload.GetElementValue("UnitID"));
-            Int32 tRefreshCount = AppHelpers.ParseWholeNumber(tCYBETIAPayload.GetElementValue("RefreshCount"));
+            DrmAction tDRMAction = AppHelpers.ToEnumValue<DrmAction>(AppHelpers.ParseWholeNumber(tCYBETIAPayload.ReadElement("DRMActionEnum")), DrmAction.CYBETIA_NA);
+            DateTime tGeneratedOn = AppHelpers.ParseDateTime(tCYBETIAPayload.ReadElement("Timestamp"));
+            tAppProductCode = tCYBETIAPayload.ReadElement("ProductCode");
+            tAppEditionCode = tCYBETIAPayload.ReadElement("EditionCode");
+            tAppVersionCode = tCYBETIAPayload.ReadElement("VersionCode");
+            tAppBuildCode = tCYBETIAPayload.ReadElement("BuildCode");
+            String tDRMProductKey = tCYBETIAPayload.ReadElement("ProductKey");
+            Int32 tFeaturePrimaryId = AppHelpers.ParseWholeNumber(tCYBETIAPayload.ReadElement("FeatureID"));
+            String tSerialNumber = tCYBETIAPayload.ReadElement("SerialNumber");
+            String tData = tCYBETIAPayload.ReadElement("Data");
+            tUnitID = AppHelpers.ParseWholeNumber(tCYBETIAPayload.ReadElement("UnitID"));
+            Int32 tRefreshCount = AppHelpers.ParseWholeNumber(tCYBETIAPayload.ReadElement("RefreshCount"));
             List<String> tSerialNumberList = new List<string>();
             if (tRefreshCount > 0)
             {
                 for (Int32 I = 1; I <= tRefreshCount; I++)
                 {
-                    String tCurSerial = tCYBETIAPayload.GetElementValue("SerialNumber" + I);
+                    String tCurSerial = tCYBETIAPayload.ReadElement("SerialNumber" + I);
                     if ((tCurSerial.Trim().Length > 0) && (!tSerialNumberList.Contains(tCurSerial))) tSerialNumberList.Add(tCurSerial);
                 }
             }
-            tCYBETIAPayload.Dispose(); tCYBETIAPayload = null;
+            tCYBETIAPayload.Release(); tCYBETIAPayload = null;
             // Make sure 'DRM Action' is valid;
             if (tDRMAction == DrmAction.CYBETIA_NA) return new ServerResponse() { ResponseSuccess = false, ResponseErrorMessage = "Process DRM Payload Failed: Action Not Defined", EncryptedStream = "" };
             // Make sure 'ProductKey' is valid;
@@ -265,20 +265,20 @@ namespace CYBETIA.EndPoint.WebAPI.Controllers
                             }
                         }
                         LicenseDocument tRefreshResponsePayload = new LicenseDocument();
-                        tRefreshResponsePayload.Initialize();
-                        tRefreshResponsePayload.CreateNew("Response");
-                        tRefreshResponsePayload.AddElementValue("SuccessCount", tSuccessCount.ToString());
-                        tRefreshResponsePayload.AddElementValue("FailureCount", tErrorCount.ToString());
+                        tRefreshResponsePayload.StartDocument();
+                        tRefreshResponsePayload.StartElement("Response");
+                        tRefreshResponsePayload.WriteElement("SuccessCount", tSuccessCount.ToString());
+                        tRefreshResponsePayload.WriteElement("FailureCount", tErrorCount.ToString());
                         Int64 cErrorCounter = 0;
                         foreach (String tErrors in tErrorList)
                         {
                             cErrorCounter++;
-                            tRefreshResponsePayload.AddElementValue("Error" + cErrorCounter, tErrors);
+                            tRefreshResponsePayload.WriteElement("Error" + cErrorCounter, tErrors);
                         }
-                        tRefreshResponsePayload.CommitCreate();
-                        tRefreshResponsePayload.BacktoParentNode();
-                        tPayload = tRefreshResponsePayload.GetPayloadXML();
-                        tRefreshResponsePayload.Dispose(); tRefreshResponsePayload = null;
+                        tRefreshResponsePayload.EndElement();
+                        tRefreshResponsePayload.EndDocument();
+                        tPayload = tRefreshResponsePayload.GetXml();
+                        tRefreshResponsePayload.Release(); tRefreshResponsePayload = null;
                     }
                     else
                         return new ServerResponse() { ResponseSuccess = false, ResponseErrorMessage = "Refresh License Collection Aborted: No Licenses Need To Be Refreshed", EncryptedStream = "" };

@@ -1,0 +1,13 @@
+namespace App.Animation
+{
+	public enum Weekday
+	{
+		Sunday,
+		Monday,
+		Tuesday,
+		Wednesday,
+		Thursday,
+		Friday,
+		Saturday
+	}
+}

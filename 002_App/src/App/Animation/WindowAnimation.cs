@@ -1,0 +1,17 @@
+namespace App.Animation
+{
+	public enum WindowAnimation
+	{
+		None,
+		RollLeftToRight,
+		SlideLeftToRight,
+		RollRightToLeft,
+		SlideRightToLeft,
+		RollTopToBottom,
+		SlideTopToBottom,
+		RollBottomToTop,
+		SlideBottomToTop,
+		Center,
+		Blend
+	}
+}

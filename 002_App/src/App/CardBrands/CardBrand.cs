@@ -1,0 +1,16 @@
+namespace App.CardBrands
+{
+	public enum CardBrand
+	{
+		MasterCard,
+		Visa,
+		AmericanExpress,
+		Discover,
+		CarteBlanche,
+		DinersClub,
+		EnRoute,
+		Jcb,
+		Other,
+		const_9
+	}
+}

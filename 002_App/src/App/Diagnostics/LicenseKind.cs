@@ -1,0 +1,11 @@
+namespace App.Diagnostics
+{
+	public enum LicenseKind
+	{
+		None,
+		Perpetual,
+		Subscription,
+		Trial,
+		const_0
+	}
+}

@@ -1,0 +1,18 @@
+using System.Globalization;
+
+namespace ns3
+{
+	/// <summary>
+	/// A culture with the fonts used for screens, point-of-sale controls and reports.
+	/// </summary>
+	internal sealed class CultureSettings
+	{
+		public CultureInfo Culture { get; set; }
+
+		public FontSet UiFont { get; set; }
+
+		public FontSet POSFont { get; set; }
+
+		public FontSet ReportFont { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace ns3
+{
+	internal sealed class FontSet
+	{
+		public Font Font { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace ns3
+{
+	public enum FontType
+	{
+		ddl_pos_control,
+		ddl_drop_down_list,
+		ddl_report_control
+	}
+}

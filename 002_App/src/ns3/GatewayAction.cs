@@ -1,0 +1,11 @@
+namespace ns3
+{
+	public enum GatewayAction
+	{
+		Activate,
+		Renew,
+		Validate,
+		Update,
+		Acknowledge
+	}
+}

@@ -1,0 +1,18 @@
+using App.Helpers;
+
+namespace ns3
+{
+	/// <summary>
+	/// A control that takes its text and font from a resource through FontApplier.
+	/// </summary>
+	internal interface IFontAware
+	{
+		FontType AlviVan { get; set; }
+
+		void ApplyResource(ResourceTooltip resource);
+
+		void RefreshResource();
+
+		void ResetResource();
+	}
+}
