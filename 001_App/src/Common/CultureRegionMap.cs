@@ -1,3 +1,4 @@
+using App.Helpers;
 using System;
 using System.Collections.Generic;
 
@@ -880,7 +881,7 @@ namespace Common
 				try
 				{
 					// Country.Unknown is given as the fallback argument to the conversion.
-					list.Add(AppHelpers.ToEnum<Country>(value, Country.Unknown));
+					list.Add(AppHelpers.ToEnumValue<Country>(value, Country.Unknown));
 				}
 				catch
 				{

@@ -11,6 +11,14 @@ using App.Ui.Binding;
 using App.ErrorCodes;
 using App.Resources.Strings;
 using App.Culture;
+using ActivationServices;
+using CYBETIA.License;
+using LicenseManager = App.Payments.LicenseManager;
+using App.CardBrands;
+using App.Diagnostics;
+using App.Helpers;
+using App.Payments;
+using CultureLookup;
 
 namespace ns0
 {
@@ -41,7 +49,7 @@ namespace ns0
         /// Extra data passed unchanged into the inquiry payload alongside the serial number.
         /// </summary>
         private string _inquiryData = "";
-        private ServiceClient _serviceClient = null;
+        private ApiClient _serviceClient = null;
 
         private IContainer components = null;
         private Infragistics.Win.UltraWinEditors.UltraTextEditor txtSerialNumber;
@@ -117,7 +125,7 @@ namespace ns0
             int port = 0;
             // If the saved settings cannot be read, the client falls back to no escaping and port
             // 15010.
-            if (!LicenseManager.ReadSettings(ref escape, ref port))
+            if (!LicenseManager.ReadServiceSettings(ref escape, ref port))
             {
                 escape = false;
                 port = 15010;
@@ -125,7 +133,7 @@ namespace ns0
 
             // The rights service is reached on the loopback address, so it must run on this same
             // machine.
-            _serviceClient = new ServiceClient(escape, "127.0.0.1", port);
+            _serviceClient = new ApiClient(escape, "127.0.0.1", port);
 
             return;
         }
@@ -483,7 +491,7 @@ namespace ns0
             licenseInfo = null;
 
             //Create License Object
-            CYBETIA.License.License license = LicenseManager.LoadDefaultLicense();
+            CYBETIA.License.License license = LicenseManager.LoadLicense();
             if (license == null)
             {
                 MessageBox.Show("Cannot Create License Object For Serial Number Inquiry" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseManager.LastError)
@@ -492,17 +500,17 @@ namespace ns0
             }
 
             //Inquire
-            string payload = license.GenerateInquiryPayload(txtSerialNumber.Text, _inquiryData);
+            string payload = license.CreateSerialInquiry(txtSerialNumber.Text, _inquiryData);
             if (payload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number Inquiry Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
                     , "Perform Serial Number Inquiry Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            ActivationResult result = ActivationGateway.Activate(payload);
+            LicenseResponse result = LicenseGateway.ActivateLicense(payload);
             if (result == null)
             {
-                MessageBox.Show("Cannot Inquire Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(ActivationGateway.LastError)
+                MessageBox.Show("Cannot Inquire Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseGateway.LastError)
                     , "Perform Serial Number Inquiry Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -511,14 +519,14 @@ namespace ns0
             if (result.Success == false)
             {
                 //Handle Error
-                if (ErrorCodeChecker.ContainsKnownErrorCode(result.LastError) == true)
+                if (ErrorCodeMatcher.HasErrorCode(result.LastError) == true)
                 {
                     //May Need To Reset Licensing
                     try
                     {
                         // Deleting is best effort. A missing or locked file must not stop the list
                         // cleanup or the error message below.
-                        AppHelpers.DeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
+                        AppHelpers.TryDeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
                     }
                     catch
                     {
@@ -584,7 +592,7 @@ namespace ns0
                 return false;
             }
 
-            licenseInfo = license.ParseInquiryResponse(result.EncryptedLicenseResponse);
+            licenseInfo = license.ReadSerialInquiryResponse(result.EncryptedLicenseResponse);
             if(licenseInfo == null)
             {
                 MessageBox.Show("Cannot Inquire Serial Number: (Cannot Process Inquiry Response)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -660,7 +668,7 @@ namespace ns0
             }
 
             //Create License Object
-            CYBETIA.License.License license = LicenseManager.LoadDefaultLicense();
+            CYBETIA.License.License license = LicenseManager.LoadLicense();
             if(license == null)
             {
                 MessageBox. Show("Cannot Create License Object For Serial Number Registration" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseManager.LastError)
@@ -670,7 +678,7 @@ namespace ns0
             
 
             //Register
-            string RegisterPayload = license.GenerateRegistrationPayload(txtSerialNumber.Text, txtCompanyName.Text, txtContactPersonName.Text, txtContactPersonTitle.Text, txtAddress1.Text, txtAddress2.Text, txtCity.Text, txtState.Text, txtPostalCode.Text, txtCountry.Text, txtTelephone.Text);
+            string RegisterPayload = license.CreateRegistration(txtSerialNumber.Text, txtCompanyName.Text, txtContactPersonName.Text, txtContactPersonTitle.Text, txtAddress1.Text, txtAddress2.Text, txtCity.Text, txtState.Text, txtPostalCode.Text, txtCountry.Text, txtTelephone.Text);
             if(RegisterPayload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number Registration Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -678,23 +686,23 @@ namespace ns0
                 return false;
             }
             // The return value is not used. Success is decided only from
-            // ActivationGateway.LastError below.
-            ActivationGateway.Reactivate(RegisterPayload);
+            // LicenseGateway.LastError below.
+            LicenseGateway.RenewLicense(RegisterPayload);
 
             //Verify Registration Result
-            if(ActivationGateway.LastError.ToUpper().IndexOf("CODE OK 001") >= 0)
+            if(LicenseGateway.LastError.ToUpper().IndexOf("CODE OK 001") >= 0)
             {
                 //Result is ok
                 return true;
             }
 
             //Result is Not Ok
-            MessageBox.Show(ActivationGateway.LastError, "Cannot Register Online", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(LicenseGateway.LastError, "Cannot Register Online", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             // Both phrases are matched without regard to case, and either one triggers the
             // local-registration path.
-            if(ActivationGateway.LastError.ToUpper().IndexOf("NOT ALLOW FOR ONLINE REGISTRATION") >= 0 ||
-                ActivationGateway.LastError.ToUpper().IndexOf("NOT SUPPORT ONLINE REGISTRATION") >= 0)
+            if(LicenseGateway.LastError.ToUpper().IndexOf("NOT ALLOW FOR ONLINE REGISTRATION") >= 0 ||
+                LicenseGateway.LastError.ToUpper().IndexOf("NOT SUPPORT ONLINE REGISTRATION") >= 0)
             {
                 requireLocalRegistration = true; //Instructor user to redirect to cloud service portal for registration
             }
@@ -714,7 +722,7 @@ namespace ns0
             }
 
             //Create License And Issue Activate
-            CYBETIA.License.License license = LicenseManager.CreateLicense(this.txtSerialNumber.Text, this.txtProductCode.Tag.ToString(), this.txtEditionCode.Tag.ToString(), this.txtVersionCode.Tag.ToString(), this.txtBuildCode.Tag.ToString());
+            CYBETIA.License.License license = LicenseManager.ActivateLicense(this.txtSerialNumber.Text, this.txtProductCode.Tag.ToString(), this.txtEditionCode.Tag.ToString(), this.txtVersionCode.Tag.ToString(), this.txtBuildCode.Tag.ToString());
             if (license == null)
             {
                 MessageBox.Show("Cannot Create License Object For Serial Number Activation" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseManager.LastError)
@@ -723,7 +731,7 @@ namespace ns0
             }
 
             //Generate Payload
-            string ActivatePayload = license.GenerateActivationPayload(this.txtSerialNumber.Text, this.txtCompanyName.Text, this.txtContactPersonName.Text, this.txtContactPersonTitle.Text, this.txtAddress1.Text, this.txtAddress2.Text, this.txtCity.Text, this.txtState.Text, this.txtPostalCode.Text, this.txtCountry.Text, this.txtTelephone.Text);
+            string ActivatePayload = license.CreateActivation(this.txtSerialNumber.Text, this.txtCompanyName.Text, this.txtContactPersonName.Text, this.txtContactPersonTitle.Text, this.txtAddress1.Text, this.txtAddress2.Text, this.txtCity.Text, this.txtState.Text, this.txtPostalCode.Text, this.txtCountry.Text, this.txtTelephone.Text);
             if (ActivatePayload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number Activation Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -732,10 +740,10 @@ namespace ns0
             }
 
             //Serialize
-            ActivationResult result = ActivationGateway.Reactivate(ActivatePayload);
+            LicenseResponse result = LicenseGateway.RenewLicense(ActivatePayload);
             if (result == null)
             {
-                MessageBox.Show("Cannot Activate Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(ActivationGateway.LastError)
+                MessageBox.Show("Cannot Activate Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseGateway.LastError)
                     , "Perform Serial Number Activation Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -755,7 +763,7 @@ namespace ns0
             }
 
             //Populate License Values
-            if (license.ApplyActivationResponse(result.EncryptedLicenseResponse) == false)
+            if (license.CompleteActivation(result.EncryptedLicenseResponse) == false)
             {
                 MessageBox.Show("Cannot Activate Serial Number: (Cannot Process Activation Response)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
                     , "Perform License Activation Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -781,7 +789,7 @@ namespace ns0
         private bool DeactivateSerialNumber()
         {
             //Create License
-            CYBETIA.License.License license = LicenseManager.LoadLicense(this.txtSerialNumber.Text + ".lic");
+            CYBETIA.License.License license = LicenseManager.LoadLicenseFromFile(this.txtSerialNumber.Text + ".lic");
             if (license == null)
             {
                 MessageBox.Show("Cannot Create License Object For Serial Number De-Activation" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseManager.LastError)
@@ -790,7 +798,7 @@ namespace ns0
             }
 
             //Generate Payload
-            string DeactivatePayload = license.GenerateDeactivationPayload();
+            string DeactivatePayload = license.CreateDeActivation();
             if (DeactivatePayload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number De-Activation Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -799,10 +807,10 @@ namespace ns0
             }
 
             //Serialize
-            ActivationResult result = ActivationGateway.Validate(DeactivatePayload);
+            LicenseResponse result = LicenseGateway.ValidateLicense(DeactivatePayload);
             if (result == null)
             {
-                MessageBox.Show("Cannot De-Activate Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(ActivationGateway.LastError)
+                MessageBox.Show("Cannot De-Activate Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseGateway.LastError)
                     , "Perform Serial Number De-Activation Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -812,12 +820,12 @@ namespace ns0
             if (result.Success == false)
             {
                 //Handle Error
-                if (ErrorCodeChecker.ContainsKnownErrorCode(result.LastError) == true)
+                if (ErrorCodeMatcher.HasErrorCode(result.LastError) == true)
                 {
                     //May Need To Reset Licensing
                     try
                     {
-                        AppHelpers.DeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
+                        AppHelpers.TryDeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
                     }
                     catch
                     {
@@ -858,7 +866,7 @@ namespace ns0
                 return false;
             }
 
-            if (license.ApplyDeactivationResponse(result.EncryptedLicenseResponse) == false)
+            if (license.CompleteDeActivation(result.EncryptedLicenseResponse) == false)
             {
                 //Error
                 MessageBox.Show("Cannot De-Activate Serial Number: (Cannot Process De-Activation Response)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -867,7 +875,7 @@ namespace ns0
             }
 
             //Send De-Activate Acknowledgement
-            if (SendAcknowledgement(license, LicenseAction.Deactivate, txtSerialNumber.Text, AppHelpers.ToSafeString(this.txtActivationCode.Tag)) == false)
+            if (SendAcknowledgement(license, LicenseAction.Deactivate, txtSerialNumber.Text, AppHelpers.ToStringOrEmpty(this.txtActivationCode.Tag)) == false)
             {
                 //Error
                 MessageBox.Show("De-Activate Serial Number Successful, BUT SERVER DID NOT RESPOND WITH ACKNOWLEDGEMENT"
@@ -878,7 +886,7 @@ namespace ns0
             //Remove From Registration File
             try
             {
-                AppHelpers.DeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
+                AppHelpers.TryDeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
             }
             catch
             {
@@ -909,14 +917,14 @@ namespace ns0
         //[Authenticate Serial Number]
         private bool AuthenticateSerialNumber(string payload)
         {
-            return ActivationGateway.DeactivateDirect(payload);
+            return LicenseGateway.DeActivateLicense(payload);
         }
 
         //[Re-Authenticate Serial Number / Verify License]
         private bool ReauthenticateSerialNumber()
         {
             //Create License
-            CYBETIA.License.License license = LicenseManager.LoadLicense(this.txtSerialNumber.Text + ".lic");
+            CYBETIA.License.License license = LicenseManager.LoadLicenseFromFile(this.txtSerialNumber.Text + ".lic");
             if(license == null)
             {
                 MessageBox.Show("Cannot Create License Object For Serial Number Authentication" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseManager.LastError)
@@ -925,7 +933,7 @@ namespace ns0
             }
 
             //Generate Payload
-            string AuthenticatePayload = license.GenerateAuthenticationPayload();
+            string AuthenticatePayload = license.CreateAuthentication();
             if(AuthenticatePayload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number Authenticatin Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -934,10 +942,10 @@ namespace ns0
             }
 
             //Serialize
-            ActivationResult result = ActivationGateway.Refresh(AuthenticatePayload);
+            LicenseResponse result = LicenseGateway.RequestLicenseUpdate(AuthenticatePayload);
             if(result == null)
             {
-                MessageBox.Show("Cannot Authenticate Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(ActivationGateway.LastError)
+                MessageBox.Show("Cannot Authenticate Serial Number: (No Response From Server)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseGateway.LastError)
                     , "Perform Serial Number Authentication Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -946,12 +954,12 @@ namespace ns0
             if(result.Success == false)
             {
                 //Handle Error
-                if (ErrorCodeChecker.ContainsKnownErrorCode(result.LastError) == true)
+                if (ErrorCodeMatcher.HasErrorCode(result.LastError) == true)
                 {
                     //May Need To Reset Licensing
                     try
                     {
-                        AppHelpers.DeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
+                        AppHelpers.TryDeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, this.txtSerialNumber.Text + ".lic"));
                     }
                     catch
                     {
@@ -990,7 +998,7 @@ namespace ns0
                 return false;
             }
 
-            if(license.ApplyAuthenticationResponse(result.EncryptedLicenseResponse) == false)
+            if(license.CompleteAuthentication(result.EncryptedLicenseResponse) == false)
             {
                 //Error
                 MessageBox.Show("Cannot Authenticate Serial Number: (Cannot Process Authentication Response)" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -999,7 +1007,7 @@ namespace ns0
             }
 
             //Send Authenticate Acknowledgement
-            if(SendAcknowledgement(license, LicenseAction.Verify, this.txtSerialNumber.Text, AppHelpers.ToSafeString(this.txtActivationCode.Tag)) == false)
+            if(SendAcknowledgement(license, LicenseAction.Verify, this.txtSerialNumber.Text, AppHelpers.ToStringOrEmpty(this.txtActivationCode.Tag)) == false)
             {
                 //Error
                 MessageBox.Show("Authenticate Serial Number Successful, BUT SERVER DID NOT RESPOND WITH ACKNOWLEDGEMENT"
@@ -1027,7 +1035,8 @@ namespace ns0
             }
 
             //Generate Payload
-            string AckPayload = license.GenerateAcknowledgementPayload(action);
+            AcknowledgeType acknowledgement = (action == LicenseAction.Activate) ? AcknowledgeType.Activation : (action == LicenseAction.Deactivate) ? AcknowledgeType.DeActivation : AcknowledgeType.Authentication;
+            string AckPayload = license.CreateFinalize(acknowledgement);
             if(AckPayload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number Action Complete Acknowledgement Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -1036,10 +1045,10 @@ namespace ns0
             }
 
             //Send
-            if(ActivationGateway.Deactivate(AckPayload) == false)
+            if(LicenseGateway.AcknowledgeAuthentication(AckPayload) == false)
             {
                 //Error
-                MessageBox.Show("Cannot Acknolwedge Serial Number Action Completion" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(ActivationGateway.LastError)
+                MessageBox.Show("Cannot Acknolwedge Serial Number Action Completion" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(LicenseGateway.LastError)
                     , "Perform Serial Number Action Complete Acknowledgement Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -1059,12 +1068,12 @@ namespace ns0
             //Reload Licensing Using DRM Service
             try
             {
-                ns9.ExecuteResponse request = new ns9.ExecuteResponse();
+                ServerResponse request = new ServerResponse();
                 // The command is sent encrypted with the "[F]" prefix, and the service expects
                 // this form.
-                request.EncryptedStream = "[F]" + TextCipher.Encrypt("RELOADLICENSES");
+                request.EncryptedStream = "[F]" + CryptoHelper.EncryptText("RELOADLICENSES");
 
-                var response = this._serviceClient.Send<ns9.ExecuteResponse, ns9.ExecuteResponse>("drm", "execute", request);
+                var response = this._serviceClient.PostResource<ServerResponse, ServerResponse>("drm", "execute", request);
 
                 // A null response means the service did not answer, so the user is told to start
                 // or restart it.
@@ -1377,7 +1386,7 @@ namespace ns0
         private void btnFinish_Click(object sender, EventArgs e)
         {
             //Write Machine Key
-            LicenseManager.WriteMachineKey();
+            LicenseManager.SaveMachineKey();
 
             //Disable
             btnCancelConfirmation.Enabled = false;

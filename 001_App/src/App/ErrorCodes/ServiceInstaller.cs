@@ -1,3 +1,4 @@
+using App.Helpers;
 using System;
 using System.Runtime.InteropServices;
 using Common;
@@ -46,7 +47,7 @@ namespace App.ErrorCodes
 		public bool InstallService(string servicePath, string serviceName, string serviceDesc)
 		{
 			lastError = "";
-			if (!AppHelpers.smethod_58(servicePath))
+			if (!AppHelpers.FileExists(servicePath))
 			{
 				lastError = "Install Service Failed: Service Application Does Not Exist in Path";
 				return false;

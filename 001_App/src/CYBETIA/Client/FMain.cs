@@ -10,11 +10,16 @@ using System.Collections.Generic;
 using ns0;
 using Common;
 using App.Ui.Binding;
-using App.ErrorCodes;
 using App.Resources.Strings;
 using App.Culture;
 using App.Tooltips;
 using CYBETIA.License;
+using App.CardBrands;
+using App.Diagnostics;
+using App.Helpers;
+using App.Payments;
+using CultureLookup;
+using FeatureStatusModels;
 
 namespace CYBETIA.Client
 {
@@ -92,10 +97,12 @@ namespace CYBETIA.Client
 			this.treeLicenses.DoubleClick += new System.EventHandler(treeLicenses_DoubleClick);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(FMain_FormClosing);
 			this.btnRefresh.Click += new EventHandler(btnRefresh_Click);
+			this.btnSettings.Click += new EventHandler(btnSettings_Click);
+			this.linkMachineProfile.LinkClicked += new LinkLabelLinkClickedEventHandler(linkMachineProfile_LinkClicked);
 			//
 			// Infrastructure
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 		}
 		#endregion
 
@@ -135,12 +142,12 @@ namespace CYBETIA.Client
 			//
 			// Data Load
 			//
-			List<LicenseError> error = null;
+			List<ValidationResult> error = null;
 			//
 			// Load Licenses
 			//
 			if (LicenseManager.LicenseList.Count == 0)
-				LicenseManager.ReloadLicenses(ref error, true);
+				LicenseManager.ReloadAllLicenses(ref error, true);
 			//
 			// Display
 			//
@@ -197,13 +204,13 @@ namespace CYBETIA.Client
 							//
 							switch (lic_item.LicenseType)
 							{
-								case CYBETIA.License.LicenseTypeEnum.Perpetual:
+								case LicenseKind.Perpetual:
 									str_desc += "  [ Perpetual ]  ";
 									break;
-								case CYBETIA.License.LicenseTypeEnum.Trial:
+								case LicenseKind.Trial:
 									str_desc += "  [ Trial ]  ";
 									break;
-								case CYBETIA.License.LicenseTypeEnum.Subscription:
+								case LicenseKind.Subscription:
 									str_desc += "  [ Subscription ]  ";
 									break;
 							}
@@ -248,7 +255,7 @@ namespace CYBETIA.Client
 				// These errors come only from the reload above, so they appear only after
 				// LicenseList was empty on entry.
 				int err_id = 0;
-				foreach (LicenseError item in error)
+				foreach (ValidationResult item in error)
 				{
 					err_id++;
 					// Error keys take the form "Error<n>;<serial>". The counter keeps keys unique
@@ -289,9 +296,9 @@ namespace CYBETIA.Client
 				String key = this.treeLicenses.SelectedNodes[0].Key;
 				// Only license nodes open details. The serial is the file name without "PATH=" and
 				// its extension, and it is matched case-insensitively against SerialNumber.
-				if (AppHelpers.Left(key, 5).ToUpper() == "PATH=")
+				if (AppHelpers.TakeLeft(key, 5).ToUpper() == "PATH=")
 				{
-					key = AppHelpers.Right(key, key.Length - 5);
+					key = AppHelpers.TakeRight(key, key.Length - 5);
 					key = AppHelpers.RemoveExtension(key);
 					if (key.Trim().Length > 0)
 					{
@@ -313,7 +320,7 @@ namespace CYBETIA.Client
 									//
 									// Refresh
 									//
-									if (!license.Refresh())
+									if (!license.RefreshStorageData())
 									{
 										// The dialog stops here. Other licenses sharing the serial
 										// are not tried.
@@ -341,7 +348,7 @@ namespace CYBETIA.Client
 													dialog_message += "   ";
 													is_first = false;
 												}
-												dialog_message += CultureRegionMap.GetRegionName(regioncode.CountryCode);
+												dialog_message += CultureTable.GetRegionName(regioncode.CountryCode);
 											}
 										}
 									}
@@ -361,7 +368,7 @@ namespace CYBETIA.Client
 													dialog_message += "   ";
 													is_first = false;
 												}
-												dialog_message += CultureRegionMap.GetRegionName(regioncode.CountryCode);
+												dialog_message += CultureTable.GetRegionName(regioncode.CountryCode);
 											}
 										}
 									}
@@ -371,9 +378,9 @@ namespace CYBETIA.Client
 									is_first = true;
 									if (license.LicenseFeaturesList != null && license.LicenseFeaturesList.Count > 0)
 									{
-										foreach (FeatureInfo feature in license.LicenseFeaturesList)
+										foreach (FeatureState feature in license.LicenseFeaturesList)
 										{
-											if (feature.FeatureStatus == FeatureState.Enabled)
+											if (feature.FeatureStatus == FeatureLevel.Enabled)
 											{
 												if (is_first == false) dialog_message += ", ";
 												else
@@ -389,38 +396,38 @@ namespace CYBETIA.Client
 									//
 									dialog_message += "*** License Details ***\r\n";
 									dialog_message = dialog_message + "   Activation Code: " + license.ActivationCode + "\r\n";
-									dialog_message = dialog_message + "   API Access Expires: " + (!license.SubscriptionExpiryDate.HasValue ? "N/A" : AppHelpers.ToDate(license.SubscriptionExpiryDate).ToString("yyyy-MM-dd")) + "\r\n";
+									dialog_message = dialog_message + "   API Access Expires: " + (!license.SubscriptionExpiryDate.HasValue ? "N/A" : AppHelpers.ParseDateOnly(license.SubscriptionExpiryDate).ToString("yyyy-MM-dd")) + "\r\n";
 									// The custom value read here picks the display mode. When it
 									// is true, the same keys used below are shown as session
 									// limits and session names. Otherwise the 999995 value is
 									// shown as a license count.
-									if (AppHelpers.ToBoolean(license.GetCustomValue(999996)))
+									if (AppHelpers.ParseBool(license.GetStorageUnitData(999996)))
 									{
 										dialog_message += "   License Mode: Terminal Services\r\n";
-										dialog_message = dialog_message + "   TS Max Sessions: " + AppHelpers.ToInt32(license.GetCustomValue(999995)).ToString() + "\r\n";
-										dialog_message = dialog_message + "   TS Used Sessions: " + AppHelpers.ToInt32(license.GetCustomValue(999994)).ToString() + "\r\n";
-										string ts_users = license.GetCustomValue(999993).Replace(AppHelpers.GetDelimiter(), ", ");
+										dialog_message = dialog_message + "   TS Max Sessions: " + AppHelpers.ParseWholeNumber(license.GetStorageUnitData(999995)).ToString() + "\r\n";
+										dialog_message = dialog_message + "   TS Used Sessions: " + AppHelpers.ParseWholeNumber(license.GetStorageUnitData(999994)).ToString() + "\r\n";
+										string ts_users = license.GetStorageUnitData(999993).Replace(AppHelpers.GetFsCharacter(), ", ");
 										// The stored list ends with the delimiter, so after
 										// replacing each delimiter with ", " the last two
 										// characters are a trailing ", ". For example, a list of A
 										// and B ends up as "A, B".
-										ts_users = AppHelpers.Left(ts_users, ts_users.Length - 2);
+										ts_users = AppHelpers.TakeLeft(ts_users, ts_users.Length - 2);
 										dialog_message = dialog_message + "   TS Session Names: " + ts_users + "\r\n";
 									}
 									else
 									{
 										dialog_message += "   License Mode: Standard\r\n";
-										int count = AppHelpers.ToInt32(license.GetCustomValue(999995));
+										int count = AppHelpers.ParseWholeNumber(license.GetStorageUnitData(999995));
 										// A count of 0 is reported as needing a renewal, not as
 										// zero licenses.
 										if (count == 0)
 											dialog_message += "   License Count: Renew Serial To Refresh License Count\r\n";
 										else
-											dialog_message = dialog_message + "   License Count: " + AppHelpers.ToInt32(license.GetCustomValue(999995)).ToString() + "\r\n";
-										string ts_users = license.GetCustomValue(999993).Replace(AppHelpers.GetDelimiter(), ", ");
+											dialog_message = dialog_message + "   License Count: " + AppHelpers.ParseWholeNumber(license.GetStorageUnitData(999995)).ToString() + "\r\n";
+										string ts_users = license.GetStorageUnitData(999993).Replace(AppHelpers.GetFsCharacter(), ", ");
 										// This uses the same trailing-separator trim as the
 										// terminal services branch above.
-										ts_users = AppHelpers.Left(ts_users, ts_users.Length - 2);
+										ts_users = AppHelpers.TakeLeft(ts_users, ts_users.Length - 2);
 										dialog_message = dialog_message + "   Current Session: " + ts_users + "\r\n";
 									}
 									
@@ -428,7 +435,7 @@ namespace CYBETIA.Client
 									dialog_message = dialog_message + "   Group Code: " + license.GroupNumber + "\r\n";
 									dialog_message = dialog_message + "   Demo Version: " + (license.ShowDemoFlags ? "Yes" : "No") + "\r\n";
 									dialog_message = dialog_message + "   Daily Ticket Limit: " + license.MaxDailyTicketCount.ToString() + "\r\n";
-									dialog_message = dialog_message + "   Running Date: " + license.GetCustomValue(999997) + "\r\n";
+									dialog_message = dialog_message + "   Running Date: " + license.GetStorageUnitData(999997) + "\r\n";
 									dialog_message += "\r\n\r\n";
 									dialog_message += "*** Registration Info ***\r\n";
 
@@ -476,12 +483,12 @@ namespace CYBETIA.Client
 				// Process The Key Value
 				//
 				String key1 = this.treeLicenses.SelectedNodes[0].Key;
-				if (AppHelpers.Left(key1, 5).ToUpper() == "PATH=")
+				if (AppHelpers.TakeLeft(key1, 5).ToUpper() == "PATH=")
 				{
-					key1 = AppHelpers.Right(key1, key1.Length - 5);
+					key1 = AppHelpers.TakeRight(key1, key1.Length - 5);
 					key1 = AppHelpers.RemoveExtension(key1);
 				}
-				else if (AppHelpers.Left(key1, 5).ToUpper() == "ERROR")
+				else if (AppHelpers.TakeLeft(key1, 5).ToUpper() == "ERROR")
 				{
 					// This expects exactly "Error<n>;<serial>". Any other split result shows no
 					// serial.
@@ -514,7 +521,7 @@ namespace CYBETIA.Client
 			//
 			// UI 
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 			//
 			// Proceed With Activation
 			//
@@ -534,7 +541,7 @@ namespace CYBETIA.Client
 			//
 			// UI 
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 			//
 			// Find Selected Item
 			//
@@ -555,12 +562,12 @@ namespace CYBETIA.Client
 				String key = this.treeLicenses.SelectedNodes[0].Key;
 				// The Tag holds an activation code only on license nodes. Error nodes have none,
 				// which is why they take the cached-file path.
-				String act_code = AppHelpers.ToSafeString(this.treeLicenses.SelectedNodes[0].Tag);
+				String act_code = AppHelpers.ToStringOrEmpty(this.treeLicenses.SelectedNodes[0].Tag);
 				bool from_cache = false;
 				//
 				// Get Selected Serial Number
 				//
-				if (AppHelpers.Left(key, 5) != "PATH=")
+				if (AppHelpers.TakeLeft(key, 5) != "PATH=")
 				{
 					// Any node that is not a license node is treated as an error node
 					// "Error<n>;<serial>". Its serial is mapped to "<serial>.lic" in the license
@@ -594,7 +601,7 @@ namespace CYBETIA.Client
 				}
 				else
 				{
-					key = AppHelpers.Right(key, key.Length - 5);
+					key = AppHelpers.TakeRight(key, key.Length - 5);
 				}
 				//
 				// Figure Serial Physical Location
@@ -612,7 +619,7 @@ namespace CYBETIA.Client
 					// This strips the last four characters, the ".lic" extension, to get the
 					// serial: "ABC123.lic" becomes "ABC123". It assumes every key reaching here
 					// ends in a four-character extension.
-					String scrip = AppHelpers.Left(key, key.Length - 4);
+					String scrip = AppHelpers.TakeLeft(key, key.Length - 4);
 					//
 					// Renew Cached File
 					//
@@ -662,7 +669,7 @@ namespace CYBETIA.Client
 								// ".old" copy stays on disk.
 								if (AppHelpers.FileExists(license_file))
 								{
-									AppHelpers.DeleteFile(license_file + ".old");
+									AppHelpers.TryDeleteFile(license_file + ".old");
 								}
 							}
 							catch
@@ -711,7 +718,7 @@ namespace CYBETIA.Client
 			//
 			// UI 
 			//
-			LicenseManager.WriteMachineKey();			
+			LicenseManager.SaveMachineKey();			
 			//
 			// Serial Name
 			//
@@ -725,7 +732,7 @@ namespace CYBETIA.Client
 				//
 				// Manual De-Activation
 				//
-				manual_serial = AppHelpers.InputBox("Enter Serial Number To Manually De-Activate","De-Activate Serial Number", "").Trim();
+				manual_serial = AppHelpers.PromptForText("Enter Serial Number To Manually De-Activate","De-Activate Serial Number", "").Trim();
 				//
 				// No Input
 				//
@@ -737,7 +744,7 @@ namespace CYBETIA.Client
 				//
 				// Check For Computer Name
 				//
-				String comp_name = AppHelpers.InputBox("Enter Computer Name You Wish To De-Activate\r\n\r\nLeave Blank To De-Activate All Computers Under This Serial Number", "Choose Computer To De-Activate", "").Trim().Replace(" ", "");
+				String comp_name = AppHelpers.PromptForText("Enter Computer Name You Wish To De-Activate\r\n\r\nLeave Blank To De-Activate All Computers Under This Serial Number", "Choose Computer To De-Activate", "").Trim().Replace(" ", "");
 				// Spaces are removed from the computer name, and it is joined as
 				// "<serial>=<name>". The whole string, suffix included, is later cut to its first
 				// 20 characters before it is sent.
@@ -757,15 +764,15 @@ namespace CYBETIA.Client
 					// This branch runs only when a node is selected, because manual_serial is
 					// filled only when nothing is selected.
 					String key = this.treeLicenses.SelectedNodes[0].Key;
-					String act_code = AppHelpers.ToSafeString(this.treeLicenses.SelectedNodes[0].Tag);
+					String act_code = AppHelpers.ToStringOrEmpty(this.treeLicenses.SelectedNodes[0].Tag);
 					//
 					// Get Selected Serial Number
 					//
 					String license_file = null;
 					String serial_number = null;
-					if (AppHelpers.Left(key, 5) != "PATH=")
+					if (AppHelpers.TakeLeft(key, 5) != "PATH=")
 					{
-						if (AppHelpers.Left(key, 5).ToUpper() == "ERROR")
+						if (AppHelpers.TakeLeft(key, 5).ToUpper() == "ERROR")
 						{
 							// Selecting an error node removes its license file locally instead of
 							// calling de-activation.
@@ -781,7 +788,7 @@ namespace CYBETIA.Client
 									license_file = Path.Combine(AppHelpers.ApplicationLicenseFolder, remv_serial + ".lic");
 									if (AppHelpers.FileExists(license_file))
 									{
-										if (AppHelpers.DeleteFile(license_file))
+										if (AppHelpers.TryDeleteFile(license_file))
 										{
 											MessageBox.Show("Selected License In Error Status Was Removed Successfully", "License Removed", MessageBoxButtons.OK, MessageBoxIcon.Information);
 											// The cache is cleared so the rebuild reloads from
@@ -802,7 +809,7 @@ namespace CYBETIA.Client
 					}
 					else
 					{
-						key = AppHelpers.Right(key, key.Length - 5);
+						key = AppHelpers.TakeRight(key, key.Length - 5);
 					}
 					//
 					// Figure Serial Physical Location
@@ -818,7 +825,7 @@ namespace CYBETIA.Client
 					}
 					// This strips the ".lic" extension, as in renewal: "ABC123.lic" becomes
 					// "ABC123".
-					serial_number = AppHelpers.Left(key, key.Length - 4);
+					serial_number = AppHelpers.TakeLeft(key, key.Length - 4);
 					//
 					// Activation Code Not Present
 					//
@@ -855,7 +862,7 @@ namespace CYBETIA.Client
 					//
 					// Proceed To De-Activate
 					//
-					String serial_number = AppHelpers.Left(manual_serial, 20);
+					String serial_number = AppHelpers.TakeLeft(manual_serial, 20);
 					//
 					// User Does API Call To Clear Serial
 					//
@@ -863,7 +870,7 @@ namespace CYBETIA.Client
 					// The button is disabled during the synchronous call so it cannot be clicked
 					// again, and it is restored afterwards whatever the result.
 					this.btnDeActivateLicense.Enabled = false;
-					if (ActivationGateway.DeactivateDirect(serial_number))
+					if (LicenseGateway.DeActivateLicense(serial_number))
 						MessageBox.Show("De-Activate Submitted");
 					else
 						MessageBox.Show("De-Activate Not OK");
@@ -885,7 +892,7 @@ namespace CYBETIA.Client
 			//
 			// UI 
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 			//
 			// Re-Position The Tool Bar
 			//
@@ -906,9 +913,9 @@ namespace CYBETIA.Client
 			bool elevation_required = false;
 			// Elevation is required only where UAC is supported and the process is not already an
 			// administrator.
-			if (AppHelpers.IsUacSupported())
+			if (AppHelpers.IsWindowsVistaOrLater())
 			{
-				if (!AppHelpers.IsAdministrator())
+				if (!AppHelpers.IsRunningAsAdministrator())
 					elevation_required = true;
 				else
 					elevation_required = false;
@@ -919,7 +926,7 @@ namespace CYBETIA.Client
 				//
 				// Rerun As Administrative
 				//
-				if (AppHelpers.RestartAsAdministrator(Environment.CurrentDirectory, Application.ExecutablePath))
+				if (AppHelpers.RunAsAdministrator(Environment.CurrentDirectory, Application.ExecutablePath))
 				{
 					//
 					// Exit Existing Application
@@ -969,7 +976,7 @@ namespace CYBETIA.Client
 
 		private void FMain_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 		}
 		#endregion
 
@@ -989,20 +996,20 @@ namespace CYBETIA.Client
 			bool use_https = false;
 			int port = 0;
 			// Only the port is used here. The HTTPS flag is read but ignored.
-			LicenseManager.ReadSettings(ref use_https, ref port);
+			LicenseManager.ReadServiceSettings(ref use_https, ref port);
 			//
 			// Input
 			//
-			String text1 = AppHelpers.InputBox("Enter Port Number To Be Removed:", "Remove Http Namespace Reservation", port.ToString());
+			String text1 = AppHelpers.PromptForText("Enter Port Number To Be Removed:", "Remove Http Namespace Reservation", port.ToString());
 			//
 			// Input Is Number
 			//
-			if (AppHelpers.ToInt32(text1) > 0)
+			if (AppHelpers.ParseWholeNumber(text1) > 0)
 			{
 				//
 				// Update
 				//
-				LicenseManager.RemoveUrlAcl(AppHelpers.ToInt32(text1));
+				LicenseManager.RemoveUrlAcl(AppHelpers.ParseWholeNumber(text1));
 				//
 				// Report
 				//
@@ -1024,29 +1031,29 @@ namespace CYBETIA.Client
 			//
 			bool use_https = false;
 			int port = 0;
-			LicenseManager.ReadSettings(ref use_https, ref port);
+			LicenseManager.ReadServiceSettings(ref use_https, ref port);
 			// When no port is stored, the add dialog offers 15010. The remove dialog has no such
 			// default and shows the stored value, possibly 0.
 			if (!(port > 0)) port = 15010;
 			//
 			// Input
 			//
-			String text1 = AppHelpers.InputBox("Enter Port Number To Be Added:", "Add Http Namespace Reservation", port.ToString());
+			String text1 = AppHelpers.PromptForText("Enter Port Number To Be Added:", "Add Http Namespace Reservation", port.ToString());
 			//
 			// Input Is Number
 			//
-			if (AppHelpers.ToInt32(text1) > 0)
+			if (AppHelpers.ParseWholeNumber(text1) > 0)
 			{
-				String text2 = AppHelpers.InputBox("Enter Domain or Computer Name:", "Add Http Namespace Reservation", SystemInformation.UserDomainName);
+				String text2 = AppHelpers.PromptForText("Enter Domain or Computer Name:", "Add Http Namespace Reservation", SystemInformation.UserDomainName);
 				if (text2.Trim().Length > 0)
 				{
-					String text3 = AppHelpers.InputBox("Enter Administrative User Name:", "Add Http Namespace Reservation", SystemInformation.UserName);
+					String text3 = AppHelpers.PromptForText("Enter Administrative User Name:", "Add Http Namespace Reservation", SystemInformation.UserName);
 					if (text3.Trim().Length > 0)
 					{
 						//
 						// Update
 						//
-						LicenseManager.AddUrlAcl(AppHelpers.ToInt32(text1), text2.Trim(), text3.Trim());
+						LicenseManager.AddUrlAcl(AppHelpers.ParseWholeNumber(text1), text2.Trim(), text3.Trim());
 						//
 						// Report
 						//
@@ -1070,7 +1077,7 @@ namespace CYBETIA.Client
 			int port = 0;
 			// The stored values are read and then overwritten by the answers below. The port
 			// prompt always offers 15010, not the stored port.
-			LicenseManager.ReadSettings(ref use_https, ref port);
+			LicenseManager.ReadServiceSettings(ref use_https, ref port);
 			//
 			// Use HTTP ?
 			//
@@ -1081,7 +1088,7 @@ namespace CYBETIA.Client
 			//
 			// Open Port
 			//
-			String text1 = AppHelpers.InputBox("Enter CYBETIA End Point Service Port Number (1-65000)", "Enter Server Port", "15010");
+			String text1 = AppHelpers.PromptForText("Enter CYBETIA End Point Service Port Number (1-65000)", "Enter Server Port", "15010");
 			//
 			// Validate Input
 			//
@@ -1089,7 +1096,7 @@ namespace CYBETIA.Client
 			{
 				MessageBox.Show("Port Number Entered Not Valid", "Invalid Input", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
-			else if ((port = AppHelpers.ToInt32(text1)) <= 0 || port > 65000)
+			else if ((port = AppHelpers.ParseWholeNumber(text1)) <= 0 || port > 65000)
 			{
 				// port was assigned from the input in the condition above. Accepted values are 1
 				// to 65000 inclusive, and nothing is saved on rejection.
@@ -1101,7 +1108,7 @@ namespace CYBETIA.Client
 				// Serial
 				//
 				String str_desc = "";
-				if (!LicenseManager.WriteSettings(use_https, port, ref str_desc))
+				if (!LicenseManager.SaveServiceSettings(use_https, port, ref str_desc))
 					MessageBox.Show("Cannot Save Settings: " + str_desc, "Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				else
 					MessageBox.Show("Save Settings Successful", "Save Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1116,7 +1123,7 @@ namespace CYBETIA.Client
 			//
 			// UI
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 
 			InstallService("CYBETIA.EndPoint.Service.exe", "Welnoren DRM Services");
 		}
@@ -1168,7 +1175,7 @@ namespace CYBETIA.Client
 			//
 			// UI 
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 			//
 			// Start
 			//
@@ -1191,11 +1198,11 @@ namespace CYBETIA.Client
 			//
 			// UI
 			//
-			LicenseManager.WriteMachineKey();
+			LicenseManager.SaveMachineKey();
 			//
 			// Grab Any License Object
 			//
-			CYBETIA.License.License license = LicenseManager.LoadDefaultLicense();
+			CYBETIA.License.License license = LicenseManager.LoadLicense();
 			// A loaded license is needed only as the source of the machine profile. Without one,
 			// no profile is written.
 			if (license == null)
@@ -1209,8 +1216,8 @@ namespace CYBETIA.Client
 			String content = "";
 			// The signature and country lead the profile, followed by hardware, operating system
 			// and computer fields.
-			content += "Machine_Signature=" + license.MachineProfile.GetSignature() + "\r\n";
-			content += "Machine_Country=" + license.GetMachineCountry() + "\r\n";
+			content += "Machine_Signature=" + license.MachineProfile.ComputeProfileHash() + "\r\n";
+			content += "Machine_Country=" + license.GetLocaleDisplayName() + "\r\n";
 			//
 			content += "\r\n";
 			//
@@ -1321,14 +1328,14 @@ namespace CYBETIA.Client
 			//
 			// Encrypt
 			//
-			content = AppHelpers.EncryptText("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", content);
+			content = AppHelpers.LookupValueInStore("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", content);
 			//
 			// Folder
 			//
 			String srv_folder = AppHelpers.ApplicationBackupFolder;
 			// The folder is created on demand, and the file is named after the computer name.
-			if (!AppHelpers.DirectoryExists(srv_folder))
-				AppHelpers.CreateDirectory(srv_folder);
+			if (!AppHelpers.FolderExists(srv_folder))
+				AppHelpers.TryCreateFolder(srv_folder);
 			String file_name = "Profile_" + license.MachineProfile.CS_Name + ".dat";
 			//
 			// Write
@@ -1442,7 +1449,7 @@ namespace CYBETIA.Client
 			ServiceInstaller cls = new ServiceInstaller();
 			// The service executable is expected in a "Services" subfolder of the application
 			// path.
-			String custom_path = AppHelpers.GetApplicationPath(true) + @"Services\" + executable_name;
+			String custom_path = AppHelpers.GetExecutableFolder(true) + @"Services\" + executable_name;
 			if (!cls.InstallService(custom_path, service_name, service_name))
 			{
 				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Location: '" + service_name + "' from Executable '" + custom_path + "')", "Install Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1485,7 +1492,7 @@ namespace CYBETIA.Client
 			// Start Service
 			//
 			ServiceInstaller cls = new ServiceInstaller();
-			if (!cls.StartServiceByName(service_name))
+			if (!cls.StartNamedService(service_name))
 			{
 				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Start Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
@@ -1503,7 +1510,7 @@ namespace CYBETIA.Client
 		//
 		{
 			ServiceInstaller cls = new ServiceInstaller();
-			if (!cls.StopServiceByName(service_name))
+			if (!cls.StopService(service_name))
 			{
 				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Stop Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;

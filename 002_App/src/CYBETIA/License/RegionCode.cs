@@ -25,5 +25,13 @@ namespace CYBETIA.License
 			get => grantAccess;
 			set => grantAccess = value;
 		}
+
+		/// <summary>
+		/// Access starts denied, so a record whose fields are never set grants nothing.
+		/// </summary>
+		public RegionCode()
+		{
+			this.GrantAccess = false;
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using App.Helpers;
 using System;
 using System.Management;
 using System.Text;
@@ -231,10 +232,10 @@ namespace App.Ui.Binding
             // Produces "index FS value", followed by GS unless this is the last entry. For an
             // index of 3 and the value "X", that is "3", the field separator, "X", then the group
             // separator.
-            string strResult = iKeyIndex.ToString() + AppHelpers.FieldSeparator() + Value;
+            string strResult = iKeyIndex.ToString() + AppHelpers.GetFsCharacter() + Value;
             if (!IsLast)
             {
-                strResult += AppHelpers.GroupSeparator();
+                strResult += AppHelpers.GetGsCharacter();
             }
 
             return strResult;
@@ -566,7 +567,7 @@ namespace App.Ui.Binding
             // Field separators are replaced before group separators, and FSGSDecode reverses both.
             // A value that contains the literal text <FS> or <GS> comes back as a separator after
             // a round trip.
-            string S = pStr.Replace(AppHelpers.FieldSeparator(), "<FS>").Replace(AppHelpers.GroupSeparator(), "<GS>");
+            string S = pStr.Replace(AppHelpers.GetFsCharacter(), "<FS>").Replace(AppHelpers.GetGsCharacter(), "<GS>");
             return S;
         }
 
@@ -578,12 +579,12 @@ namespace App.Ui.Binding
         {
             strLastError = "";
 
-            string S = pStr.Replace("<FS>", AppHelpers.FieldSeparator()).Replace("<GS>", AppHelpers.GroupSeparator());
+            string S = pStr.Replace("<FS>", AppHelpers.GetFsCharacter()).Replace("<GS>", AppHelpers.GetGsCharacter());
             return S;
         }
 
         /// <summary>
-        /// Reads one WMI property through AppHelpers.TrimValue. A null object gives "". If the read
+        /// Reads one WMI property through AppHelpers.ObjectToString. A null object gives "". If the read
         /// throws, as it does for a property the class lacks, strDefault is returned, or "" when
         /// strDefault is blank or only whitespace. A misspelt property name is therefore not
         /// reported and simply yields the default.
@@ -597,7 +598,7 @@ namespace App.Ui.Binding
 
             try
             {
-                return AppHelpers.TrimValue( objManagementObject[strKey] );
+                return AppHelpers.ObjectToString( objManagementObject[strKey] );
             }
             catch
             {
@@ -773,12 +774,12 @@ namespace App.Ui.Binding
                             // hundred unless its last two digits are already 00. For example, 3417
                             // becomes 3410 and then 3410 + (100 - 10) = 3500. 3399 becomes 3390
                             // and then 3400. 3401 becomes 3400 and is left there.
-                            Processor_MaxClockSpeed = AppHelpers.Left(strValue, strValue.Length - 1) + "0";
+                            Processor_MaxClockSpeed = AppHelpers.TakeLeft(strValue, strValue.Length - 1) + "0";
                             // This is true whenever the last two digits are not 00, since only
                             // then is the subtraction below 100.
-                            if (100 - AppHelpers.Val(AppHelpers.Right(Processor_MaxClockSpeed, 2)) < 100)
+                            if (100 - AppHelpers.ParseWholeNumber(AppHelpers.TakeRight(Processor_MaxClockSpeed, 2)) < 100)
                             {
-                                Processor_MaxClockSpeed =(AppHelpers.Val(Processor_MaxClockSpeed) + (100 - AppHelpers.Val(AppHelpers.Right(Processor_MaxClockSpeed, 2)))).ToString();
+                                Processor_MaxClockSpeed =(AppHelpers.ParseWholeNumber(Processor_MaxClockSpeed) + (100 - AppHelpers.ParseWholeNumber(AppHelpers.TakeRight(Processor_MaxClockSpeed, 2)))).ToString();
                             }
                         }
                         else
@@ -1000,7 +1001,7 @@ namespace App.Ui.Binding
                         // PhysicalAdapter as true needs a MAC address. One that leaves
                         // PhysicalAdapter blank also needs a MAC address and must pass the
                         // manufacturer check.
-                        if (AppHelpers.Left(strPNPDeviceID.ToUpper(), 5).ToUpper() != @"ROOT\" && (
+                        if (AppHelpers.TakeLeft(strPNPDeviceID.ToUpper(), 5).ToUpper() != @"ROOT\" && (
                                 (strPhysicalAdapter.ToUpper() == "TRUE" && strMACAddress.Trim().Length > 0) || //Physical adapters need a mac address
                                 (strPhysicalAdapter.Trim().Length == 0 && strMACAddress.Trim().Length > 0 && strManufacturer.ToUpper() != "MICROSOFT") //not physical adapters need a mac address and not be a microsoft adapter
                                 ))
@@ -1330,13 +1331,13 @@ namespace App.Ui.Binding
             // Split with a char array breaks on each character of the separator string, not on the
             // whole string. pStr must not be null, because the Replace calls in FSGSDecode would
             // throw.
-            string[] strArrayFromGS = S.Split(AppHelpers.GroupSeparator().ToCharArray());
+            string[] strArrayFromGS = S.Split(AppHelpers.GetGsCharacter().ToCharArray());
 
             foreach (string pArr in strArrayFromGS)
             {
                 // An entry is expected to contain exactly one field separator, between the index
                 // and the value.
-                string[] strArrayFromFS = pArr.Split(AppHelpers.FieldSeparator().ToCharArray());
+                string[] strArrayFromFS = pArr.Split(AppHelpers.GetFsCharacter().ToCharArray());
 
                 // An entry that does not split into exactly two parts is skipped silently. This
                 // covers the empty tail of an empty input and any value that itself held a field
@@ -1347,7 +1348,7 @@ namespace App.Ui.Binding
                     // The number written by IndexEncode is turned back into the enum value. Any
                     // index that does not map to a member falls back to M_UNKNOWN and rejects the
                     // whole load.
-                    Enum_MachineProfileGroups machineProfileGroup_Selected = AppHelpers.ToEnum<Enum_MachineProfileGroups>(AppHelpers.Val(strArrayFromFS[0]), Enum_MachineProfileGroups.M_UNKNOWN);
+                    Enum_MachineProfileGroups machineProfileGroup_Selected = AppHelpers.ToEnumValue<Enum_MachineProfileGroups>(AppHelpers.ParseWholeNumber(strArrayFromFS[0]), Enum_MachineProfileGroups.M_UNKNOWN);
                     string strValue = strArrayFromFS[1];
 
                     // A load that fails part-way leaves the fields set so far changed while
@@ -1433,7 +1434,7 @@ namespace App.Ui.Binding
         /// </summary>
         public string GetMachineProfile()
         {
-            CYBETIA.License.License.strLastError = "";
+            CYBETIA.License.License.EmptyValue = "";
             strLastError = "";
 
             if (!boolIsProfileLoaded)
@@ -1502,10 +1503,10 @@ namespace App.Ui.Binding
             // The fingerprint covers only the hardware and disk fields above plus four NIC fields.
             // OS and computer-system values, such as host name and user, do not affect it. The
             // volume serial number and MAC address are also joined as the second argument to
-            // DecodeData.
-            string strResult2 = AppHelpers.DecodeData(AppHelpers.GetEncryptedKeyString(strResult), LogicalDisk_VolumeSerialNumber + NIC_MACAddress);
+            // DecodeWithKey.
+            string strResult2 = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(strResult), LogicalDisk_VolumeSerialNumber + NIC_MACAddress);
 
-            CYBETIA.License.License.strLastError = strResult;
+            CYBETIA.License.License.EmptyValue = strResult;
             return strResult2;
         }
 

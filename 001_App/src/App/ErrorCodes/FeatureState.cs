@@ -1,0 +1,8 @@
+namespace App.ErrorCodes
+{
+	public enum FeatureState
+	{
+		None,
+		Enabled
+	}
+}

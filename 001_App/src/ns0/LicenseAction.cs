@@ -1,0 +1,14 @@
+namespace ns0
+{
+	/// <summary>
+	/// Reactivate (renewal) runs the wizard's Verify path.
+	/// </summary>
+	public enum LicenseAction
+	{
+		None,
+		Activate,
+		Deactivate,
+		Verify,
+		Reactivate = Verify
+	}
+}

@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace ns10
+{
+	internal sealed class FontDefinition
+	{
+		public Font Font { get; set; }
+	}
+}
