@@ -4,6 +4,7 @@ using App.Lookup;
 using CultureLookup;
 using ns3;
 using System;
+using System.Configuration;
 
 namespace App.Diagnostics
 {
@@ -15,9 +16,10 @@ namespace App.Diagnostics
 
         private static readonly string EndPointName = "drmgateway";
 
-        private static readonly string GatewayUrl = "http://activation.drm-gateway.example";
+        // The program's .config may point the gateway elsewhere (appSettings GatewayUrl, GatewayPort).
+        private static readonly string GatewayUrl = ConfigurationManager.AppSettings["GatewayUrl"] ?? "http://activation.drm-gateway.example";
 
-        private static readonly int GatewayPort = 443;
+        private static readonly int GatewayPort = AppHelpers.ParseWholeNumber(ConfigurationManager.AppSettings["GatewayPort"] ?? "443");
 
         private static readonly string PayloadVersion = "V101";
 
