@@ -16,25 +16,35 @@ namespace CYBETIA.Tests
 	/// </summary>
 	public class GatewayTests
 	{
+		/// <summary>
+		/// Mono's self-host now and then fails to open (a race inside its listener), so a stand-in
+		/// that exits at once is started again.
+		/// </summary>
 		public static Process StartStandIn()
 		{
-			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DrmGateway/bin/Debug/net48/DrmGateway.exe");
-			Process process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.GetFullPath(exe) + "\" 15021") { UseShellExecute = false });
-			for (int i = 0; i < 100; i++)
+			string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DrmGateway/bin/Debug/net48/DrmGateway.exe"));
+			for (int attempt = 0; attempt < 3; attempt++)
 			{
-				try
+				Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 15021") { UseShellExecute = false });
+				for (int i = 0; i < 100 && !process.HasExited; i++)
 				{
-					using (new TcpClient("127.0.0.1", 15021))
+					try
 					{
-						return process;
+						using (new TcpClient("127.0.0.1", 15021))
+						{
+							return process;
+						}
+					}
+					catch (SocketException)
+					{
+						Thread.Sleep(100);
 					}
 				}
-				catch (SocketException)
+				if (!process.HasExited)
 				{
-					Thread.Sleep(100);
+					process.Kill();
 				}
 			}
-			process.Kill();
 			throw new InvalidOperationException("Gateway stand-in did not start");
 		}
 

@@ -23,7 +23,8 @@ namespace CYBETIA.Tests
 			TestSupport.UseNewDataFolder();
 			int port = TestSupport.FreePort();
 			host = new LocalHttpHost(false, port);
-			Assert.True(host.Start(), host.LastError);
+			// Mono's self-host now and then fails to open (a race inside its listener): try again.
+			Assert.True(host.Start() || host.Start() || host.Start(), host.LastError);
 			client = new ApiClient(false, "127.0.0.1", port);
 		}
 
@@ -102,9 +103,14 @@ namespace CYBETIA.Tests
 			EndPointWinService service = new EndPointWinService();
 			MethodInfo onStart = typeof(EndPointWinService).GetMethod("OnStart", BindingFlags.Instance | BindingFlags.NonPublic);
 			MethodInfo onStop = typeof(EndPointWinService).GetMethod("OnStop", BindingFlags.Instance | BindingFlags.NonPublic);
-			onStart.Invoke(service, new object[] { new string[0] });
 			ApiClient serviceClient = new ApiClient(false, "127.0.0.1", port);
-			Assert.True(serviceClient.GetResource<ServerSession>("drm", "hello", 0) != null, serviceClient.LastError);
+			ServerSession session = null;
+			for (int attempt = 0; attempt < 3 && session == null; attempt++)
+			{
+				onStart.Invoke(service, new object[] { new string[0] });
+				session = serviceClient.GetResource<ServerSession>("drm", "hello", 0);
+			}
+			Assert.True(session != null, serviceClient.LastError);
 			onStop.Invoke(service, null);
 			Assert.Null(serviceClient.GetResource<ServerSession>("drm", "hello", 0));
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Net.Http.Formatting;
 using System.Net.Http.Headers;
 
 namespace CultureLookup
@@ -183,7 +184,11 @@ namespace CultureLookup
 
             try
             {
-                response = httpClient.PostAsJsonAsync<U>(basePath + "api/" + controller + "/" + action, body).Result;
+                // Buffered, so that the body goes with a Content-Length: Mono's HttpListener can
+                // stall reading a chunked request body.
+                ObjectContent<U> json = new ObjectContent<U>(body, new JsonMediaTypeFormatter());
+                json.LoadIntoBufferAsync().Wait();
+                response = httpClient.PostAsync(basePath + "api/" + controller + "/" + action, json).Result;
             }
             catch (Exception exception)
             {

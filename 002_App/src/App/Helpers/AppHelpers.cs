@@ -1010,12 +1010,12 @@ namespace App.Helpers
             }
 
             /// <summary>
-            /// Splits on backslash only, so forward slashes stay part of the name. A path ending in
-            /// a backslash gives "".
+            /// Splits on backslash and on the platform's own separator, which folder listings join
+            /// with. A path ending in a separator gives "".
             /// </summary>
             public static String GetFileName(String path)
             {
-                String separator = "\\";
+                String separator = "\\" + Path.DirectorySeparatorChar;
                 Char[] separators = separator.ToCharArray();
                 String[] parts = null;
 

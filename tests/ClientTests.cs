@@ -1,0 +1,132 @@
+using App.Helpers;
+using App.Payments;
+using CYBETIA.Client;
+using ns0;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CYBETIA.Tests
+{
+	/// <summary>
+	/// The client's forms under the X display that .ci/run starts.
+	/// </summary>
+	public class ClientTests
+	{
+		private static FMain OpenMainWithUnreadableLicence(string folder)
+		{
+			File.WriteAllText(Path.Combine(folder, "License", "BAD-1.lic"), "not a licence");
+			FMain main = new FMain();
+			TestSupport.Call(main, "RebuildLicenseTree");
+			return main;
+		}
+
+		/// <summary>
+		/// Answers each wizard that opens: clicks its serial step's Next, then closes it.
+		/// </summary>
+		private static Timer DriveWizard(List<string> captions)
+		{
+			Timer timer = TestSupport.CloseMessageBoxes(captions);
+			HashSet<Form> driven = new HashSet<Form>();
+			timer.Tick += (s, e) =>
+			{
+				foreach (FLicenseActivation wizard in Application.OpenForms.OfType<FLicenseActivation>().Where(f => driven.Add(f)).ToList())
+				{
+					// Posted, so that the tick ends and the timer can close the boxes the click opens.
+					wizard.BeginInvoke(new Action(() =>
+					{
+						TestSupport.Field<Button>(wizard, "btnNextToRegistration").PerformClick();
+						captions.Add("Serial step visible: " + TestSupport.Field<Control>(wizard, "pnlSerialNumber").Visible);
+						wizard.Close();
+					}));
+				}
+			};
+			return timer;
+		}
+
+		[Fact]
+		public void LicenceTreeListsAnUnreadableLicenceUnderMessages()
+		{
+			string folder = TestSupport.UseNewDataFolder();
+			using (FMain main = OpenMainWithUnreadableLicence(folder))
+			{
+				TreeView tree = TestSupport.Field<TreeView>(main, "treeLicenses");
+				Assert.Equal("No Licenses Found", tree.Nodes["Licenses"].Nodes["NotFound"].Text);
+				TreeNode error = tree.Nodes["Messages"].Nodes[0];
+				Assert.Equal("Error1;BAD-1", error.Name);
+				Assert.StartsWith("'BAD-1' Load Failed: ", error.Text);
+			}
+		}
+
+		[Fact]
+		public void WizardWarnsOnAnEmptySerialAndStaysOnTheSerialStep()
+		{
+			TestSupport.UseNewDataFolder();
+			List<string> captions = new List<string>();
+			using (DriveWizard(captions))
+			{
+				Assert.False(FLicenseActivation.ShowLicenseActivation(LicenseAction.Activate));
+			}
+			Assert.Equal(new[] { "Serial Number Required|Please Enter Serial Number", "Serial step visible: True" }, captions);
+		}
+
+		[Fact]
+		public void RenewingAnErrorNodeRestoresTheLicenceFileAfterTheGatewayRefuses()
+		{
+			string folder = TestSupport.UseNewDataFolder();
+			string file = Path.Combine(folder, "License", "BAD-1.lic");
+			List<string> captions = new List<string>();
+			using (FMain main = OpenMainWithUnreadableLicence(folder))
+			using (Process standIn = GatewayTests.StartStandIn())
+			using (DriveWizard(captions))
+			{
+				TreeView tree = TestSupport.Field<TreeView>(main, "treeLicenses");
+				tree.SelectedNode = tree.Nodes["Messages"].Nodes[0];
+				TestSupport.Call(main, "btnRenewLicense_Click", null, EventArgs.Empty);
+				standIn.Kill();
+			}
+			Assert.Contains(captions, c => c.StartsWith("Perform Serial Number Inquiry Failed|Cannot Inquire Serial Number: (Inquiry Action Not Successful)") && c.Contains("Request Refused"));
+			Assert.Equal("not a licence", File.ReadAllText(file));
+			Assert.False(File.Exists(file + ".old"));
+		}
+
+		[Fact]
+		public void SettingsKeepHttpsAndPort()
+		{
+			TestSupport.UseNewDataFolder();
+			bool https = false;
+			int port = 0;
+			string error = "";
+			Assert.False(LicenseManager.ReadServiceSettings(ref https, ref port));
+			Assert.Equal(15010, port);
+			Assert.True(LicenseManager.SaveServiceSettings(true, 15555, ref error), error);
+			Assert.True(LicenseManager.ReadServiceSettings(ref https, ref port));
+			Assert.True(https);
+			Assert.Equal(15555, port);
+		}
+
+		[Fact]
+		public void MachineProfileFileDecryptsToTheSignature()
+		{
+			string folder = TestSupport.UseNewDataFolder();
+			using (FMain main = new FMain())
+			{
+				try
+				{
+					TestSupport.Call(main, "linkMachineProfile_LinkClicked", null, null);
+				}
+				catch (Exception)
+				{
+					// Opening the folder afterwards is the Windows shell's part.
+				}
+			}
+			string file = Directory.GetFiles(Path.Combine(folder, "Backup"), "Profile_*.dat").Single();
+			string text = AppHelpers.LookupValueWithFallback("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", File.ReadAllText(file));
+			Assert.StartsWith("Machine_Signature=" + LicenseManager.LoadLicense().MachineProfile.ComputeProfileHash() + "\r\n", text);
+		}
+	}
+}
