@@ -87,7 +87,7 @@ namespace CYBETIA.Tests
 				TreeView tree = TestSupport.Field<TreeView>(main, "treeLicenses");
 				tree.SelectedNode = tree.Nodes["Messages"].Nodes[0];
 				TestSupport.Call(main, "btnRenewLicense_Click", null, EventArgs.Empty);
-				standIn.Kill();
+				GatewayTests.StopStandIn(standIn);
 			}
 			Assert.Contains(captions, c => c.StartsWith("Perform Serial Number Inquiry Failed|Cannot Inquire Serial Number: (Inquiry Action Not Successful)") && c.Contains("Request Refused"));
 			Assert.Equal("not a licence", File.ReadAllText(file));

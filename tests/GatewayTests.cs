@@ -1,10 +1,10 @@
 using App.Diagnostics;
 using App.Helpers;
 using App.Payments;
+using CultureLookup;
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
@@ -17,35 +17,36 @@ namespace CYBETIA.Tests
 	public class GatewayTests
 	{
 		/// <summary>
-		/// Mono's self-host now and then fails to open (a race inside its listener), so a stand-in
-		/// that exits at once is started again.
+		/// Mono's self-host now and then fails to open (a race inside its listener) and the
+		/// stand-in exits, so one that does not answer hello is started again.
 		/// </summary>
 		public static Process StartStandIn()
 		{
 			string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DrmGateway/bin/Debug/net48/DrmGateway.exe"));
+			ApiClient client = new ApiClient(false, "127.0.0.1", 15021);
 			for (int attempt = 0; attempt < 3; attempt++)
 			{
 				Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 15021") { UseShellExecute = false });
-				for (int i = 0; i < 100 && !process.HasExited; i++)
+				for (int i = 0; i < 50 && !process.HasExited; i++)
 				{
-					try
+					Thread.Sleep(200);
+					if (client.GetResource<ServerSession>("drmgateway", "hello", 0) != null && !process.HasExited)
 					{
-						using (new TcpClient("127.0.0.1", 15021))
-						{
-							return process;
-						}
-					}
-					catch (SocketException)
-					{
-						Thread.Sleep(100);
+						return process;
 					}
 				}
-				if (!process.HasExited)
-				{
-					process.Kill();
-				}
+				StopStandIn(process);
 			}
 			throw new InvalidOperationException("Gateway stand-in did not start");
+		}
+
+		public static void StopStandIn(Process process)
+		{
+			if (!process.HasExited)
+			{
+				process.Kill();
+			}
+			process.WaitForExit();
 		}
 
 		[Fact]
@@ -64,7 +65,7 @@ namespace CYBETIA.Tests
 				}
 				finally
 				{
-					standIn.Kill();
+					StopStandIn(standIn);
 				}
 			}
 		}

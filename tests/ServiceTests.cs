@@ -14,7 +14,7 @@ namespace CYBETIA.Tests
 {
 	public class ServiceTests : IDisposable
 	{
-		private readonly LocalHttpHost host;
+		private LocalHttpHost host;
 
 		private readonly ApiClient client;
 
@@ -22,10 +22,18 @@ namespace CYBETIA.Tests
 		{
 			TestSupport.UseNewDataFolder();
 			int port = TestSupport.FreePort();
-			host = new LocalHttpHost(false, port);
-			// Mono's self-host now and then fails to open (a race inside its listener): try again.
-			Assert.True(host.Start() || host.Start() || host.Start(), host.LastError);
 			client = new ApiClient(false, "127.0.0.1", port);
+			// Mono's self-host now and then fails to open (a race inside its listener): try again.
+			for (int attempt = 0; attempt < 3; attempt++)
+			{
+				host = new LocalHttpHost(false, port);
+				if (host.Start() && client.GetResource<ServerSession>("drm", "hello", 0) != null)
+				{
+					return;
+				}
+				((IDisposable)host).Dispose();
+			}
+			Assert.True(false, host.LastError + client.LastError);
 		}
 
 		public void Dispose()
