@@ -58,7 +58,7 @@ namespace CYBETIA.Tests
 				Assert.Equal("No Licenses Found", tree.Nodes["Licenses"].Nodes["NotFound"].Text);
 				TreeNode error = tree.Nodes["Messages"].Nodes[0];
 				Assert.Equal("Error1;BAD-1", error.Name);
-				Assert.StartsWith("'BAD-1' Load Failed: ", error.Text);
+				Assert.Equal("'BAD-1' Load Failed: ", error.Text);
 			}
 		}
 

@@ -18,6 +18,8 @@ namespace DrmGateway
 			}
 			Console.WriteLine("Activation gateway stand-in listening on port " + port + " (refuses every request)");
 			Thread.Sleep(Timeout.Infinite);
+			// The host's finalizer would close it once the host is no longer referenced.
+			GC.KeepAlive(host);
 			return 0;
 		}
 	}

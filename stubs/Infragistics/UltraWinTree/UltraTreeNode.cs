@@ -15,7 +15,8 @@ namespace Infragistics.Win.UltraWinTree
 		int hiddenAt;
 		object shownImage;
 
-		public UltraTreeNode(string key, string text) : base(text)
+		/// <summary>A node shows its text on one row: line breaks in it show as spaces.</summary>
+		public UltraTreeNode(string key, string text) : base(text?.Replace("\r\n", " ").Replace('\n', ' '))
 		{
 			Name = key;
 			Nodes = new TreeNodesCollection(base.Nodes, null);

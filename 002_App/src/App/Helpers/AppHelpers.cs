@@ -1077,12 +1077,13 @@ namespace App.Helpers
             }
 
             /// <summary>
-            /// Drops the last backslash-separated part: "C:\a\b.txt" → "C:\a". A path with no
-            /// backslash is returned as is.
+            /// Drops the last part separated by a backslash or the platform's own separator:
+            /// "C:\a\b.txt" → "C:\a". The parts are joined again with backslashes. A path with no
+            /// separator is returned as is.
             /// </summary>
             public static String GetParentFolder(String path)
             {
-                String separator = "\\";
+                String separator = "\\" + Path.DirectorySeparatorChar;
                 Char[] separators = separator.ToCharArray();
                 String[] parts = null;
 
