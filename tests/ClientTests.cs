@@ -26,7 +26,8 @@ namespace CYBETIA.Tests
 		}
 
 		/// <summary>
-		/// Answers each wizard that opens: clicks its serial step's Next, then closes it.
+		/// Answers each wizard that opens, once its first activation has set up the serial step:
+		/// clicks Next, then closes it.
 		/// </summary>
 		private static Timer DriveWizard(List<string> captions)
 		{
@@ -34,7 +35,7 @@ namespace CYBETIA.Tests
 			HashSet<Form> driven = new HashSet<Form>();
 			timer.Tick += (s, e) =>
 			{
-				foreach (FLicenseActivation wizard in Application.OpenForms.OfType<FLicenseActivation>().Where(f => driven.Add(f)).ToList())
+				foreach (FLicenseActivation wizard in Application.OpenForms.OfType<FLicenseActivation>().Where(f => TestSupport.Field<bool>(f, "_initialized") && driven.Add(f)).ToList())
 				{
 					// Posted, so that the tick ends and the timer can close the boxes the click opens.
 					wizard.BeginInvoke(new Action(() =>
@@ -58,7 +59,7 @@ namespace CYBETIA.Tests
 				Assert.Equal("No Licenses Found", tree.Nodes["Licenses"].Nodes["NotFound"].Text);
 				TreeNode error = tree.Nodes["Messages"].Nodes[0];
 				Assert.Equal("Error1;BAD-1", error.Name);
-				Assert.Equal("'BAD-1' Load Failed: ", error.Text);
+				Assert.StartsWith("'BAD-1' Load Failed: License File Not Valid", error.Text);
 			}
 		}
 

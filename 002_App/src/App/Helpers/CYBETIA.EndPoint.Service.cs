@@ -756,6 +756,9 @@ namespace Hosting
             }
             bool result = false;
             HttpSelfHostConfiguration httpSelfHostConfiguration = new HttpSelfHostConfiguration(new Uri(this.baseAddress));
+            // Each request the self-host may take at once holds a pool thread while it waits. Under
+            // Mono those waits pile up until requests stall, so a local end point takes a few.
+            httpSelfHostConfiguration.MaxConcurrentRequests = 4;
             HttpRouteCollectionExtensions.MapHttpRoute(httpSelfHostConfiguration.Routes, "API_2", "api/{controller}/{action}");
             HttpRouteCollectionExtensions.MapHttpRoute(httpSelfHostConfiguration.Routes, "API_1", "api/{controller}/{id}", new { id = RouteParameter.Optional });
             try
