@@ -97,8 +97,6 @@ namespace CYBETIA.Client
 			this.treeLicenses.DoubleClick += new System.EventHandler(treeLicenses_DoubleClick);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(FMain_FormClosing);
 			this.btnRefresh.Click += new EventHandler(btnRefresh_Click);
-			this.btnSettings.Click += new EventHandler(btnSettings_Click);
-			this.linkMachineProfile.LinkClicked += new LinkLabelLinkClickedEventHandler(linkMachineProfile_LinkClicked);
 			//
 			// Infrastructure
 			//
