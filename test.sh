@@ -4,7 +4,7 @@
 # "N passed, N failed" last.
 set -uo pipefail
 cd "$(dirname "$0")"
-export MONO_IOMAP=all
+export MONO_IOMAP=all PATH="$PWD/stubs/bin:$PATH"
 dotnet build tests/CYBETIA.Tests.csproj -nologo -v:q || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xvfb-run -a -s "-screen 0 1280x900x24" sh -c "openbox & mono '$runner' tests/bin/Debug/net48/CYBETIA.Tests.dll" | tee /tmp/cybetia-tests.log

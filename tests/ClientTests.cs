@@ -25,11 +25,13 @@ namespace CYBETIA.Tests
 			return main;
 		}
 
+		private static readonly string StandIns = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/bin"));
+
 		/// <summary>
 		/// Answers each wizard that opens, once its first activation has set up the serial step:
-		/// clicks Next, then closes it.
+		/// takes the step (noting what it throws), then closes it.
 		/// </summary>
-		private static Timer DriveWizard(List<string> captions)
+		private static Timer DriveWizard(List<string> captions, Action<FLicenseActivation> step)
 		{
 			Timer timer = TestSupport.CloseMessageBoxes(captions);
 			HashSet<Form> driven = new HashSet<Form>();
@@ -40,13 +42,28 @@ namespace CYBETIA.Tests
 					// Posted, so that the tick ends and the timer can close the boxes the click opens.
 					wizard.BeginInvoke(new Action(() =>
 					{
-						TestSupport.Field<Button>(wizard, "btnNextToRegistration").PerformClick();
-						captions.Add("Serial step visible: " + TestSupport.Field<Control>(wizard, "pnlSerialNumber").Visible);
+						try
+						{
+							step(wizard);
+						}
+						catch (Exception ex)
+						{
+							captions.Add(ex.Message);
+						}
 						wizard.Close();
 					}));
 				}
 			};
 			return timer;
+		}
+
+		private static Timer ClickNext(List<string> captions)
+		{
+			return DriveWizard(captions, wizard =>
+			{
+				TestSupport.Field<Button>(wizard, "btnNextToRegistration").PerformClick();
+				captions.Add("Serial step visible: " + TestSupport.Field<Control>(wizard, "pnlSerialNumber").Visible);
+			});
 		}
 
 		[Fact]
@@ -68,7 +85,7 @@ namespace CYBETIA.Tests
 		{
 			TestSupport.UseNewDataFolder();
 			List<string> captions = new List<string>();
-			using (DriveWizard(captions))
+			using (ClickNext(captions))
 			{
 				Assert.False(FLicenseActivation.ShowLicenseActivation(LicenseAction.Activate));
 			}
@@ -83,7 +100,7 @@ namespace CYBETIA.Tests
 			List<string> captions = new List<string>();
 			using (FMain main = OpenMainWithUnreadableLicence(folder))
 			using (Process standIn = GatewayTests.StartStandIn())
-			using (DriveWizard(captions))
+			using (ClickNext(captions))
 			{
 				TreeView tree = TestSupport.Field<TreeView>(main, "treeLicenses");
 				tree.SelectedNode = tree.Nodes["Messages"].Nodes[0];
@@ -93,6 +110,37 @@ namespace CYBETIA.Tests
 			Assert.Contains(captions, c => c.StartsWith("Perform Serial Number Inquiry Failed|Cannot Inquire Serial Number: (Inquiry Action Not Successful)") && c.Contains("Request Refused"));
 			Assert.Equal("not a licence", File.ReadAllText(file));
 			Assert.False(File.Exists(file + ".old"));
+		}
+
+		[Fact]
+		public void KeyboardButtonStartsTheOnScreenKeyboard()
+		{
+			TestSupport.UseNewDataFolder();
+			string log = Path.Combine(StandIns, "osk.log");
+			int before = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
+			List<string> captions = new List<string>();
+			using (DriveWizard(captions, wizard =>
+			{
+				TestSupport.Field<Control>(wizard, "txtSerialNumber").Controls.OfType<Button>().Single().PerformClick();
+				captions.Add("Wizard open: " + wizard.Visible);
+			}))
+			{
+				FLicenseActivation.ShowLicenseActivation(LicenseAction.Activate);
+			}
+			Assert.Equal(new[] { "Wizard open: True" }, captions);
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => File.Exists(log) && File.ReadAllLines(log).Length > before, 10000));
+		}
+
+		[Fact]
+		public void HttpReservationIsAddedThenRemoved()
+		{
+			string record = Path.Combine(StandIns, "urlacl.txt");
+			int port = TestSupport.FreePort();
+			string line = "url=http://+:" + port + "/ user=DOMAIN\\user";
+			LicenseManager.AddUrlAcl(port, "DOMAIN", "user");
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => File.Exists(record) && File.ReadAllLines(record).Contains(line), 10000));
+			LicenseManager.RemoveUrlAcl(port);
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => !File.ReadAllLines(record).Contains(line), 10000));
 		}
 
 		[Fact]
