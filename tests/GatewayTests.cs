@@ -5,7 +5,9 @@ using CultureLookup;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace CYBETIA.Tests
@@ -67,6 +69,27 @@ namespace CYBETIA.Tests
 				{
 					StopStandIn(standIn);
 				}
+			}
+		}
+
+		[Fact]
+		public void DeleteResourceSendsADelete()
+		{
+			int port = TestSupport.FreePort();
+			using (HttpListener listener = new HttpListener())
+			{
+				listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				listener.Start();
+				string request = null;
+				Task answer = listener.GetContextAsync().ContinueWith(t =>
+				{
+					request = t.Result.Request.HttpMethod + " " + t.Result.Request.Url.AbsolutePath;
+					t.Result.Response.StatusCode = 404;
+					t.Result.Response.Close();
+				});
+				Assert.Null(new ApiClient(false, "127.0.0.1", port).DeleteResource<ServerSession>("drmgateway", "item", 7));
+				Assert.True(answer.Wait(10000));
+				Assert.Equal("DELETE /api/drmgateway/item/7", request);
 			}
 		}
 

@@ -289,7 +289,7 @@ namespace CultureLookup
             HttpResponseMessage response = null;
             try
             {
-                response = httpClient.GetAsync(basePath + "api/" + controller + "/" + action + "/" + id.ToString()).Result;
+                response = httpClient.DeleteAsync(basePath + "api/" + controller + "/" + action + "/" + id.ToString()).Result;
             }
             catch (Exception exception)
             {

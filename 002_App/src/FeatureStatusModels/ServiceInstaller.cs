@@ -83,12 +83,15 @@ namespace FeatureStatusModels
 						// the service stays installed while false is returned.
 						if(StartService(SvHandle,0,null) != 0)//Try to start the service
 						{
+							CloseServiceHandle(SvHandle);
 							CloseServiceHandle(SCHandle);
 							return true;
 						}
 						else//Service was not started
 						{
 							lastError = "Install Service Failed: Could Not Start Service";
+							CloseServiceHandle(SvHandle);
+							CloseServiceHandle(SCHandle);
 							return false;
 						}
 
@@ -250,6 +253,7 @@ namespace FeatureStatusModels
 						{
 							//Deleting the Service
 							int c = DeleteService(SvHandle);
+							CloseServiceHandle(SvHandle);
 							// A non-zero result means the service was marked for deletion.
 							if(c != 0)
 							{
@@ -266,12 +270,14 @@ namespace FeatureStatusModels
 						else
 						{
 							lastError = "Uninstall Service Failed: Service Handle is Zero";
+							CloseServiceHandle(SCHandle);
 							return false;
 						}
 					}//END OF if(SvHandle != IntPtr.Zero)
 					else
 					{
 						lastError = "Uninstall Service Failed: OpenService Resulted in IntPtr.Zero";
+						CloseServiceHandle(SCHandle);
 						return false;
 					}
 				}//END OF if(SCHandle != 0)

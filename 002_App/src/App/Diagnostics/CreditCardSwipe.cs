@@ -297,6 +297,7 @@ namespace App.Diagnostics
                     if (AppHelpers.TakeLeft2(fields[0], 2).ToUpper() != "%B")
                     {
                         this.lastError = "Invalid Swipe, Track1 Data Not Complete";
+                        this.msrBuffer = "";
                         this.trackRead = false;
                         return false;
                     }

@@ -1222,15 +1222,15 @@ namespace App.Helpers
             }
 
             /// <summary>
-            /// Built from the assembly's CodeBase URI. Only "%20" is turned back into a space,
-            /// slashes become backslashes, and GetParentFolder drops the file name.
+            /// Built from the assembly's CodeBase URI. Escapes such as "%20" are turned back into
+            /// their characters, slashes become backslashes, and GetParentFolder drops the file name.
             /// </summary>
             public static String GetExecutableFolder(Boolean withTrailingBackslash)
             {
                 String folder = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
                 System.Uri codeBaseUri = new System.Uri(folder);
                 folder = codeBaseUri.AbsolutePath;
-                folder = folder.Replace("%20", " ").Replace("/", "\\");
+                folder = System.Uri.UnescapeDataString(folder).Replace("/", "\\");
                 folder = AppHelpers.GetParentFolder(folder);
 
                 if (withTrailingBackslash)
@@ -1421,8 +1421,8 @@ namespace App.Helpers
 
                 try
                 {
-                    AppHelpers.WriteToEventLog("Application", sourceName, message, entryType, eventId, ref error);
-                
+                    if (!AppHelpers.WriteToEventLog("Application", sourceName, message, entryType, eventId, ref error))
+                    { throw new Exception("Event Log Not Written"); }
                 }
                 catch (Exception ex)
                 {
@@ -2228,7 +2228,7 @@ namespace App.Helpers
                         String increment = RepeatString(decimals, "0");
                         increment = AppHelpers.TakeLeft2(increment, increment.Length - 1) + "1";
 
-                        rounded = rounded + ToDecimal("0." + increment);
+                        rounded = rounded + Decimal.Parse("0." + increment, CultureInfo.InvariantCulture);
                     
                     }
                     else
@@ -2771,11 +2771,12 @@ namespace App.Helpers
             {
                 if (control != null)
                 {
-                    System.Drawing.Rectangle bounds = control.RectangleToScreen(control.Bounds);
+                    System.Drawing.Rectangle bounds = control.RectangleToScreen(control.ClientRectangle);
                     System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(bounds.Width, bounds.Height);
                     System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
 
                     graphics.CopyFromScreen( bounds.Left, bounds.Top, 0, 0, new System.Drawing.Size(bounds.Width, bounds.Height));
+                    graphics.Dispose();
 
                     return bitmap;
 
@@ -2792,6 +2793,7 @@ namespace App.Helpers
                 System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
 
                 graphics.CopyFromScreen(0, 0, bounds.Left, bounds.Top, new System.Drawing.Size(bounds.Width, bounds.Height));
+                graphics.Dispose();
                 return bitmap;
 
             }
@@ -3339,17 +3341,19 @@ namespace App.Helpers
 
                     if (localMachine)
                     {
-                        registryKey = Registry.LocalMachine.OpenSubKey(("Software\\" + company + "\\" + application + "\\" + section), true);
+                        registryKey = Registry.LocalMachine.OpenSubKey(("Software\\" + company + "\\" + application + "\\" + section));
                     }
                     else
                     {
-                        registryKey = Registry.CurrentUser.OpenSubKey(("Software\\" + company + "\\" + application + "\\" + section), true);
+                        registryKey = Registry.CurrentUser.OpenSubKey(("Software\\" + company + "\\" + application + "\\" + section));
                     }
 
                     if (registryKey != null)
                     {
                         error = "";
-                        return registryKey.GetValue(valueName, defaultValue).ToString();
+                        String value = registryKey.GetValue(valueName, defaultValue).ToString();
+                        registryKey.Close();
+                        return value;
                     }
                     
                     error = "Sub Key is Null";
@@ -3393,6 +3397,7 @@ namespace App.Helpers
 
                     error = "";
                     registryKey.SetValue(valueName, value);
+                    registryKey.Close();
                     return true;
 
                 }
@@ -3422,6 +3427,7 @@ namespace App.Helpers
                     RegistryKey registryKey = OpenSoftwareKey(localMachine, company, application, section);
                     error = "";
                     registryKey.DeleteValue(valueName, false);
+                    registryKey.Close();
                     return true;
 
                 }
@@ -3442,10 +3448,11 @@ namespace App.Helpers
             {
                 try
                 {
-                    RegistryKey registryKey = OpenSoftwareKey(localMachine, company, application, section);
+                    RegistryKey registryKey = (localMachine ? Registry.LocalMachine : Registry.CurrentUser).OpenSubKey(("Software\\" + company + "\\" + application), true);
                     error = "";
 
                     registryKey.DeleteSubKey(section, false);
+                    registryKey.Close();
                     return true;
 
                 }
@@ -3470,15 +3477,17 @@ namespace App.Helpers
 
                     if (localMachine)
                     {
-                        registryKey = Registry.LocalMachine.OpenSubKey((keyPath + "\\" + subKey), true);
+                        registryKey = Registry.LocalMachine.OpenSubKey((keyPath + "\\" + subKey));
                     }
                     else
                     {
-                        registryKey = Registry.CurrentUser.OpenSubKey((keyPath + "\\" + subKey), true);
+                        registryKey = Registry.CurrentUser.OpenSubKey((keyPath + "\\" + subKey));
                     }
 
                     error = "";
-                    return registryKey.GetValue(valueName, defaultValue).ToString();
+                    String value = registryKey.GetValue(valueName, defaultValue).ToString();
+                    registryKey.Close();
+                    return value;
                 }
                 catch (Exception ex)
                 {
@@ -3516,6 +3525,7 @@ namespace App.Helpers
 
                     error = "";
                     registryKey.SetValue(valueName, value);
+                    registryKey.Close();
                     return true;
 
                 }
@@ -3543,6 +3553,7 @@ namespace App.Helpers
 
                     error = "";
                     registryKey.DeleteValue(valueName, false);
+                    registryKey.Close();
                     return true;
 
                 }
@@ -3561,16 +3572,17 @@ namespace App.Helpers
 
                     if (localMachine)
                     {
-                        registryKey = Registry.LocalMachine.OpenSubKey((keyPath + "\\" + subKey), true);
+                        registryKey = Registry.LocalMachine.OpenSubKey(keyPath, true);
                     }
                     else
                     {
-                        registryKey = Registry.CurrentUser.OpenSubKey((keyPath + "\\" + subKey), true);
+                        registryKey = Registry.CurrentUser.OpenSubKey(keyPath, true);
                     }
                     
                     error = "";
 
                     registryKey.DeleteSubKey(subKey, false);
+                    registryKey.Close();
                     return true;
 
                 }
@@ -4603,7 +4615,7 @@ namespace App.Helpers
                     }
                     else
                     {
-                        octets[index] = 255 - ParseWholeNumber(maskParts[index]);
+                        octets[index] = ParseWholeNumber(addressParts[index]) & ParseWholeNumber(maskParts[index]);
                     }
                 }
 

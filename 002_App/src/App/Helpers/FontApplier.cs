@@ -6,8 +6,8 @@ using System.Collections;
 namespace App.Helpers
 {
 	/// <summary>
-	/// Applies resources to IFontAware objects and records them so that ApplyCultureChange can
-	/// refresh them all. Entries are only ever added, never removed here.
+	/// Applies resources to IFontAware objects and records each once so that ApplyCultureChange
+	/// can refresh them all. A control is dropped again when it is disposed.
 	/// </summary>
 	internal sealed class FontApplier
 	{
@@ -31,6 +31,16 @@ namespace App.Helpers
 			return "";
 		}
 
+		private void AddControl(object oObject)
+		{
+			if(controls.Contains(oObject))
+			{	return;}
+
+			controls.Add(oObject);
+			if(oObject is System.ComponentModel.Component)
+			{	((System.ComponentModel.Component)oObject).Disposed += delegate(object sender, System.EventArgs e){controls.Remove(sender);};}
+		}
+
 		// RES /////////////
 		public ResourceTooltip ApplyFont(object oObject)
 		{	return ApplyFont(oObject, FontType.ddl_pos_control);}
@@ -48,9 +58,7 @@ namespace App.Helpers
 				{
 					((IFontAware)oObject).AlviVan = fontType;
 					((IFontAware)oObject).ApplyResource(resourceTooltip);
-					// Applying to the same object twice records it twice, so it is refreshed
-					// twice.
-					controls.Add(oObject);
+					AddControl(oObject);
 				}
 				catch{}
 			}
@@ -70,7 +78,7 @@ namespace App.Helpers
 			{	
 				((IFontAware)oObject).AlviVan = FontType.ddl_pos_control;
 				((IFontAware)oObject).ApplyResource(oDynamicString);
-				controls.Add(oObject);
+				AddControl(oObject);
 			}
 			catch{}
 
@@ -89,7 +97,7 @@ namespace App.Helpers
 			{
 				((IFontAware)oObject).ApplyResource(oDynamicString);
 				((IFontAware)oObject).AlviVan = fontType;
-				controls.Add(oObject);
+				AddControl(oObject);
 			}
 			catch{}
 			return oDynamicString;

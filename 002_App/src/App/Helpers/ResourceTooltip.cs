@@ -181,12 +181,11 @@ namespace App.Helpers
 					string token = "";
 					// Tokens run from "<@1>" to "<@n>" with no gaps, because AddReplacement
 					// numbers them by Count+1. For example, "Total <@1> of <@2>" with the
-					// replacements 3 and 7 becomes "Total 3 of 7". A null replacement value throws
-					// here on ToString.
+					// replacements 3 and 7 becomes "Total 3 of 7". A null replacement value gives "".
 					for(int i = 1; i <= replacements.Count; ++i)
 					{
 						token = "<@" + i.ToString() + ">";
-						value=value.Replace(token, replacements[token].ToString());
+						value=value.Replace(token, System.Convert.ToString(replacements[token]));
 					}
 				}
 			}
