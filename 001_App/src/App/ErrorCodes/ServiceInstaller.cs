@@ -79,9 +79,11 @@ namespace App.ErrorCodes
 					// If the start fails, the service stays installed even though false is
 					// returned.
 					int num = StartService(intPtr2, 0, null);
+					CloseServiceHandle(intPtr2);
 					if (num == 0)
 					{
 						lastError = "Install Service Failed: Could Not Start Service";
+						CloseServiceHandle(intPtr);
 						return false;
 					}
 					CloseServiceHandle(intPtr);
@@ -220,6 +222,7 @@ namespace App.ErrorCodes
 						if (intPtr2.ToInt64() != 0L)
 						{
 							int num = DeleteService(intPtr2);
+							CloseServiceHandle(intPtr2);
 							if (num != 0)
 							{
 								CloseServiceHandle(intPtr);
@@ -230,9 +233,11 @@ namespace App.ErrorCodes
 							return false;
 						}
 						lastError = "Uninstall Service Failed: Service Handle is Zero";
+						CloseServiceHandle(intPtr);
 						return false;
 					}
 					lastError = "Uninstall Service Failed: OpenService Resulted in IntPtr.Zero";
+					CloseServiceHandle(intPtr);
 					return false;
 				}
 				lastError = "Uninstall Service Failed: Service Handle is Zero";

@@ -192,7 +192,7 @@ namespace App.Tooltips
 				do
 				{
 					token = "<@" + num + ">";
-					text = text.Replace(token, tokens[token].ToString());
+					text = text.Replace(token, System.Convert.ToString(tokens[token]));
 					num++;
 				}
 				while (num <= tokens.Count);

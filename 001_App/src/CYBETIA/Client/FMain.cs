@@ -744,8 +744,8 @@ namespace CYBETIA.Client
 				//
 				String comp_name = AppHelpers.PromptForText("Enter Computer Name You Wish To De-Activate\r\n\r\nLeave Blank To De-Activate All Computers Under This Serial Number", "Choose Computer To De-Activate", "").Trim().Replace(" ", "");
 				// Spaces are removed from the computer name, and it is joined as
-				// "<serial>=<name>". The whole string, suffix included, is later cut to its first
-				// 20 characters before it is sent.
+				// "<serial>=<name>". Only the serial part is later cut to its first 20 characters
+				// before it is sent.
 				if (comp_name.Trim().Length > 0)
 					manual_serial += "=" + comp_name;
 			}
@@ -848,7 +848,8 @@ namespace CYBETIA.Client
 					//
 					// Check Cache Folder First
 					//
-					String license_file = manual_serial + ".lic";
+					String manual_serial_only = manual_serial.Split('=')[0];
+					String license_file = manual_serial_only + ".lic";
 					license_file = Path.Combine(AppHelpers.ApplicationLicenseFolder, license_file);
 					// A serial that still has a local license file must be de-activated from the
 					// list, not manually.
@@ -860,7 +861,7 @@ namespace CYBETIA.Client
 					//
 					// Proceed To De-Activate
 					//
-					String serial_number = AppHelpers.TakeLeft(manual_serial, 20);
+					String serial_number = AppHelpers.TakeLeft(manual_serial_only, 20) + manual_serial.Substring(manual_serial_only.Length);
 					//
 					// User Does API Call To Clear Serial
 					//
@@ -1322,7 +1323,7 @@ namespace CYBETIA.Client
 			//
 			content += "\r\n";
 			// The timestamp uses the local clock.
-			content = content + "Timestamp=" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+			content = content + "Timestamp=" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 			//
 			// Encrypt
 			//

@@ -8,7 +8,8 @@ using ns9;
 namespace App.Ui.Binding
 {
 	/// <summary>
-	/// Remembers bound targets so that a culture or font change can be pushed to them.
+	/// Remembers bound targets, each once, so that a culture or font change can be pushed to
+	/// them. A control is dropped again when it is disposed.
 	/// CultureManager reaches a binder only after it is passed to RegisterFontAware.
 	/// </summary>
 	internal sealed class ControlFontBinder
@@ -18,6 +19,22 @@ namespace App.Ui.Binding
 		public ControlFontBinder()
 		{
 			boundItems = new ArrayList();
+		}
+
+		private void AddBoundItem(object target)
+		{
+			if (boundItems.Contains(target))
+			{
+				return;
+			}
+			boundItems.Add(target);
+			if (target is System.ComponentModel.Component)
+			{
+				((System.ComponentModel.Component)target).Disposed += delegate (object sender, System.EventArgs e)
+				{
+					boundItems.Remove(sender);
+				};
+			}
 		}
 
 		/// <summary>
@@ -50,9 +67,8 @@ namespace App.Ui.Binding
 				{
 					((IFontAware)target).ADFontType = fontType;
 					((IFontAware)target).imethod_0(resItem);
-					// Reached only if both calls succeed. There is no duplicate check, so binding
-					// the same target twice records it twice and refreshes it twice.
-					boundItems.Add(target);
+					// Reached only if both calls succeed.
+					AddBoundItem(target);
 				}
 				catch
 				{
@@ -79,7 +95,7 @@ namespace App.Ui.Binding
 			{
 				((IFontAware)target).ADFontType = FontType.const_0;
 				((IFontAware)target).imethod_0(resItem);
-				boundItems.Add(target);
+				AddBoundItem(target);
 			}
 			catch
 			{
@@ -105,7 +121,7 @@ namespace App.Ui.Binding
 			{
 				((IFontAware)target).imethod_0(resItem);
 				((IFontAware)target).ADFontType = fontType;
-				boundItems.Add(target);
+				AddBoundItem(target);
 			}
 			catch
 			{
