@@ -138,6 +138,22 @@ namespace CYBETIA.Tests
 		}
 
 		[Fact]
+		public void ControlCaptureTakesTheControlsOwnArea()
+		{
+			using (Form form = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(100, 100), Size = new System.Drawing.Size(200, 200), BackColor = System.Drawing.Color.Blue, TopMost = true })
+			{
+				Panel panel = new Panel { Location = new System.Drawing.Point(60, 50), Size = new System.Drawing.Size(40, 40), BackColor = System.Drawing.Color.Red };
+				form.Controls.Add(panel);
+				form.Show();
+				System.Threading.SpinWait.SpinUntil(() => { Application.DoEvents(); return false; }, 1500);
+				using (System.Drawing.Bitmap image = AppHelpers.CaptureControlImage(panel))
+				{
+					Assert.Equal(System.Drawing.Color.Red.ToArgb(), image.GetPixel(20, 20).ToArgb());
+				}
+			}
+		}
+
+		[Fact]
 		public void KeyboardButtonStartsTheOnScreenKeyboard()
 		{
 			TestSupport.UseNewDataFolder();
