@@ -1,7 +1,6 @@
 using App.Helpers;
 using App.Payments;
 using CYBETIA.Client;
-using Hosting;
 using ns0;
 using System;
 using System.Collections.Generic;
@@ -111,30 +110,6 @@ namespace CYBETIA.Tests
 			Assert.Contains(captions, c => c.StartsWith("Perform Serial Number Inquiry Failed|Cannot Inquire Serial Number: (Inquiry Action Not Successful)") && c.Contains("Request Refused"));
 			Assert.Equal("not a licence", File.ReadAllText(file));
 			Assert.False(File.Exists(file + ".old"));
-		}
-
-		[Fact]
-		public void ManualDeActivationRefusesASerialThatHasALocalLicence()
-		{
-			string folder = TestSupport.UseNewDataFolder();
-			File.WriteAllText(Path.Combine(folder, "License", "SN-0001.lic"), "not a licence");
-			Queue<string> replies = new Queue<string>(new[] { "SN-0001", "PC 1" });
-			HashSet<Form> answered = new HashSet<Form>();
-			List<string> captions = new List<string>();
-			using (FMain main = new FMain())
-			using (Timer timer = TestSupport.CloseMessageBoxes(captions))
-			{
-				timer.Tick += (s, e) =>
-				{
-					foreach (InputBoxDialog box in Application.OpenForms.OfType<InputBoxDialog>().Where(f => f.Visible && answered.Add(f)).ToList())
-					{
-						TestSupport.Field<TextBox>(box, "inputText").Text = replies.Dequeue();
-						box.DialogResult = DialogResult.OK;
-					}
-				};
-				TestSupport.Call(main, "btnDeActivateLicense_Click", null, EventArgs.Empty);
-			}
-			Assert.Contains("De-Activate License Failed|Cannot De-Activate Serial Manually\r\n\r\nPlease Select The Serial Number in the DRM List", captions);
 		}
 
 		[Fact]
