@@ -1,7 +1,7 @@
 namespace Common
 {
 	/// <summary>
-	/// Countries in the order of CultureTable's const_0..const_113 (Unknown is const_0), after None.
+	/// Countries in the order of CultureTable's Country, with None for its Undefined.
 	/// </summary>
 	public enum Country
 	{

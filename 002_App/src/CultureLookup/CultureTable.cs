@@ -365,261 +365,261 @@ namespace CultureLookup
             string[] array = cultureName.Split("-".ToCharArray());
             string text = "";
             // A name with no hyphen, such as "fr", counts as having no region. The language code
-            // is never read as a country, and the result is const_1.
+            // is never read as a country, and the result is Neutral.
             if (array.Length > 1)
             {
                 // The last part is taken so that script subtags are skipped: "sr-Latn-BA" gives
                 // "BA". A trailing hyphen, as in "en-", leaves an empty last part and so gives
-                // const_1.
+                // Neutral.
                 text = array[array.Length - 1];
             }
             string text2 = text;
             // Matching is exact and case-sensitive. "en-us" gives "us", matches no case and falls
-            // to const_0.
+            // to Unknown.
             switch (text2)
             {
-                // No region at all gives const_1 ("Neutral"). This is kept apart from an
-                // unrecognised region, which gives const_0.
+                // No region at all gives Neutral ("Neutral"). This is kept apart from an
+                // unrecognised region, which gives Unknown.
                 case "":
-                    return Country.const_1;
+                    return Country.Neutral;
                 case "ZA":
-                    return Country.const_2;
+                    return Country.SouthAfrica;
                 case "AE":
-                    return Country.const_3;
+                    return Country.UnitedArabEmirates;
                 case "BH":
-                    return Country.const_4;
+                    return Country.Bahrain;
                 case "DZ":
-                    return Country.const_5;
+                    return Country.Algeria;
                 case "EG":
-                    return Country.const_6;
+                    return Country.Egypt;
                 case "IQ":
-                    return Country.const_7;
+                    return Country.Iraq;
                 case "JO":
-                    return Country.const_8;
+                    return Country.Jordan;
                 case "KW":
-                    return Country.const_9;
+                    return Country.Kuwait;
                 case "LB":
-                    return Country.const_10;
+                    return Country.Lebanon;
                 case "LY":
-                    return Country.const_11;
+                    return Country.Libya;
                 case "MA":
-                    return Country.const_12;
+                    return Country.Morocco;
                 case "OM":
-                    return Country.const_13;
+                    return Country.Oman;
                 case "QA":
-                    return Country.const_14;
+                    return Country.Qatar;
                 case "SA":
-                    return Country.const_15;
+                    return Country.SaudiArabia;
                 case "SY":
-                    return Country.const_16;
+                    return Country.Syria;
                 case "TN":
-                    return Country.const_17;
+                    return Country.Tunisia;
                 case "YE":
-                    return Country.const_18;
+                    return Country.Yemen;
                 case "AZ":
-                    return Country.const_19;
+                    return Country.Azerbaijan;
                 case "BY":
-                    return Country.const_20;
+                    return Country.Belarus;
                 case "BG":
-                    return Country.const_21;
+                    return Country.Bulgaria;
                 case "BA":
-                    return Country.const_22;
+                    return Country.Bosnia;
                 case "ES":
-                    return Country.const_23;
+                    return Country.Spain;
                 case "CZ":
-                    return Country.const_24;
+                    return Country.CzechRepublic;
                 case "GB":
-                    return Country.const_25;
+                    return Country.UnitedKingdom;
                 case "DK":
-                    return Country.const_26;
+                    return Country.Denmark;
                 case "AT":
-                    return Country.const_27;
+                    return Country.Austria;
                 case "DE":
-                    return Country.const_28;
+                    return Country.Germany;
                 case "CH":
-                    return Country.const_29;
+                    return Country.Switzerland;
                 case "LI":
-                    return Country.const_30;
+                    return Country.Liechtenstein;
                 case "LU":
-                    return Country.const_31;
+                    return Country.Luxembourg;
                 case "MV":
-                    return Country.const_32;
+                    return Country.Maldives;
                 case "GR":
-                    return Country.const_33;
+                    return Country.Greece;
                 // Numeric region code. It must stay a quoted string, since the parts are compared
                 // as text.
                 case "029":
-                    return Country.const_34;
+                    return Country.Caribbean;
                 case "AU":
-                    return Country.const_35;
+                    return Country.Australia;
                 case "BZ":
-                    return Country.const_36;
+                    return Country.Belize;
                 case "CA":
-                    return Country.const_37;
+                    return Country.Canada;
                 case "IE":
-                    return Country.const_38;
+                    return Country.Ireland;
                 case "JM":
-                    return Country.const_39;
+                    return Country.Jamaica;
                 case "NZ":
-                    return Country.const_40;
+                    return Country.NewZealand;
                 case "PH":
-                    return Country.const_41;
+                    return Country.Philippines;
                 case "TT":
-                    return Country.const_42;
+                    return Country.TrinidadAndTobago;
                 case "US":
-                    return Country.const_43;
+                    return Country.UnitedStates;
                 case "ZW":
-                    return Country.const_44;
+                    return Country.Zimbabwe;
                 case "AR":
-                    return Country.const_45;
+                    return Country.Argentina;
                 case "BO":
-                    return Country.const_46;
+                    return Country.Bolivia;
                 case "CL":
-                    return Country.const_47;
+                    return Country.Chile;
                 case "CO":
-                    return Country.const_48;
+                    return Country.Colombia;
                 case "CR":
-                    return Country.const_49;
+                    return Country.CostaRica;
                 case "DO":
-                    return Country.const_50;
+                    return Country.DominicanRepublic;
                 case "EC":
-                    return Country.const_51;
+                    return Country.Ecuador;
                 case "GT":
-                    return Country.const_52;
+                    return Country.Guatemala;
                 case "HN":
-                    return Country.const_53;
+                    return Country.Honduras;
                 case "MX":
-                    return Country.const_54;
+                    return Country.Mexico;
                 case "NI":
-                    return Country.const_55;
+                    return Country.Nicaragua;
                 case "PA":
-                    return Country.const_56;
+                    return Country.Panama;
                 case "PE":
-                    return Country.const_57;
+                    return Country.Peru;
                 case "PR":
-                    return Country.const_58;
+                    return Country.PuertoRico;
                 case "PY":
-                    return Country.const_59;
+                    return Country.Paraguay;
                 case "SV":
-                    return Country.const_60;
+                    return Country.ElSalvador;
                 case "UY":
-                    return Country.const_61;
+                    return Country.Uruguay;
                 case "VE":
-                    return Country.const_62;
+                    return Country.Venezuela;
                 case "EE":
-                    return Country.const_63;
+                    return Country.Estonia;
                 case "IR":
-                    return Country.const_64;
+                    return Country.Iran;
                 case "FI":
-                    return Country.const_65;
+                    return Country.Finland;
                 case "SE":
-                    return Country.const_66;
+                    return Country.Sweden;
                 case "FO":
-                    return Country.const_67;
+                    return Country.FaroeIslands;
                 case "BE":
-                    return Country.const_68;
+                    return Country.Belgium;
                 case "FR":
-                    return Country.const_69;
+                    return Country.France;
                 case "MC":
-                    return Country.const_70;
+                    return Country.Monaco;
                 case "IN":
-                    return Country.const_71;
+                    return Country.India;
                 case "IL":
-                    return Country.const_72;
+                    return Country.Israel;
                 case "HR":
-                    return Country.const_73;
+                    return Country.Croatia;
                 case "HU":
-                    return Country.const_74;
+                    return Country.Hungary;
                 case "AM":
-                    return Country.const_75;
+                    return Country.Armenia;
                 case "ID":
-                    return Country.const_76;
+                    return Country.Indonesia;
                 case "IS":
-                    return Country.const_77;
+                    return Country.Iceland;
                 case "IT":
-                    return Country.const_78;
+                    return Country.Italy;
                 case "JP":
-                    return Country.const_79;
+                    return Country.Japan;
                 case "GE":
-                    return Country.const_80;
+                    return Country.Georgia;
                 case "KZ":
-                    return Country.const_81;
+                    return Country.Kazakhstan;
                 case "KR":
-                    return Country.const_82;
+                    return Country.Korea;
                 case "KG":
-                    return Country.const_83;
+                    return Country.Kyrgyzstan;
                 case "LT":
-                    return Country.const_84;
+                    return Country.Lithuania;
                 case "LV":
-                    return Country.const_85;
+                    return Country.Latvia;
                 case "MK":
-                    return Country.const_86;
+                    return Country.Macedonia;
                 case "MN":
-                    return Country.const_87;
+                    return Country.Mongolia;
                 case "BN":
-                    return Country.const_88;
+                    return Country.Brunei;
                 case "MY":
-                    return Country.const_89;
+                    return Country.Malaysia;
                 case "MT":
-                    return Country.const_90;
+                    return Country.Malta;
                 case "NO":
-                    return Country.const_91;
+                    return Country.Norway;
                 case "NL":
-                    return Country.const_92;
+                    return Country.Netherlands;
                 case "PL":
-                    return Country.const_93;
+                    return Country.Poland;
                 case "BR":
-                    return Country.const_94;
+                    return Country.Brazil;
                 case "PT":
-                    return Country.const_95;
+                    return Country.Portugal;
                 case "RO":
-                    return Country.const_96;
+                    return Country.Romania;
                 case "RU":
-                    return Country.const_97;
+                    return Country.Russia;
                 case "SK":
-                    return Country.const_98;
+                    return Country.Slovakia;
                 case "SI":
-                    return Country.const_99;
+                    return Country.Slovenia;
                 case "AL":
-                    return Country.const_100;
+                    return Country.Albania;
                 // "CS" is matched as the region here, so "sr-Latn-CS" and "sr-Cyrl-CS" both
-                // resolve to const_101.
+                // resolve to Serbia.
                 case "CS":
-                    return Country.const_101;
+                    return Country.Serbia;
                 case "KE":
-                    return Country.const_102;
+                    return Country.Kenya;
                 case "TH":
-                    return Country.const_103;
+                    return Country.Thailand;
                 case "TR":
-                    return Country.const_104;
+                    return Country.Turkey;
                 case "UA":
-                    return Country.const_105;
+                    return Country.Ukraine;
                 case "PK":
-                    return Country.const_106;
+                    return Country.Pakistan;
                 case "UZ":
-                    return Country.const_107;
+                    return Country.Uzbekistan;
                 case "VN":
-                    return Country.const_108;
+                    return Country.Vietnam;
                 // "CN" and "CHS" fall through to one country, so "zh-CN" and "zh-CHS" give the
                 // same result.
                 case "CN":
                 case "CHS":
-                    return Country.const_109;
+                    return Country.China;
                 case "HK":
-                    return Country.const_110;
+                    return Country.HongKong;
                 case "MO":
-                    return Country.const_111;
+                    return Country.Macao;
                 case "SG":
-                    return Country.const_112;
+                    return Country.Singapore;
                 // "TW" and "CHT" fall through to one country, so "zh-TW" and "zh-CHT" give the
                 // same result.
                 case "TW":
                 case "CHT":
-                    return Country.const_113;
-                // Any region not listed above gives const_0. GetRegionName turns const_0 into an
+                    return Country.Taiwan;
+                // Any region not listed above gives Unknown. GetRegionName turns Unknown into an
                 // empty string, so new codes must be added here and there to get a name.
                 default:
-                    return Country.const_0;
+                    return Country.Unknown;
             }
         }
 
@@ -629,235 +629,235 @@ namespace CultureLookup
             // follow the current UI culture.
             switch (country)
             {
-                // const_1 is the no-region result from ParseRegion. It has a real display name,
-                // unlike const_0.
-                case Country.const_1:
+                // Neutral is the no-region result from ParseRegion. It has a real display name,
+                // unlike Unknown.
+                case Country.Neutral:
                     return "Neutral";
-                case Country.const_2:
+                case Country.SouthAfrica:
                     return "South Africa";
-                case Country.const_3:
+                case Country.UnitedArabEmirates:
                     return "UAE";
-                case Country.const_4:
+                case Country.Bahrain:
                     return "Bahrain";
-                case Country.const_5:
+                case Country.Algeria:
                     return "Algeria";
-                case Country.const_6:
+                case Country.Egypt:
                     return "Egypt";
-                case Country.const_7:
+                case Country.Iraq:
                     return "Iraq";
-                case Country.const_8:
+                case Country.Jordan:
                     return "Jordan";
-                case Country.const_9:
+                case Country.Kuwait:
                     return "Kuwait";
-                case Country.const_10:
+                case Country.Lebanon:
                     return "Lebanon";
-                case Country.const_11:
+                case Country.Libya:
                     return "Libya";
-                case Country.const_12:
+                case Country.Morocco:
                     return "Morocco";
-                case Country.const_13:
+                case Country.Oman:
                     return "Oman";
-                case Country.const_14:
+                case Country.Qatar:
                     return "Qatar";
-                case Country.const_15:
+                case Country.SaudiArabia:
                     return "Saudi Arabia";
-                case Country.const_16:
+                case Country.Syria:
                     return "Syria";
-                case Country.const_17:
+                case Country.Tunisia:
                     return "Tunisia";
-                case Country.const_18:
+                case Country.Yemen:
                     return "Yemen";
-                case Country.const_19:
+                case Country.Azerbaijan:
                     return "Azerbaijan";
-                case Country.const_20:
+                case Country.Belarus:
                     return "Belarus";
-                case Country.const_21:
+                case Country.Bulgaria:
                     return "Bulgaria";
-                case Country.const_22:
+                case Country.Bosnia:
                     return "Bosnia";
-                case Country.const_23:
+                case Country.Spain:
                     return "Spain";
-                case Country.const_24:
+                case Country.CzechRepublic:
                     return "Czech Republic";
-                case Country.const_25:
+                case Country.UnitedKingdom:
                     return "United Kingdom";
-                case Country.const_26:
+                case Country.Denmark:
                     return "Denmark";
-                case Country.const_27:
+                case Country.Austria:
                     return "Austria";
-                case Country.const_28:
+                case Country.Germany:
                     return "Germany";
-                case Country.const_29:
+                case Country.Switzerland:
                     return "Switzerland";
-                case Country.const_30:
+                case Country.Liechtenstein:
                     return "Liechtenstein";
-                case Country.const_31:
+                case Country.Luxembourg:
                     return "Luxembourg";
-                case Country.const_32:
+                case Country.Maldives:
                     return "Maldives";
-                case Country.const_33:
+                case Country.Greece:
                     return "Greece";
-                case Country.const_34:
+                case Country.Caribbean:
                     return "Caribbean";
-                case Country.const_35:
+                case Country.Australia:
                     return "Australia";
-                case Country.const_36:
+                case Country.Belize:
                     return "Belize";
-                case Country.const_37:
+                case Country.Canada:
                     return "Canada";
-                case Country.const_38:
+                case Country.Ireland:
                     return "Ireland";
-                case Country.const_39:
+                case Country.Jamaica:
                     return "Jamaica";
-                case Country.const_40:
+                case Country.NewZealand:
                     return "New Zealand";
-                case Country.const_41:
+                case Country.Philippines:
                     return "Philippines";
-                case Country.const_42:
+                case Country.TrinidadAndTobago:
                     return "Trinidad and Tobago";
-                case Country.const_43:
+                case Country.UnitedStates:
                     return "United States";
-                case Country.const_44:
+                case Country.Zimbabwe:
                     return "Zimbabwe";
-                case Country.const_45:
+                case Country.Argentina:
                     return "Argentina";
-                case Country.const_46:
+                case Country.Bolivia:
                     return "Bolivia";
-                case Country.const_47:
+                case Country.Chile:
                     return "Chile";
-                case Country.const_48:
+                case Country.Colombia:
                     return "Colombia";
-                case Country.const_49:
+                case Country.CostaRica:
                     return "Costa Rica";
-                case Country.const_50:
+                case Country.DominicanRepublic:
                     return "Dominican Republic";
-                case Country.const_51:
+                case Country.Ecuador:
                     return "Ecuador";
-                case Country.const_52:
+                case Country.Guatemala:
                     return "Guatemala";
-                case Country.const_53:
+                case Country.Honduras:
                     return "Honduras";
-                case Country.const_54:
+                case Country.Mexico:
                     return "Mexico";
-                case Country.const_55:
+                case Country.Nicaragua:
                     return "Nicaragua";
-                case Country.const_56:
+                case Country.Panama:
                     return "Panama";
-                case Country.const_57:
+                case Country.Peru:
                     return "Peru";
-                case Country.const_58:
+                case Country.PuertoRico:
                     return "Puerto Rico";
-                case Country.const_59:
+                case Country.Paraguay:
                     return "Paraguay";
-                case Country.const_60:
+                case Country.ElSalvador:
                     return "El Salvador";
-                case Country.const_61:
+                case Country.Uruguay:
                     return "Uruguay";
-                case Country.const_62:
+                case Country.Venezuela:
                     return "Venezuela";
-                case Country.const_63:
+                case Country.Estonia:
                     return "Estonia";
-                case Country.const_64:
+                case Country.Iran:
                     return "Iran";
-                case Country.const_65:
+                case Country.Finland:
                     return "Finland";
-                case Country.const_66:
+                case Country.Sweden:
                     return "Sweden";
-                case Country.const_67:
+                case Country.FaroeIslands:
                     return "Faroe Islands";
-                case Country.const_68:
+                case Country.Belgium:
                     return "Belgium";
-                case Country.const_69:
+                case Country.France:
                     return "France";
-                case Country.const_70:
+                case Country.Monaco:
                     return "Monaco";
-                case Country.const_71:
+                case Country.India:
                     return "India";
-                case Country.const_72:
+                case Country.Israel:
                     return "Israel";
-                case Country.const_73:
+                case Country.Croatia:
                     return "Croatia";
-                case Country.const_74:
+                case Country.Hungary:
                     return "Hungary";
-                case Country.const_75:
+                case Country.Armenia:
                     return "Armenia";
-                case Country.const_76:
+                case Country.Indonesia:
                     return "Indonesia";
-                case Country.const_77:
+                case Country.Iceland:
                     return "Iceland";
-                case Country.const_78:
+                case Country.Italy:
                     return "Italy";
-                case Country.const_79:
+                case Country.Japan:
                     return "Japan";
-                case Country.const_80:
+                case Country.Georgia:
                     return "Georgia";
-                case Country.const_81:
+                case Country.Kazakhstan:
                     return "Kazakhstan";
-                case Country.const_82:
+                case Country.Korea:
                     return "Korea";
-                case Country.const_83:
+                case Country.Kyrgyzstan:
                     return "Kyrgyzstan";
-                case Country.const_84:
+                case Country.Lithuania:
                     return "Lithuania";
-                case Country.const_85:
+                case Country.Latvia:
                     return "Latvia";
-                case Country.const_86:
+                case Country.Macedonia:
                     return "Macedonia";
-                case Country.const_87:
+                case Country.Mongolia:
                     return "Mongolia";
-                case Country.const_88:
+                case Country.Brunei:
                     return "Brunei";
-                case Country.const_89:
+                case Country.Malaysia:
                     return "Malaysia";
-                case Country.const_90:
+                case Country.Malta:
                     return "Malta";
-                case Country.const_91:
+                case Country.Norway:
                     return "Norway";
-                case Country.const_92:
+                case Country.Netherlands:
                     return "Netherlands";
-                case Country.const_93:
+                case Country.Poland:
                     return "Poland";
-                case Country.const_94:
+                case Country.Brazil:
                     return "Brazil";
-                case Country.const_95:
+                case Country.Portugal:
                     return "Portugal";
-                case Country.const_96:
+                case Country.Romania:
                     return "Romania";
-                case Country.const_97:
+                case Country.Russia:
                     return "Russia";
-                case Country.const_98:
+                case Country.Slovakia:
                     return "Slovakia";
-                case Country.const_99:
+                case Country.Slovenia:
                     return "Slovenia";
-                case Country.const_100:
+                case Country.Albania:
                     return "Albania";
-                case Country.const_101:
+                case Country.Serbia:
                     return "Serbia";
-                case Country.const_102:
+                case Country.Kenya:
                     return "Kenya";
-                case Country.const_103:
+                case Country.Thailand:
                     return "Thailand";
-                case Country.const_104:
+                case Country.Turkey:
                     return "Turkey";
-                case Country.const_105:
+                case Country.Ukraine:
                     return "Ukraine";
-                case Country.const_106:
+                case Country.Pakistan:
                     return "Pakistan";
-                case Country.const_107:
+                case Country.Uzbekistan:
                     return "Uzbekistan";
-                case Country.const_108:
+                case Country.Vietnam:
                     return "Vietnam";
-                case Country.const_109:
+                case Country.China:
                     return "China";
-                case Country.const_110:
+                case Country.HongKong:
                     return "Hong Kong";
-                case Country.const_111:
+                case Country.Macao:
                     return "Macao";
-                case Country.const_112:
+                case Country.Singapore:
                     return "Singapore";
-                case Country.const_113:
+                case Country.Taiwan:
                     return "Taiwan";
-                // const_0 and any value without a case give an empty string, never null. Callers
+                // Unknown and any value without a case give an empty string, never null. Callers
                 // can tell "unknown" by the empty result.
                 default:
                     return "";
@@ -866,7 +866,7 @@ namespace CultureLookup
 
         /// <summary>
         /// Combines the two lookups, with the same null and case rules as ParseRegion. "en-US"
-        /// gives const_43, then "United States". A bare "en" gives "Neutral", and "xx-QQ" gives "".
+        /// gives UnitedStates, then "United States". A bare "en" gives "Neutral", and "xx-QQ" gives "".
         /// </summary>
         public static string GetRegionNameFromCulture(string cultureName)
         {
@@ -875,7 +875,7 @@ namespace CultureLookup
 
         /// <summary>
         /// Builds a fresh list on each call, so a caller may change it without touching other
-        /// callers. Every declared member is offered, including const_0 and const_1.
+        /// callers. Every declared member is offered, including Unknown and Neutral.
         /// </summary>
         public static List<Country> GetAllRegions()
         {
@@ -888,8 +888,8 @@ namespace CultureLookup
                 // shorter than the enum, and no error reaches the caller.
                 try
                 {
-                    // const_0 is the fallback passed to the conversion helper for this value.
-                    list.Add(AppHelpers.ToEnumValue<Country>(num, Country.const_0));
+                    // Unknown is the fallback passed to the conversion helper for this value.
+                    list.Add(AppHelpers.ToEnumValue<Country>(num, Country.Unknown));
                 }
                 catch
                 {
