@@ -11,6 +11,6 @@ namespace App.CardBrands
 		EnRoute,
 		Jcb,
 		Other,
-		const_9
+		GiftCard
 	}
 }

@@ -5,7 +5,7 @@ namespace App.CardBrands
 	/// </summary>
 	internal static class CardNumberParser
 	{
-		public static CardBrand smethod_1(string cardNumber)
+		public static CardBrand GetCardBrand(string cardNumber)
 		{
 			string number = (cardNumber ?? "").Trim();
 			int two = Prefix(number, 2);

@@ -103,7 +103,7 @@ namespace App.CardBrands
             get
             {
                 // A fixed brand, not derived from the card number.
-                return CardBrand.const_9;
+                return CardBrand.GiftCard;
             }
         }
 

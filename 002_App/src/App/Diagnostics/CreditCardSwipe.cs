@@ -58,7 +58,7 @@ namespace App.Diagnostics
 
         private CardBrand DetectCardBrand()
         {
-            return CardNumberParser.smethod_1(this.CreditCardNumber);
+            return CardNumberParser.GetCardBrand(this.CreditCardNumber);
         }
 
         public bool TrackRead

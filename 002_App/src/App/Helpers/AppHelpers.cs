@@ -204,7 +204,7 @@ namespace App.Helpers
             /// </summary>
             public static CardType ParseCardType(String cardNumber, Boolean unused)
             {
-                CardBrand brand = CardNumberParser.smethod_1(cardNumber);
+                CardBrand brand = CardNumberParser.GetCardBrand(cardNumber);
 
                 return ((int)brand).ToEnumValue(CardType.Unknown);
 
