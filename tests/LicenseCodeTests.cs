@@ -102,7 +102,7 @@ namespace CYBETIA.Tests
 		{
 			public int Refreshed;
 
-			public FontType AlviVan { get; set; }
+			public FontType ADFontType { get; set; }
 
 			public void ApplyResource(ResourceTooltip resource)
 			{

@@ -5,7 +5,7 @@ using System.Threading;
 namespace ns10
 {
 	/// <summary>
-	/// The machine's culture, and smethod_0 applying a culture to the running thread.
+	/// The machine's culture, and applying a culture to the running thread.
 	/// </summary>
 	internal static class CultureHelper
 	{
@@ -18,7 +18,7 @@ namespace ns10
 			}
 		}
 
-		public static void smethod_0(CultureSettings culture)
+		public static void ApplyCulture(CultureSettings culture)
 		{
 			if (culture != null && culture.Culture != null)
 			{

@@ -2,8 +2,8 @@ namespace ns9
 {
 	public enum FontType
 	{
-		const_0,
-		const_1,
-		const_2
+		ddl_pos_control,
+		ddl_drop_down_list,
+		ddl_report_control
 	}
 }

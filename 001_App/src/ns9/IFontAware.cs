@@ -3,17 +3,16 @@ using App.Tooltips;
 namespace ns9
 {
 	/// <summary>
-	/// A control that takes its text and font from a resource through ControlFontBinder:
-	/// imethod_0 applies the resource, imethod_1 refreshes it, imethod_2 resets it.
+	/// A control that takes its text and font from a resource through ControlFontBinder.
 	/// </summary>
 	internal interface IFontAware
 	{
 		FontType ADFontType { get; set; }
 
-		void imethod_0(ResourceToolTip resource);
+		void ApplyResource(ResourceToolTip resource);
 
-		void imethod_1();
+		void RefreshResource();
 
-		void imethod_2();
+		void ResetResource();
 	}
 }

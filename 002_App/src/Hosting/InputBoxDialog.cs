@@ -54,7 +54,7 @@ namespace Hosting
 		/// <summary>
 		/// Masks the typed text with the given character.
 		/// </summary>
-		public void method_0(char passwordChar)
+		public void SetPasswordChar(char passwordChar)
 		{
 			this.inputText.PasswordChar = passwordChar;
 		}

@@ -7,7 +7,7 @@ namespace ns3
 	/// </summary>
 	internal interface IFontAware
 	{
-		FontType AlviVan { get; set; }
+		FontType ADFontType { get; set; }
 
 		void ApplyResource(ResourceTooltip resource);
 

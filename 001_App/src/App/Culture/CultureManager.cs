@@ -64,7 +64,7 @@ namespace App.Culture
 			{
 				previousCulture = currentCulture;
 				currentCulture = value;
-				CultureHelper.smethod_0(currentCulture);
+				CultureHelper.ApplyCulture(currentCulture);
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace App.Culture
 		{
 			previousCulture = currentCulture;
 			currentCulture = storeCulture;
-			CultureHelper.smethod_0(currentCulture);
+			CultureHelper.ApplyCulture(currentCulture);
 			RefreshFontAwareItems();
 		}
 
@@ -219,7 +219,7 @@ namespace App.Culture
 		{
 			previousCulture = currentCulture;
 			currentCulture = stationCulture;
-			CultureHelper.smethod_0(currentCulture);
+			CultureHelper.ApplyCulture(currentCulture);
 			RefreshFontAwareItems();
 		}
 
@@ -227,7 +227,7 @@ namespace App.Culture
 		{
 			previousCulture = currentCulture;
 			currentCulture = userCulture;
-			CultureHelper.smethod_0(currentCulture);
+			CultureHelper.ApplyCulture(currentCulture);
 			RefreshFontAwareItems();
 		}
 
@@ -239,7 +239,7 @@ namespace App.Culture
 			CultureSettings culture = currentCulture;
 			currentCulture = previousCulture;
 			previousCulture = culture;
-			CultureHelper.smethod_0(currentCulture);
+			CultureHelper.ApplyCulture(currentCulture);
 			RefreshFontAwareItems();
 		}
 
@@ -296,13 +296,13 @@ namespace App.Culture
 			FontDefinition result = null;
 			switch (fontType)
 			{
-			case FontType.const_0:
+			case FontType.ddl_pos_control:
 				result = CurrentCulture.UiFont;
 				break;
-			case FontType.const_1:
+			case FontType.ddl_drop_down_list:
 				result = CurrentCulture.POSFont;
 				break;
-			case FontType.const_2:
+			case FontType.ddl_report_control:
 				result = CurrentCulture.ReportFont;
 				break;
 			default:

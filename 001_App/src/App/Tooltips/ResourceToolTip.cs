@@ -330,7 +330,7 @@ namespace App.Tooltips
 		{
 			if (toolTipObject != null)
 			{
-				toolTipObject.imethod_0(control, title, text);
+				toolTipObject.SetToolTip(control, title, text);
 			}
 		}
 	}

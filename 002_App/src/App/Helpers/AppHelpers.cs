@@ -2916,9 +2916,9 @@ namespace App.Helpers
                 LookupClient lookupClient = new LookupClient((key + name), key, true);
 
                 String result = "";
-                result = lookupClient.method_6(value);
+                result = lookupClient.Encrypt(value);
 
-                lookupClient.__n8bf1c866f9de954caa303d86();
+                lookupClient.Clear();
                 return result;
 
             }
@@ -2935,17 +2935,17 @@ namespace App.Helpers
                 LookupClient lookupClient = new LookupClient((key + name), key, true);
 
                 String result = "";
-                result = lookupClient.method_8(value);
+                result = lookupClient.Decrypt(value);
 
                 if (result == "?")
                 {
                     String fallbackResult = "";
                     LookupClient fallbackClient = new LookupClient(name, key, true);
-                    fallbackResult = fallbackClient.method_8(value);
+                    fallbackResult = fallbackClient.Decrypt(value);
 
                     if (fallbackResult != "?") { result = fallbackResult; }
 
-                    fallbackClient.__n8bf1c866f9de954caa303d86();
+                    fallbackClient.Clear();
 
                 }
 
@@ -2955,7 +2955,7 @@ namespace App.Helpers
                 else
                 { _lastError = ""; }
 
-                lookupClient.__n8bf1c866f9de954caa303d86();
+                lookupClient.Clear();
                 return result;
 
             }
@@ -2965,7 +2965,7 @@ namespace App.Helpers
 
             public static String DecodeWithKey(String text, String key)
             {
-                return PayloadDecoder.smethod_2(text, key);
+                return PayloadDecoder.ComputeDigest(text, key);
             }
 
             public static String DecodeWithDefaultKey(String text)
@@ -3085,7 +3085,7 @@ namespace App.Helpers
                     }
                     else
                     {
-                        Byte[] cipherBytes = RsaCipher.smethod_0(provider, plainBytes);
+                        Byte[] cipherBytes = RsaCipher.EncryptWithPrivateKey(provider, plainBytes);
                         result = BytesToHexString(cipherBytes);
                     }
 
@@ -3123,7 +3123,7 @@ namespace App.Helpers
                     }
                     else
                     {
-                        Byte[] plainBytes = RsaCipher.smethod_1(provider, cipherBytes);
+                        Byte[] plainBytes = RsaCipher.DecryptWithPublicKey(provider, cipherBytes);
                         result = Utf8BytesToString(plainBytes);
                     }
 
@@ -3609,7 +3609,7 @@ namespace App.Helpers
                 _inputBox.DefaultValue = defaultValue;
 
                 if (isPassword)
-                { _inputBox.method_0('*'); }
+                { _inputBox.SetPasswordChar('*'); }
 
                 _inputBox.ShowDialog();
 

@@ -52,11 +52,11 @@ namespace App.Helpers
 			if(oObject != null)
 			{
 				// An object that is not IFontAware fails the cast. The exception is swallowed and
-				// the object is not recorded. If ApplyResource throws, AlviVan has already been
+				// the object is not recorded. If ApplyResource throws, ADFontType has already been
 				// set but the object is still not recorded.
 				try
 				{
-					((IFontAware)oObject).AlviVan = fontType;
+					((IFontAware)oObject).ADFontType = fontType;
 					((IFontAware)oObject).ApplyResource(resourceTooltip);
 					AddControl(oObject);
 				}
@@ -76,7 +76,7 @@ namespace App.Helpers
 			// Always uses ddl_pos_control, whatever font type the object had before.
 			try
 			{	
-				((IFontAware)oObject).AlviVan = FontType.ddl_pos_control;
+				((IFontAware)oObject).ADFontType = FontType.ddl_pos_control;
 				((IFontAware)oObject).ApplyResource(oDynamicString);
 				AddControl(oObject);
 			}
@@ -92,11 +92,11 @@ namespace App.Helpers
 			if(oDynamicString == null)
 			{	return oDynamicString;}
 
-			// Unlike the two-argument overload, ApplyResource runs before AlviVan is set.
+			// Unlike the two-argument overload, ApplyResource runs before ADFontType is set.
 			try
 			{
 				((IFontAware)oObject).ApplyResource(oDynamicString);
-				((IFontAware)oObject).AlviVan = fontType;
+				((IFontAware)oObject).ADFontType = fontType;
 				AddControl(oObject);
 			}
 			catch{}

@@ -8,7 +8,7 @@ namespace App.Security
 	/// The symmetric cipher behind AppHelpers.LookupValueInStore and LookupValueWithFallback: AES
 	/// with a key drawn from the passphrase and salt, a fresh IV for every value and an HMAC-SHA256
 	/// tag, written as URL-safe Base64 without padding, so the text holds no "=" and travels in
-	/// XML and JSON. method_6 encrypts; method_8 decrypts, or gives "?" with LastError set.
+	/// XML and JSON. Encrypt encrypts; Decrypt decrypts, or gives "?" with LastError set.
 	/// </summary>
 	internal sealed class LookupClient
 	{
@@ -45,7 +45,7 @@ namespace App.Security
 			}
 		}
 
-		public string method_6(string text)
+		public string Encrypt(string text)
 		{
 			this.lastError = "";
 			try
@@ -72,7 +72,7 @@ namespace App.Security
 			}
 		}
 
-		public string method_8(string text)
+		public string Decrypt(string text)
 		{
 			this.lastError = "";
 			try
@@ -125,7 +125,7 @@ namespace App.Security
 		/// <summary>
 		/// Releases the keys; the client is not used after this.
 		/// </summary>
-		public void __n8bf1c866f9de954caa303d86()
+		public void Clear()
 		{
 			if (this.cipherKey != null)
 			{

@@ -10,7 +10,7 @@ namespace App.Security
 	/// </summary>
 	internal static class PayloadDecoder
 	{
-		public static string smethod_2(string text, string key)
+		public static string ComputeDigest(string text, string key)
 		{
 			using (HMACSHA256 hmac = new HMACSHA256(Encoding.UTF8.GetBytes("K:" + (key ?? ""))))
 			{

@@ -5,13 +5,13 @@ using System.Security.Cryptography;
 namespace App.Security
 {
 	/// <summary>
-	/// RSA the other way round from RSACryptoServiceProvider.Encrypt/Decrypt: smethod_0 pads the
-	/// data (PKCS#1 v1.5, block type 1) and raises it to the private exponent; smethod_1 recovers
+	/// RSA the other way round from RSACryptoServiceProvider.Encrypt/Decrypt: EncryptWithPrivateKey pads the
+	/// data (PKCS#1 v1.5, block type 1) and raises it to the private exponent; DecryptWithPublicKey recovers
 	/// such data with the public modulus and exponent alone.
 	/// </summary>
 	internal static class RsaCipher
 	{
-		public static byte[] smethod_0(RSACryptoServiceProvider provider, byte[] data)
+		public static byte[] EncryptWithPrivateKey(RSACryptoServiceProvider provider, byte[] data)
 		{
 			RSAParameters key = provider.ExportParameters(true);
 			int length = key.Modulus.Length;
@@ -29,7 +29,7 @@ namespace App.Security
 			return ModPow(block, key.D, key.Modulus);
 		}
 
-		public static byte[] smethod_1(RSACryptoServiceProvider provider, byte[] data)
+		public static byte[] DecryptWithPublicKey(RSACryptoServiceProvider provider, byte[] data)
 		{
 			RSAParameters key = provider.ExportParameters(false);
 			byte[] block = ModPow(data, key.Exponent, key.Modulus);

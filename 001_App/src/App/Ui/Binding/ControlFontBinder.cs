@@ -51,7 +51,7 @@ namespace App.Ui.Binding
 
 		public ResourceToolTip Bind(object target)
 		{
-			return Bind(target, FontType.const_0);
+			return Bind(target, FontType.ddl_pos_control);
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace App.Ui.Binding
 				try
 				{
 					((IFontAware)target).ADFontType = fontType;
-					((IFontAware)target).imethod_0(resItem);
+					((IFontAware)target).ApplyResource(resItem);
 					// Reached only if both calls succeed.
 					AddBoundItem(target);
 				}
@@ -79,7 +79,7 @@ namespace App.Ui.Binding
 
 		/// <summary>
 		/// A null target or item is returned unchanged and nothing is bound. Binding uses the
-		/// default font type, const_0.
+		/// default font type, ddl_pos_control.
 		/// </summary>
 		public ResourceToolTip Bind(object target, ResourceToolTip resItem)
 		{
@@ -93,8 +93,8 @@ namespace App.Ui.Binding
 			}
 			try
 			{
-				((IFontAware)target).ADFontType = FontType.const_0;
-				((IFontAware)target).imethod_0(resItem);
+				((IFontAware)target).ADFontType = FontType.ddl_pos_control;
+				((IFontAware)target).ApplyResource(resItem);
 				AddBoundItem(target);
 			}
 			catch
@@ -119,7 +119,7 @@ namespace App.Ui.Binding
 			}
 			try
 			{
-				((IFontAware)target).imethod_0(resItem);
+				((IFontAware)target).ApplyResource(resItem);
 				((IFontAware)target).ADFontType = fontType;
 				AddBoundItem(target);
 			}
@@ -275,7 +275,7 @@ namespace App.Ui.Binding
 				{
 					if (item != null && item is IFontAware)
 					{
-						((IFontAware)item).imethod_1();
+						((IFontAware)item).RefreshResource();
 					}
 				}
 				catch
@@ -292,7 +292,7 @@ namespace App.Ui.Binding
 				{
 					if (item != null && item is IFontAware)
 					{
-						((IFontAware)item).imethod_2();
+						((IFontAware)item).ResetResource();
 					}
 				}
 				catch
