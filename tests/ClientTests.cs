@@ -1,7 +1,6 @@
 using App.Helpers;
 using App.Payments;
 using CYBETIA.Client;
-using ns0;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -2,7 +2,6 @@ using App.Diagnostics;
 using App.Helpers;
 using App.Payments;
 using Microsoft.Win32;
-using ns3;
 using System;
 using System.Globalization;
 using System.Reflection;

@@ -5,7 +5,6 @@ namespace FeatureStatusModels
 	using App.Lookup;
 	using App.Security;
 	using Hosting;
-	using ns3;
 	using System;
 	using System.Collections;
 	using System.Drawing;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Drawing;
 using App.Resources;
 using App.Ui.Binding;
-using ns10;
-using ns9;
 
 namespace App.Culture
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using App.Culture;
-using ns0;
 
 namespace App.Tooltips
 {

@@ -7,7 +7,6 @@ using System.Drawing;
 using Infragistics.Win.UltraWinTree;
 using System.Collections.Generic;
 
-using ns0;
 using Common;
 using App.Ui.Binding;
 using App.Resources.Strings;

@@ -2,7 +2,6 @@ using App.CardBrands;
 using App.Helpers;
 using App.Lookup;
 using CultureLookup;
-using ns3;
 using System;
 using System.Configuration;
 

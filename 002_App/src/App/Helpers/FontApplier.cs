@@ -1,6 +1,5 @@
 using App.Lookup;
 using CultureLookup;
-using ns3;
 using System.Collections;
 
 namespace App.Helpers

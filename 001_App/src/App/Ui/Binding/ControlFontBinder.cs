@@ -2,8 +2,6 @@ using System.Collections;
 using App.Resources;
 using App.Resources.Strings;
 using App.Tooltips;
-using ns0;
-using ns9;
 
 namespace App.Ui.Binding
 {

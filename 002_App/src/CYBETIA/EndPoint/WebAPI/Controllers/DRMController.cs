@@ -8,7 +8,6 @@ using App.Payments;
 using App.CardBrands;
 using FeatureStatusModels;
 using Hosting;
-using ns3;
 
 namespace CYBETIA.EndPoint.WebAPI.Controllers
 {

@@ -1,4 +1,4 @@
-namespace ns3
+namespace CYBETIA.EndPoint.WebAPI.Controllers
 {
 	public enum DrmAction
 	{

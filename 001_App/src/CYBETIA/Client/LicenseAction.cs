@@ -1,4 +1,4 @@
-namespace ns0
+namespace CYBETIA.Client
 {
 	/// <summary>
 	/// Reactivate (renewal) runs the wizard's Verify path.

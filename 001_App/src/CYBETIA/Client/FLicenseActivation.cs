@@ -20,7 +20,7 @@ using App.Helpers;
 using App.Payments;
 using CultureLookup;
 
-namespace ns0
+namespace CYBETIA.Client
 {
     /// <summary>
     /// Wizard dialog with four stacked panels (serial number, registration, confirmation,

@@ -1,4 +1,4 @@
-namespace ns3
+namespace App.Helpers
 {
 	public enum FontType
 	{

@@ -1,6 +1,4 @@
-using App.Helpers;
-
-namespace ns3
+namespace App.Helpers
 {
 	/// <summary>
 	/// A control that takes its text and font from a resource through FontApplier.

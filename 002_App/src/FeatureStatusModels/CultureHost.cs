@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Threading;
 
-namespace ns3
+namespace FeatureStatusModels
 {
 	/// <summary>
 	/// The machine's culture and applying a culture to the running thread.

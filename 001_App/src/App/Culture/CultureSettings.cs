@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace ns10
+namespace App.Culture
 {
 	/// <summary>
 	/// A culture with the fonts used for screens, point-of-sale controls and reports.

@@ -1,4 +1,4 @@
-namespace ns9
+namespace App.Ui.Binding
 {
 	public enum FontType
 	{

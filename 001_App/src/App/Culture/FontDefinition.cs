@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns10
+namespace App.Culture
 {
 	internal sealed class FontDefinition
 	{

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ns3
+namespace FeatureStatusModels
 {
 	internal sealed class FontSet
 	{

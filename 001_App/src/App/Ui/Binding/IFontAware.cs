@@ -1,6 +1,6 @@
 using App.Tooltips;
 
-namespace ns9
+namespace App.Ui.Binding
 {
 	/// <summary>
 	/// A control that takes its text and font from a resource through ControlFontBinder.

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace ns0
+namespace App.Tooltips
 {
 	/// <summary>
 	/// Shows a tooltip with a title and text on a control.
