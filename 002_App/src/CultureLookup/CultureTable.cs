@@ -11,8 +11,6 @@ namespace CultureLookup
     /// </summary>
     internal static class CultureTable
     {
-		// 字段
-
 		public const string Invariant = "";
 
 		/// <summary>
@@ -355,8 +353,6 @@ namespace CultureLookup
 		/// This name ends in "CHT". ParseRegion treats "CHT" exactly like "TW".
 		/// </summary>
 		public const string ZhCht = "zh-CHT";
-
-		// 方法
 
         public static Country ParseRegion(string cultureName)
         {

@@ -126,7 +126,7 @@ namespace FeatureStatusModels
 			if(ResourceStore.Current == null)
 			{
 				throw new System.NullReferenceException(
-					"ValneVan.rm is null. Need to call MisaLinCultureCollection.Initialize().");
+					"ResourceStore.Current is null. Need to call ResourceCultureCollection.InitializeResources().");
 			}
 			return true;
 		}

@@ -143,20 +143,15 @@ namespace App.Helpers
         #endregion
 
         #region Animation
-            public const Int32 FlagBit0 = 0x00000001;
-            public const Int32 FlagBit1 = 0x00000002;
-            public const Int32 FlagBit2 = 0x00000004;
-            public const Int32 FlagBit3 = 0x00000008;
-            /// <summary>
-            /// The same constant serves as the number base 16 in HexStringToBytes and as an
-            /// AnimateWindow flag in AnimateFormWindow, so its value cannot change for one of those
-            /// uses alone.
-            /// </summary>
-            public const Int32 HexRadix = 0x00000010;
-            public const Int32 FlagBit16 = 0x00010000;
-            public const Int32 FlagBit17 = 0x00020000;
-            public const Int32 FlagBit18 = 0x00040000;
-            public const Int32 FlagBit19 = 0x00080000;
+            public const Int32 AW_HOR_POSITIVE = 0x00000001;
+            public const Int32 AW_HOR_NEGATIVE = 0x00000002;
+            public const Int32 AW_VER_POSITIVE = 0x00000004;
+            public const Int32 AW_VER_NEGATIVE = 0x00000008;
+            public const Int32 AW_CENTER = 0x00000010;
+            public const Int32 AW_HIDE = 0x00010000;
+            public const Int32 AW_ACTIVATE = 0x00020000;
+            public const Int32 AW_SLIDE = 0x00040000;
+            public const Int32 AW_BLEND = 0x00080000;
             [DllImport("user32.dll", EntryPoint = "AnimateWindow", CharSet = CharSet.Auto)]
             public static extern int AnimateWindow(IntPtr windowHandle, int duration, int flags);
         #endregion
@@ -730,7 +725,7 @@ namespace App.Helpers
             /// <summary>
             /// Joins three values with two separators.
             /// </summary>
-            public static String JoinFourWithSeparator(String first, String second, String third, String separator)
+            public static String JoinThreeWithSeparator(String first, String second, String third, String separator)
             { 
                 return first + separator + second + separator + third;
             }
@@ -738,7 +733,7 @@ namespace App.Helpers
             /// <summary>
             /// Joins four values with three separators.
             /// </summary>
-            public static String JoinFiveWithSeparator(String first, String second, String third, String fourth, String separator)
+            public static String JoinFourWithSeparator(String first, String second, String third, String fourth, String separator)
             {
                 return first + separator + second + separator + third + separator + fourth;
             }
@@ -926,7 +921,7 @@ namespace App.Helpers
                         else
                         {
                             pair = pair + character.ToString();
-                            value = Convert.ToInt32(pair, HexRadix);
+                            value = Convert.ToInt32(pair, 16);
                             bytes[byteIndex] = AppHelpers.ToByte(value);
                             pair = "";
                             value = 0;
@@ -2687,8 +2682,8 @@ namespace App.Helpers
         #region Animation
             /// <summary>
             /// Does nothing for a non-positive duration, for None, or for an animation with no case
-            /// below. Every case sets FlagBit17. Roll cases add one direction bit (FlagBit0–3),
-            /// Slide cases also add FlagBit18, Center adds HexRadix and Blend adds FlagBit19. The
+            /// below. Every case sets AW_ACTIVATE. Roll cases add one direction bit (AW_HOR_POSITIVE–3),
+            /// Slide cases also add AW_SLIDE, Center adds AW_CENTER and Blend adds AW_BLEND. The
             /// AnimateWindow result is ignored.
             /// </summary>
             public static void AnimateFormWindow(System.Windows.Forms.Form form, Int32 duration, WindowAnimation animation)
@@ -2701,34 +2696,34 @@ namespace App.Helpers
                 switch (animation)
                 {
 
-                    case WindowAnimation.RollLeftToRight:    flags = AppHelpers.FlagBit17 | AppHelpers.FlagBit0;
+                    case WindowAnimation.RollLeftToRight:    flags = AppHelpers.AW_ACTIVATE | AppHelpers.AW_HOR_POSITIVE;
                                                              break;
                    
-                    case WindowAnimation.SlideLeftToRight:   flags = AppHelpers.FlagBit18 | AppHelpers.FlagBit17 | AppHelpers.FlagBit0;
+                    case WindowAnimation.SlideLeftToRight:   flags = AppHelpers.AW_SLIDE | AppHelpers.AW_ACTIVATE | AppHelpers.AW_HOR_POSITIVE;
                                                              break;
                    
-                    case WindowAnimation.RollRightToLeft:    flags = AppHelpers.FlagBit17 | AppHelpers.FlagBit1;
+                    case WindowAnimation.RollRightToLeft:    flags = AppHelpers.AW_ACTIVATE | AppHelpers.AW_HOR_NEGATIVE;
                                                              break;
                    
-                    case WindowAnimation.SlideRightToLeft:   flags = AppHelpers.FlagBit18 | AppHelpers.FlagBit17 | AppHelpers.FlagBit1;
+                    case WindowAnimation.SlideRightToLeft:   flags = AppHelpers.AW_SLIDE | AppHelpers.AW_ACTIVATE | AppHelpers.AW_HOR_NEGATIVE;
                                                              break;
                    
-                    case WindowAnimation.RollTopToBottom:    flags = AppHelpers.FlagBit17 | AppHelpers.FlagBit2;
+                    case WindowAnimation.RollTopToBottom:    flags = AppHelpers.AW_ACTIVATE | AppHelpers.AW_VER_POSITIVE;
                                                              break;
                    
-                    case WindowAnimation.SlideTopToBottom:   flags = AppHelpers.FlagBit18 | AppHelpers.FlagBit17 | AppHelpers.FlagBit2;
+                    case WindowAnimation.SlideTopToBottom:   flags = AppHelpers.AW_SLIDE | AppHelpers.AW_ACTIVATE | AppHelpers.AW_VER_POSITIVE;
                                                              break;
 
-                    case WindowAnimation.RollBottomToTop:    flags = AppHelpers.FlagBit17 | AppHelpers.FlagBit3;
+                    case WindowAnimation.RollBottomToTop:    flags = AppHelpers.AW_ACTIVATE | AppHelpers.AW_VER_NEGATIVE;
                                                              break;
 
-                    case WindowAnimation.SlideBottomToTop:   flags = AppHelpers.FlagBit18 | AppHelpers.FlagBit17 | AppHelpers.FlagBit3;
+                    case WindowAnimation.SlideBottomToTop:   flags = AppHelpers.AW_SLIDE | AppHelpers.AW_ACTIVATE | AppHelpers.AW_VER_NEGATIVE;
                                                              break;
                    
-                    case WindowAnimation.Center:             flags = AppHelpers.FlagBit17 | AppHelpers.HexRadix;
+                    case WindowAnimation.Center:             flags = AppHelpers.AW_ACTIVATE | AppHelpers.AW_CENTER;
                                                              break;
                    
-                    case WindowAnimation.Blend:              flags = AppHelpers.FlagBit19 | AppHelpers.FlagBit17;
+                    case WindowAnimation.Blend:              flags = AppHelpers.AW_BLEND | AppHelpers.AW_ACTIVATE;
                                                              break;
 
                     default:                                 return ;
