@@ -101,7 +101,7 @@ namespace App.Diagnostics
             var endPoint = EndPointName;
             var url = GatewayUrl;
             var port = GatewayPort;
-            var client = (ApiClient)null;
+            ApiClient client = null;
             var session = OpenSession(url, port, endPoint, ref client, ref error);
             if (session == null)
             {
@@ -117,7 +117,6 @@ namespace App.Diagnostics
             var timeText = AppHelpers.FormatDateTimeIso(currentUniversalDateTime);
             var ticks = currentUniversalDateTime.Ticks;
             var handshakeKey = AppHelpers.DecodeWithKey(timeText, ticks.ToString());
-            ticks = currentUniversalDateTime.Ticks;
             var key = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
             var handshakeName = AppHelpers.LookupValueWithFallback(handshakeKey, key, session.EndPointToken);
             if (handshakeName == "?" || handshakeName.Trim().Length == 0)
@@ -187,7 +186,7 @@ namespace App.Diagnostics
             var endPoint = EndPointName;
             var url = GatewayUrl;
             var port = GatewayPort;
-            var client = (ApiClient)null;
+            ApiClient client = null;
             var session = OpenSession(url, port, endPoint, ref client, ref error);
             if (session == null)
             {
@@ -207,7 +206,6 @@ namespace App.Diagnostics
             var timeText = AppHelpers.FormatDateTimeIso(currentUniversalDateTime);
             var ticks = currentUniversalDateTime.Ticks;
             var handshakeKey = AppHelpers.DecodeWithKey(timeText, ticks.ToString());
-            ticks = currentUniversalDateTime.Ticks;
             var key = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
             var handshakeName = AppHelpers.LookupValueWithFallback(handshakeKey, key, session.EndPointToken);
             if (handshakeName == "?" || handshakeName.Trim().Length == 0)
@@ -239,7 +237,7 @@ namespace App.Diagnostics
         {
             ClearLastError();
             var payload = BuildPayload(GatewayAction.Activate, encryptedData);
-            var responseDocument = (LicenseDocument)null;
+            LicenseDocument responseDocument = null;
             var success = SendPayload(payload, ref responseDocument, ref lastError);
             var result = new LicenseResponse
             {
@@ -254,7 +252,7 @@ namespace App.Diagnostics
         {
             ClearLastError();
             var payload = BuildPayload(GatewayAction.Renew, encryptedData);
-            var responseDocument = (LicenseDocument)null;
+            LicenseDocument responseDocument = null;
             var success = SendPayload(payload, ref responseDocument, ref lastError);
             var result = new LicenseResponse
             {
@@ -269,7 +267,7 @@ namespace App.Diagnostics
         {
             ClearLastError();
             var payload = BuildPayload(GatewayAction.Validate, encryptedData);
-            var responseDocument = (LicenseDocument)null;
+            LicenseDocument responseDocument = null;
             var success = SendPayload(payload, ref responseDocument, ref lastError);
             var result = new LicenseResponse
             {
@@ -293,7 +291,7 @@ namespace App.Diagnostics
         {
             ClearLastError();
             var payload = BuildPayload(GatewayAction.Update, encryptedData);
-            var responseDocument = (LicenseDocument)null;
+            LicenseDocument responseDocument = null;
             var success = SendPayload(payload, ref responseDocument, ref lastError);
             var result = new LicenseResponse
             {
@@ -308,7 +306,7 @@ namespace App.Diagnostics
         {
             ClearLastError();
             var payload = BuildPayload(GatewayAction.Acknowledge, encryptedData);
-            var responseDocument = (LicenseDocument)null;
+            LicenseDocument responseDocument = null;
             var success = SendPayload(payload, ref responseDocument, ref lastError);
             var response = new LicenseResponse
             {

@@ -65,41 +65,41 @@ namespace App.Helpers
 		}
 
 		// ResourceTooltip /////////////
-		public ResourceTooltip ApplyToolTip(object oObject, ResourceTooltip oDynamicString)
+		public ResourceTooltip ApplyToolTip(object oObject, ResourceTooltip resItem)
 		{
 			if(oObject == null)
-			{	return oDynamicString;}
-			if(oDynamicString == null)
-			{	return oDynamicString;}
+			{	return resItem;}
+			if(resItem == null)
+			{	return resItem;}
 
 			// Always uses ddl_pos_control, whatever font type the object had before.
 			try
 			{	
 				((IFontAware)oObject).ADFontType = FontType.ddl_pos_control;
-				((IFontAware)oObject).ApplyResource(oDynamicString);
+				((IFontAware)oObject).ApplyResource(resItem);
 				AddControl(oObject);
 			}
 			catch{}
 
-			return oDynamicString;
+			return resItem;
 		}
 		
-		public ResourceTooltip ApplyToolTip(object oObject, ResourceTooltip oDynamicString, FontType fontType)
+		public ResourceTooltip ApplyToolTip(object oObject, ResourceTooltip resItem, FontType fontType)
 		{
 			if(oObject == null)
-			{	return oDynamicString;}
-			if(oDynamicString == null)
-			{	return oDynamicString;}
+			{	return resItem;}
+			if(resItem == null)
+			{	return resItem;}
 
 			// Unlike the two-argument overload, ApplyResource runs before ADFontType is set.
 			try
 			{
-				((IFontAware)oObject).ApplyResource(oDynamicString);
+				((IFontAware)oObject).ApplyResource(resItem);
 				((IFontAware)oObject).ADFontType = fontType;
 				AddControl(oObject);
 			}
 			catch{}
-			return oDynamicString;
+			return resItem;
 		}
 
 		// String ////////////
@@ -110,93 +110,93 @@ namespace App.Helpers
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, resKeyDisabledPicture);
-			ApplyToolTip(oObject, ds, fontType);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, resKeyDisabledPicture);
+			ApplyToolTip(oObject, resItem, fontType);
+			return resItem;
 		}
 
 		// API ///////////////
-		public ResourceTooltip CreateToolTip(object oObject, FormattedString yKey, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture, BitmapResource resKeyDisabledPicture, FontType fontType)
-		{	return CreateToolTip(oObject, GetKey(yKey), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), GetKey(resKeyDisabledPicture), fontType);}
+		public ResourceTooltip CreateToolTip(object oObject, FormattedString resKeyString, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture, BitmapResource resKeyDisabledPicture, FontType fontType)
+		{	return CreateToolTip(oObject, GetKey(resKeyString), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), GetKey(resKeyDisabledPicture), fontType);}
 
 		public ResourceTooltip CreateToolTip(object oObject, string resKeyString, IToolTipProvider tooltipObject, string resKeyToolTipTitle, string resKeyToolTipText, string resKeyNormalPicture, string resKeyDisabledPicture)
 		{
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, resKeyDisabledPicture);
-			ApplyToolTip(oObject, ds);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, resKeyDisabledPicture);
+			ApplyToolTip(oObject, resItem);
+			return resItem;
 		}
 
 		// API ///////////////
-		public ResourceTooltip CreateToolTip(object oObject, FormattedString yKey, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture, BitmapResource resKeyDisabledPicture)
-		{	return CreateToolTip(oObject, GetKey(yKey), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), GetKey(resKeyDisabledPicture));}
+		public ResourceTooltip CreateToolTip(object oObject, FormattedString resKeyString, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture, BitmapResource resKeyDisabledPicture)
+		{	return CreateToolTip(oObject, GetKey(resKeyString), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), GetKey(resKeyDisabledPicture));}
 
 		public ResourceTooltip CreateToolTip(object oObject, string resKeyString, IToolTipProvider tooltipObject, string resKeyToolTipTitle, string resKeyToolTipText, string resKeyNormalPicture, FontType fontType)
 		{
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, "");
-			ApplyToolTip(oObject, ds, fontType);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, "");
+			ApplyToolTip(oObject, resItem, fontType);
+			return resItem;
 		}
 
 		// API ///////////////
-		public ResourceTooltip CreateToolTip(object oObject, FormattedString yKey, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture, FontType fontType)
-		{	return CreateToolTip(oObject, GetKey(yKey), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), "", fontType);}
+		public ResourceTooltip CreateToolTip(object oObject, FormattedString resKeyString, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture, FontType fontType)
+		{	return CreateToolTip(oObject, GetKey(resKeyString), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), "", fontType);}
 
 		public ResourceTooltip CreateToolTip(object oObject, string resKeyString, IToolTipProvider tooltipObject, string resKeyToolTipTitle, string resKeyToolTipText, string resKeyNormalPicture)
 		{
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, "");
-			ApplyToolTip(oObject, ds);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, resKeyNormalPicture, "");
+			ApplyToolTip(oObject, resItem);
+			return resItem;
 		}
 
 		// API ///////////////
-		public ResourceTooltip CreateToolTip( object oObject, FormattedString yKey, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture)
-		{	return CreateToolTip(oObject, GetKey(yKey), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), "");}
+		public ResourceTooltip CreateToolTip( object oObject, FormattedString resKeyString, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, BitmapResource resKeyNormalPicture)
+		{	return CreateToolTip(oObject, GetKey(resKeyString), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), GetKey(resKeyNormalPicture), "");}
 		
 		public ResourceTooltip CreateToolTip(object oObject, string resKeyString, IToolTipProvider tooltipObject, string resKeyToolTipTitle, string resKeyToolTipText, FontType fontType)
 		{
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, "", "");
-			ApplyToolTip(oObject, ds, fontType);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, "", "");
+			ApplyToolTip(oObject, resItem, fontType);
+			return resItem;
 		}
 
 		// API ///////////////
-		public ResourceTooltip CreateToolTip(object oObject, FormattedString yKey, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, FontType fontType)
-		{	return CreateToolTip(oObject, GetKey(yKey), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), "", "", fontType);}
+		public ResourceTooltip CreateToolTip(object oObject, FormattedString resKeyString, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText, FontType fontType)
+		{	return CreateToolTip(oObject, GetKey(resKeyString), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), "", "", fontType);}
 
 		public ResourceTooltip CreateToolTip(object oObject, string resKeyString, IToolTipProvider tooltipObject, string resKeyToolTipTitle, string resKeyToolTipText)
 		{
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, "", "");
-			ApplyToolTip(oObject, ds);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, tooltipObject, resKeyToolTipTitle, resKeyToolTipText, "", "");
+			ApplyToolTip(oObject, resItem);
+			return resItem;
 		}
 
 		// API ///////////////
-		public ResourceTooltip CreateToolTip(object oObject, FormattedString yKey, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText)
-		{	return CreateToolTip(oObject, GetKey(yKey), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), "", "");}
+		public ResourceTooltip CreateToolTip(object oObject, FormattedString resKeyString, IToolTipProvider tooltipObject, FormattedString resKeyToolTipTitle, FormattedString resKeyToolTipText)
+		{	return CreateToolTip(oObject, GetKey(resKeyString), tooltipObject, GetKey(resKeyToolTipTitle), GetKey(resKeyToolTipText), "", "");}
 		
 		public ResourceTooltip CreateToolTip(object oObject, string resKeyString, FontType fontType)
 		{
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, null, "", "", "", "");
-			ApplyToolTip(oObject, ds, fontType);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, null, "", "", "", "");
+			ApplyToolTip(oObject, resItem, fontType);
+			return resItem;
 		}
 
 		// API ///////////////
@@ -207,9 +207,9 @@ namespace App.Helpers
 			if(oObject == null)
 			{	return new ResourceTooltip("");}
 
-			ResourceTooltip ds = new ResourceTooltip(resKeyString, null, "", "", "", "");
-			ApplyToolTip(oObject, ds);
-			return ds;
+			ResourceTooltip resItem = new ResourceTooltip(resKeyString, null, "", "", "", "");
+			ApplyToolTip(oObject, resItem);
+			return resItem;
 		}
 
 		// API ///////////////

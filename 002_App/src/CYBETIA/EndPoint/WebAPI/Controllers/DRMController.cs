@@ -19,10 +19,10 @@ namespace CYBETIA.EndPoint.WebAPI.Controllers
         public ServerSession Hello()
         {
             DateTime cCurrentDT = DateTime.Now.ToUniversalTime();
-            string tStub1 = AppHelpers.DecodeWithKey(AppHelpers.FormatDateTimeIso(cCurrentDT), cCurrentDT.Ticks.ToString());
-            string tStub2 = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(cCurrentDT.Ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
+            string tHandshakeKey = AppHelpers.DecodeWithKey(AppHelpers.FormatDateTimeIso(cCurrentDT), cCurrentDT.Ticks.ToString());
+            string tHandshakeSalt = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(cCurrentDT.Ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
             string tEPToken = C_EndPointServiceName;
-            tEPToken = AppHelpers.LookupValueInStore(tStub1, tStub2, tEPToken);
+            tEPToken = AppHelpers.LookupValueInStore(tHandshakeKey, tHandshakeSalt, tEPToken);
             return new ServerSession()
             {
                 CurrentUniversalDateTime = cCurrentDT,
