@@ -189,7 +189,7 @@ namespace CYBETIA.Tests
 				}
 			}
 			string file = Directory.GetFiles(Path.Combine(folder, "Backup"), "Profile_*.dat").Single();
-			string text = AppHelpers.LookupValueWithFallback("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", File.ReadAllText(file));
+			string text = AppHelpers.DecryptText("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", File.ReadAllText(file));
 			Assert.StartsWith("Machine_Signature=" + LicenseManager.LoadLicense().MachineProfile.ComputeProfileHash() + "\r\n", text);
 		}
 	}

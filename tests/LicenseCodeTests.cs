@@ -20,7 +20,7 @@ namespace CYBETIA.Tests
 			string encrypted = CryptoHelper.EncryptText(text);
 			Assert.DoesNotContain("=", encrypted);
 			Assert.Equal(text, CryptoHelper.DecryptText(encrypted));
-			Assert.Equal("?", AppHelpers.LookupValueWithFallback("other", "key", encrypted));
+			Assert.Equal("?", AppHelpers.DecryptText("other", "key", encrypted));
 			Assert.Equal("?", CryptoHelper.DecryptText(encrypted.Substring(0, encrypted.Length - 4) + "AAAA"));
 		}
 

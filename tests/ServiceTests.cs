@@ -76,7 +76,7 @@ namespace CYBETIA.Tests
 			Assert.True(Math.Abs((DateTime.Now.ToUniversalTime() - time).TotalMinutes) < 1);
 			string key = AppHelpers.DecodeWithKey(AppHelpers.FormatDateTimeIso(time), time.Ticks.ToString());
 			string salt = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(time.Ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
-			Assert.Equal("DRM", AppHelpers.LookupValueWithFallback(key, salt, session.EndPointToken));
+			Assert.Equal("DRM", AppHelpers.DecryptText(key, salt, session.EndPointToken));
 		}
 
 		[Fact]

@@ -20,7 +20,7 @@ namespace DrmGateway
 			DateTime now = DateTime.Now.ToUniversalTime();
 			string key = AppHelpers.DecodeWithKey(AppHelpers.FormatDateTimeIso(now), now.Ticks.ToString());
 			string salt = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(now.Ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
-			return new ServerSession() { CurrentUniversalDateTime = now, EndPointToken = AppHelpers.LookupValueInStore(key, salt, "drmgateway") };
+			return new ServerSession() { CurrentUniversalDateTime = now, EndPointToken = AppHelpers.EncryptText(key, salt, "drmgateway") };
 		}
 
 		[HttpPost]

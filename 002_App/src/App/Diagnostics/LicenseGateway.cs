@@ -118,7 +118,7 @@ namespace App.Diagnostics
             var ticks = currentUniversalDateTime.Ticks;
             var handshakeKey = AppHelpers.DecodeWithKey(timeText, ticks.ToString());
             var key = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
-            var handshakeName = AppHelpers.LookupValueWithFallback(handshakeKey, key, session.EndPointToken);
+            var handshakeName = AppHelpers.DecryptText(handshakeKey, key, session.EndPointToken);
             if (handshakeName == "?" || handshakeName.Trim().Length == 0)
             {
                 error = "Handshake Token Not Valid";
@@ -133,7 +133,7 @@ namespace App.Diagnostics
             }
             key = EncryptionKey;
             var derivedKey = AppHelpers.DecodeWithKey(key, EncryptionSalt);
-            var content = AppHelpers.LookupValueInStore(key, derivedKey, payload);
+            var content = AppHelpers.EncryptText(key, derivedKey, payload);
             if (content.Trim().Length == 0 || content.Trim() == "?")
             {
                 error = "End Point Payload Encryption Failed";
@@ -153,7 +153,7 @@ namespace App.Diagnostics
                 return false;
             }
             content = "";
-            content = AppHelpers.LookupValueWithFallback(key, derivedKey, response.EncryptedStream);
+            content = AppHelpers.DecryptText(key, derivedKey, response.EncryptedStream);
             if (content.Trim().Length == 0 || content == "?")
             {
                 error = "End Point Response Decryption Failed";
@@ -207,7 +207,7 @@ namespace App.Diagnostics
             var ticks = currentUniversalDateTime.Ticks;
             var handshakeKey = AppHelpers.DecodeWithKey(timeText, ticks.ToString());
             var key = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
-            var handshakeName = AppHelpers.LookupValueWithFallback(handshakeKey, key, session.EndPointToken);
+            var handshakeName = AppHelpers.DecryptText(handshakeKey, key, session.EndPointToken);
             if (handshakeName == "?" || handshakeName.Trim().Length == 0)
             {
                 error = "Handshake Token Not Valid";
@@ -220,7 +220,7 @@ namespace App.Diagnostics
                 client.Dispose();
                 return false;
             }
-            var content = "D:" + AppHelpers.LookupValueInStore("DeActivate", "License", payload);
+            var content = "D:" + AppHelpers.EncryptText("DeActivate", "License", payload);
             client.PostResource<OperationResult, string>(endPoint, "CleanUp", content);
             executed = true;
             if (!executed)

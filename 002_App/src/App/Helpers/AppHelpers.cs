@@ -68,7 +68,7 @@ namespace App.Helpers
 
         #region System Variables
             /// <summary>
-            /// One process-wide value, also written by LookupValueWithFallback.
+            /// One process-wide value, also written by DecryptText.
             /// </summary>
             public static String GetLastError() { return _lastError; }
             public static void SetLastError(String error) { _lastError = error; }
@@ -2904,7 +2904,7 @@ namespace App.Helpers
             /// <summary>
             /// A blank value returns "" without creating a client.
             /// </summary>
-            public static String LookupValueInStore(String name, String key, String value)
+            public static String EncryptText(String name, String key, String value)
             {
                 if (value.Trim().Length == 0) { return ""; }
 
@@ -2923,7 +2923,7 @@ namespace App.Helpers
             /// "?" a second client keyed by name alone is tried. _lastError takes the first
             /// client's LastError only when both returned "?", and is cleared otherwise.
             /// </summary>
-            public static String LookupValueWithFallback(String name, String key, String value)
+            public static String DecryptText(String name, String key, String value)
             {
                 if (value.Trim().Length == 0) { return ""; }
 

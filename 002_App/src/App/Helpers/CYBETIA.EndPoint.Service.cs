@@ -631,7 +631,7 @@ namespace App.Payments
                 {
                     name2 = name;
                 }
-                string text = AppHelpers.LookupValueInStore(license.MachineProfile.ComputeProfileHash(), "", name2);
+                string text = AppHelpers.EncryptText(license.MachineProfile.ComputeProfileHash(), "", name2);
                 string text2 = "";
                 AppHelpers.WriteTextFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, "Machine.key"), text, false, ref text2);
             }
@@ -666,7 +666,7 @@ namespace App.Payments
         {
             string text = "<ENCRYPTION_KEY>";
             string key = AppHelpers.DecodeWithKey(text, "<KEY_SALT>");
-            return AppHelpers.LookupValueInStore(text, key, value);
+            return AppHelpers.EncryptText(text, key, value);
         }
 
         public static string EncryptText(string value)
@@ -678,7 +678,7 @@ namespace App.Payments
         {
             string text = "<ENCRYPTION_KEY>";
             string key = AppHelpers.DecodeWithKey(text, "<KEY_SALT>");
-            return AppHelpers.LookupValueWithFallback(text, key, value);
+            return AppHelpers.DecryptText(text, key, value);
         }
 
         public static string DecryptText(string value)

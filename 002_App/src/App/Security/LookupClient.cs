@@ -5,7 +5,7 @@ using System.Text;
 namespace App.Security
 {
 	/// <summary>
-	/// The symmetric cipher behind AppHelpers.LookupValueInStore and LookupValueWithFallback: AES
+	/// The symmetric cipher behind AppHelpers.EncryptText and DecryptText: AES
 	/// with a key drawn from the passphrase and salt, a fresh IV for every value and an HMAC-SHA256
 	/// tag, written as URL-safe Base64 without padding, so the text holds no "=" and travels in
 	/// XML and JSON. Encrypt encrypts; Decrypt decrypts, or gives "?" with LastError set.

@@ -630,7 +630,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            return AppHelpers.LookupValueInStore(utilityKey, promptKey, value);
+            return AppHelpers.EncryptText(utilityKey, promptKey, value);
         }
 
         private string DecryptWithMachineKey(string value)
@@ -647,7 +647,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            return AppHelpers.LookupValueWithFallback(utilityKey, promptKey, value);
+            return AppHelpers.DecryptText(utilityKey, promptKey, value);
         }
 
         private string EncryptWithSerialKey(string value)
@@ -669,7 +669,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            return AppHelpers.LookupValueInStore(AppHelpers.DecodeWithKey(AppHelpers.ReverseString(serialNumber + groupNumber), serialNumber), AppHelpers.ReverseString(serialNumber), value);
+            return AppHelpers.EncryptText(AppHelpers.DecodeWithKey(AppHelpers.ReverseString(serialNumber + groupNumber), serialNumber), AppHelpers.ReverseString(serialNumber), value);
         }
 
         private string DecryptWithSerialKey(string value)
@@ -691,7 +691,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            return AppHelpers.LookupValueWithFallback(AppHelpers.DecodeWithKey(AppHelpers.ReverseString(serialNumber + groupNumber), serialNumber), AppHelpers.ReverseString(serialNumber), value);
+            return AppHelpers.DecryptText(AppHelpers.DecodeWithKey(AppHelpers.ReverseString(serialNumber + groupNumber), serialNumber), AppHelpers.ReverseString(serialNumber), value);
         }
 
         private string EncryptWithKeys(string value, string key1, string key2)
@@ -713,7 +713,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            return AppHelpers.LookupValueInStore((AppHelpers.DecodeWithKey(AppHelpers.ReverseString(key1 + key2), key1)), AppHelpers.DecodeWithDefaultKey(AppHelpers.ReverseString(key1)), value);
+            return AppHelpers.EncryptText((AppHelpers.DecodeWithKey(AppHelpers.ReverseString(key1 + key2), key1)), AppHelpers.DecodeWithDefaultKey(AppHelpers.ReverseString(key1)), value);
         }
 
         private string DecryptWithKeys(string value, string key1, string key2)
@@ -735,7 +735,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            return AppHelpers.LookupValueWithFallback((AppHelpers.DecodeWithKey(AppHelpers.ReverseString(key1 + key2), key1)), AppHelpers.DecodeWithDefaultKey(AppHelpers.ReverseString(key1)), value);
+            return AppHelpers.DecryptText((AppHelpers.DecodeWithKey(AppHelpers.ReverseString(key1 + key2), key1)), AppHelpers.DecodeWithDefaultKey(AppHelpers.ReverseString(key1)), value);
         }
 
         private string RenderLicense()
@@ -2470,7 +2470,7 @@ namespace CYBETIA.License
                 return "";
             }
 
-            c = AppHelpers.LookupValueWithFallback(MachineProfile.ComputeProfileHash(), "", c);
+            c = AppHelpers.DecryptText(MachineProfile.ComputeProfileHash(), "", c);
             if (c.Trim().Length == 0 || c == "?")
             {
                 return "";

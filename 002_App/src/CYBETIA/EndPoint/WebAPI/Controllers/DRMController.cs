@@ -22,7 +22,7 @@ namespace CYBETIA.EndPoint.WebAPI.Controllers
             string tHandshakeKey = AppHelpers.DecodeWithKey(AppHelpers.FormatDateTimeIso(cCurrentDT), cCurrentDT.Ticks.ToString());
             string tHandshakeSalt = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(cCurrentDT.Ticks.ToString()), AppHelpers.DecodeWithDefaultKey("Hello"));
             string tEPToken = C_EndPointServiceName;
-            tEPToken = AppHelpers.LookupValueInStore(tHandshakeKey, tHandshakeSalt, tEPToken);
+            tEPToken = AppHelpers.EncryptText(tHandshakeKey, tHandshakeSalt, tEPToken);
             return new ServerSession()
             {
                 CurrentUniversalDateTime = cCurrentDT,
