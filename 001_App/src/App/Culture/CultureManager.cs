@@ -133,7 +133,7 @@ namespace App.Culture
 		{
 			if (ResourceProvider.Instance == null)
 			{
-				throw new NullReferenceException("ADResManager.rm is null. Need to call ADResourceCultureCollection.Initialize().");
+				throw new NullReferenceException("ResourceProvider.Instance is null. Need to call CultureManager.InitializeResources().");
 			}
 			return true;
 		}

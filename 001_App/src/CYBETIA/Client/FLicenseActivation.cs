@@ -46,9 +46,9 @@ namespace CYBETIA.Client
         /// </summary>
         private string _serialNumber = "";
         /// <summary>
-        /// Extra data passed unchanged into the inquiry payload alongside the serial number.
+        /// Activation code passed unchanged into the inquiry payload alongside the serial number.
         /// </summary>
-        private string _inquiryData = "";
+        private string _activationCode = "";
         private ApiClient _serviceClient = null;
 
         private IContainer components = null;
@@ -121,19 +121,19 @@ namespace CYBETIA.Client
             txtSerialNumber.EditorButtonClick += txtSerialNumber_EditorButtonClick;
 
             ////Create TCP Client
-            bool escape = false;
+            bool useHttps = false;
             int port = 0;
-            // If the saved settings cannot be read, the client falls back to no escaping and port
+            // If the saved settings cannot be read, the client falls back to HTTP and port
             // 15010.
-            if (!LicenseManager.ReadServiceSettings(ref escape, ref port))
+            if (!LicenseManager.ReadServiceSettings(ref useHttps, ref port))
             {
-                escape = false;
+                useHttps = false;
                 port = 15010;
             }
 
             // The rights service is reached on the loopback address, so it must run on this same
             // machine.
-            _serviceClient = new ApiClient(escape, "127.0.0.1", port);
+            _serviceClient = new ApiClient(useHttps, "127.0.0.1", port);
 
             return;
         }
@@ -500,7 +500,7 @@ namespace CYBETIA.Client
             }
 
             //Inquire
-            string payload = license.CreateSerialInquiry(txtSerialNumber.Text, _inquiryData);
+            string payload = license.CreateSerialInquiry(txtSerialNumber.Text, _activationCode);
             if (payload.Trim().Length == 0)
             {
                 MessageBox.Show("Cannot Generate Serial Number Inquiry Payload" + "\r\n\r\n" + FLicenseActivation.CleanErrorMessage(license.LastError)
@@ -1474,14 +1474,14 @@ namespace CYBETIA.Client
         #region Export Methods
 
         //Call This Method To Perform License Activate, De-Activate, and Verify
-        public static bool ShowLicenseActivation(LicenseAction action, string serialNumber = "", string inquiryData = "")
+        public static bool ShowLicenseActivation(LicenseAction action, string serialNumber = "", string activationCode = "")
         {
             FLicenseActivation f = new FLicenseActivation();
             // These fields must be set before ShowDialog, because the first Activated event reads
             // them to set up the serial number screen.
             f._action = action;
             f._serialNumber = serialNumber;
-            f._inquiryData = inquiryData;
+            f._activationCode = activationCode;
 
             switch (action)
             {

@@ -134,8 +134,8 @@ namespace CYBETIA.Client
 			// data clear LicenseList first. When the cached list is used, "error" stays null and
 			// the Messages node is hidden.
 			UltraTreeNode warn = this.treeLicenses.Nodes.Add("Messages", "Messages");
-			TextCipher.ApplyDefaultTreeStyle(lic, this.imageList.Images[0], this.imageList.Images[0]);
-			TextCipher.ApplyDefaultTreeStyle(warn, this.imageList.Images[1], this.imageList.Images[1]);
+			TreeNodeStyle.ApplyDefaultTreeStyle(lic, this.imageList.Images[0], this.imageList.Images[0]);
+			TreeNodeStyle.ApplyDefaultTreeStyle(warn, this.imageList.Images[1], this.imageList.Images[1]);
 			//
 			// Data Load
 			//
@@ -150,7 +150,7 @@ namespace CYBETIA.Client
 			//
 			if (LicenseManager.LicenseList.Count == 0)
 			{
-				TextCipher.ApplyTreeStyleWithColor(lic.Nodes.Add("NotFound", "No Licenses Found"), Color.Red, imageList.Images[3], imageList.Images[3]);
+				TreeNodeStyle.ApplyTreeStyleWithColor(lic.Nodes.Add("NotFound", "No Licenses Found"), Color.Red, imageList.Images[3], imageList.Images[3]);
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace CYBETIA.Client
 					//
 					product_id++;
 					UltraTreeNode main_node = lic.Nodes.Add(product_id.ToString(), prod.Product);
-					TextCipher.ApplyTreeStyleWithColor(main_node, Color.Black, this.imageList.Images[2], this.imageList.Images[2]);
+					TreeNodeStyle.ApplyTreeStyleWithColor(main_node, Color.Black, this.imageList.Images[2], this.imageList.Images[2]);
 					//
 					// Child Serials
 					//
@@ -237,7 +237,7 @@ namespace CYBETIA.Client
 							//
 							UltraTreeNode aux_node = main_node.Nodes.Add("PATH=" + lic_item.LicenseFileName, str_desc);
 							aux_node.Tag = lic_item.ActivationCode;
-							TextCipher.ApplyTreeStyleSmall(aux_node, Color.Black, imageList.Images[4], imageList.Images[4]);
+							TreeNodeStyle.ApplyTreeStyleSmall(aux_node, Color.Black, imageList.Images[4], imageList.Images[4]);
 						}
 					}
 				}
@@ -479,30 +479,30 @@ namespace CYBETIA.Client
 				//
 				// Process The Key Value
 				//
-				String key1 = this.treeLicenses.SelectedNodes[0].Key;
-				if (AppHelpers.TakeLeft(key1, 5).ToUpper() == "PATH=")
+				String selected_serial = this.treeLicenses.SelectedNodes[0].Key;
+				if (AppHelpers.TakeLeft(selected_serial, 5).ToUpper() == "PATH=")
 				{
-					key1 = AppHelpers.TakeRight(key1, key1.Length - 5);
-					key1 = AppHelpers.RemoveExtension(key1);
+					selected_serial = AppHelpers.TakeRight(selected_serial, selected_serial.Length - 5);
+					selected_serial = AppHelpers.RemoveExtension(selected_serial);
 				}
-				else if (AppHelpers.TakeLeft(key1, 5).ToUpper() == "ERROR")
+				else if (AppHelpers.TakeLeft(selected_serial, 5).ToUpper() == "ERROR")
 				{
 					// This expects exactly "Error<n>;<serial>". Any other split result shows no
 					// serial.
-					String[] arr_key = key1.Split(";".ToCharArray());
+					String[] arr_key = selected_serial.Split(";".ToCharArray());
 					if (arr_key.Length == 2)
-						key1 = arr_key[1];
+						selected_serial = arr_key[1];
 					else
-						key1 = "";
+						selected_serial = "";
 				}
 				else
-					key1 = "";
+					selected_serial = "";
 				//
 				// Process Display Message
 				//
-				if (key1.Trim().Length > 0)
+				if (selected_serial.Trim().Length > 0)
 				{
-					this.lblInstructions.Text += "Selected Serial Number: " + key1;      
+					this.lblInstructions.Text += "Selected Serial Number: " + selected_serial;      
 				}
 			}
 		}
@@ -616,7 +616,7 @@ namespace CYBETIA.Client
 					// This strips the last four characters, the ".lic" extension, to get the
 					// serial: "ABC123.lic" becomes "ABC123". It assumes every key reaching here
 					// ends in a four-character extension.
-					String scrip = AppHelpers.TakeLeft(key, key.Length - 4);
+					String serial_number = AppHelpers.TakeLeft(key, key.Length - 4);
 					//
 					// Renew Cached File
 					//
@@ -638,7 +638,7 @@ namespace CYBETIA.Client
 						//
 						// Re-Activate
 						//
-						if (!FLicenseActivation.ShowLicenseActivation(LicenseAction.Activate, scrip, ""))
+						if (!FLicenseActivation.ShowLicenseActivation(LicenseAction.Activate, serial_number, ""))
 						{
 							//
 							// Restore Previous Copy
@@ -692,7 +692,7 @@ namespace CYBETIA.Client
 							//
 							// Extend
 							//
-							FLicenseActivation.ShowLicenseActivation(LicenseAction.Reactivate, scrip, act_code);
+							FLicenseActivation.ShowLicenseActivation(LicenseAction.Reactivate, serial_number, act_code);
 							//
 							// Refresh
 							//
@@ -1326,7 +1326,7 @@ namespace CYBETIA.Client
 			//
 			// Encrypt
 			//
-			content = AppHelpers.LookupValueInStore("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", content);
+			content = AppHelpers.EncryptText("<PROFILE_PASSPHRASE>", "<PROFILE_SALT>", content);
 			//
 			// Folder
 			//
