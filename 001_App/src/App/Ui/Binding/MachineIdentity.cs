@@ -14,7 +14,7 @@ namespace App.Ui.Binding
     {
         /// <summary>
         /// Every public method clears this error first, so LastError reflects only the most recent
-        /// call. DisposeValue and SetProfileValue's callers rely on it not being cleared in
+        /// call. GetPropertyValue and SetElement's callers rely on it not being cleared in
         /// between.
         /// </summary>
         private bool boolIsProfileLoaded = false;
@@ -219,10 +219,10 @@ namespace App.Ui.Binding
         #region Private Methods
 
         /// <summary>
-        /// Encodes one property as a keyed entry of the form GetSecurityProfile concatenates and
-        /// LoadSecurityProfile splits.
+        /// Encodes one property as a keyed entry of the form ExportProfile concatenates and
+        /// ImportProfile splits.
         /// </summary>
-        private string IndexEncode (Enum_MachineProfileGroups enum_MachineProfileGroups, string Value, bool IsLast)
+        private string FormatElement (Enum_MachineProfileGroups enum_MachineProfileGroups, string Value, bool IsLast)
         {
             strLastError = "";
 
@@ -245,14 +245,14 @@ namespace App.Ui.Binding
         /// Assigns one property by key. It returns false, with LastError set, for a key that has no
         /// case.
         /// </summary>
-        private bool SetProfileValue (Enum_MachineProfileGroups enum_MachineProfileGroups, string Value)
+        private bool SetElement (Enum_MachineProfileGroups enum_MachineProfileGroups, string Value)
         {
             strLastError = "";
 
             switch (enum_MachineProfileGroups)
             {
                 // Any member without a case here fails the load with this message. A new enum
-                // member needs a case as well as an entry in GetSecurityProfile.
+                // member needs a case as well as an entry in ExportProfile.
                 default:
                     strLastError = "Machine Profile Element Key Not Handled";
                     return false;
@@ -560,11 +560,11 @@ namespace App.Ui.Binding
             return true;
         }
 
-        private string FSGSEncode(string pStr)
+        private string EscapeSeparators(string pStr)
         {
             strLastError = "";
 
-            // Field separators are replaced before group separators, and FSGSDecode reverses both.
+            // Field separators are replaced before group separators, and UnescapeSeparators reverses both.
             // A value that contains the literal text <FS> or <GS> comes back as a separator after
             // a round trip.
             string S = pStr.Replace(AppHelpers.GetFsCharacter(), "<FS>").Replace(AppHelpers.GetGsCharacter(), "<GS>");
@@ -575,7 +575,7 @@ namespace App.Ui.Binding
         /// Turns the &lt;FS&gt; and &lt;GS&gt; tokens back into the separator characters before the
         /// string is split.
         /// </summary>
-        private string FSGSDecode(string pStr)
+        private string UnescapeSeparators(string pStr)
         {
             strLastError = "";
 
@@ -589,7 +589,7 @@ namespace App.Ui.Binding
         /// strDefault is blank or only whitespace. A misspelt property name is therefore not
         /// reported and simply yields the default.
         /// </summary>
-        private string DisposeValue (ManagementObject objManagementObject, string strKey, string strDefault = "")
+        private string GetPropertyValue (ManagementObject objManagementObject, string strKey, string strDefault = "")
         {
             if (objManagementObject == null)
             {
@@ -615,7 +615,7 @@ namespace App.Ui.Binding
         /// BIOS group. Only the first instance returned is used, because of the break. No instance
         /// at all is a failure.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_1()
+        private bool QueryBios()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -635,10 +635,10 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         bRecordPresent = true;
-                        string strName = DisposeValue(objManagementObject, "Name");
-                        string strReleaseDate = DisposeValue(objManagementObject, "ReleaseDate");
-                        string strSerialNumber = DisposeValue(objManagementObject, "SerialNumber");
-                        string strVersion = DisposeValue(objManagementObject, "Version");
+                        string strName = GetPropertyValue(objManagementObject, "Name");
+                        string strReleaseDate = GetPropertyValue(objManagementObject, "ReleaseDate");
+                        string strSerialNumber = GetPropertyValue(objManagementObject, "SerialNumber");
+                        string strVersion = GetPropertyValue(objManagementObject, "Version");
 
                         // The manufacturer is fixed text, not read from WMI, so it is the same on
                         // every machine.
@@ -676,7 +676,7 @@ namespace App.Ui.Binding
         /// <summary>
         /// Baseboard group. Unlike the other groups, finding no instance is not a failure.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_2()
+        private bool QueryBaseboard()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -694,7 +694,7 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         bRecordPresent = true;
-                        string strProduct = DisposeValue(objManagementObject, "Product");
+                        string strProduct = GetPropertyValue(objManagementObject, "Product");
 
                         Baseboard_Manufacturer = "Not Retrieved";
                         Baseboard_Product = strProduct;
@@ -732,7 +732,7 @@ namespace App.Ui.Binding
         /// Processor group. The query matches only DeviceID 'CPU0', so on machines with several
         /// processors only that one is profiled. No match is a failure.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_3()
+        private bool QueryProcessor()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -750,17 +750,17 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         bRecordPresent = true;
-                        string strArchitecture = DisposeValue(objManagementObject, "Architecture");
-                        string strDescription = DisposeValue(objManagementObject, "Description");
-                        string strDeviceID = DisposeValue(objManagementObject, "DeviceID");
-                        string strManufacturer = DisposeValue(objManagementObject, "Manufacturer");
-                        string strValue = DisposeValue(objManagementObject, "MaxClockSpeed");
-                        string strName = DisposeValue(objManagementObject, "Name");
-                        string strNumberOfCores = DisposeValue(objManagementObject, "NumberOfCores");
-                        string strNumberOfLogicalProcessors = DisposeValue(objManagementObject, "NumberOfLogicalProcessors");
-                        string strProcessorID = DisposeValue(objManagementObject, "ProcessorId");
-                        string strProcessorType = DisposeValue(objManagementObject, "ProcessorType");
-                        string strUniqueID = DisposeValue(objManagementObject, "UniqueId");
+                        string strArchitecture = GetPropertyValue(objManagementObject, "Architecture");
+                        string strDescription = GetPropertyValue(objManagementObject, "Description");
+                        string strDeviceID = GetPropertyValue(objManagementObject, "DeviceID");
+                        string strManufacturer = GetPropertyValue(objManagementObject, "Manufacturer");
+                        string strValue = GetPropertyValue(objManagementObject, "MaxClockSpeed");
+                        string strName = GetPropertyValue(objManagementObject, "Name");
+                        string strNumberOfCores = GetPropertyValue(objManagementObject, "NumberOfCores");
+                        string strNumberOfLogicalProcessors = GetPropertyValue(objManagementObject, "NumberOfLogicalProcessors");
+                        string strProcessorID = GetPropertyValue(objManagementObject, "ProcessorId");
+                        string strProcessorType = GetPropertyValue(objManagementObject, "ProcessorType");
+                        string strUniqueID = GetPropertyValue(objManagementObject, "UniqueId");
 
                         Processor_Architecture = strArchitecture;
                         Processor_Description = strDescription;
@@ -822,7 +822,7 @@ namespace App.Ui.Binding
         /// Physical disk group. Only fixed-media drives are queried, and of those only the one
         /// named \\.\PHYSICALDRIVE0 is taken. Other fixed disks are ignored.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_4()
+        private bool QueryDiskDrive()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -840,23 +840,23 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         // The name is compared in upper case, so its case in WMI does not matter.
-                        if (DisposeValue(objManagementObject, "Name").ToUpper() == @"\\.\PHYSICALDRIVE0")
+                        if (GetPropertyValue(objManagementObject, "Name").ToUpper() == @"\\.\PHYSICALDRIVE0")
                         {
                             bRecordPresent = true;
-                            string strModel = DisposeValue(objManagementObject, "Model");
-                            string strInterfaceType = DisposeValue(objManagementObject, "InterfaceType");
-                            string strMediaType = DisposeValue(objManagementObject, "MediaType");
-                            string strDeviceID = DisposeValue(objManagementObject, "DeviceID");
-                            string strSerialNumber = DisposeValue(objManagementObject, "SerialNumber");
-                            string strBytesPerSector = DisposeValue(objManagementObject, "BytesPerSector");
-                            string strSectorsPerTrack = DisposeValue(objManagementObject, "SectorsPerTrack");
-                            string strSignature = DisposeValue(objManagementObject, "Signature");
-                            string strSize = DisposeValue(objManagementObject, "Size");
-                            string strTotalCylinders = DisposeValue(objManagementObject, "TotalCylinders");
-                            string strTotalHeads = DisposeValue(objManagementObject, "TotalHeads");
-                            string strTotalSectors = DisposeValue(objManagementObject, "TotalSectors");
-                            string strTotalTracks = DisposeValue(objManagementObject, "TotalTracks");
-                            string strTracksPerCylinder = DisposeValue(objManagementObject, "TracksPerCylinder");
+                            string strModel = GetPropertyValue(objManagementObject, "Model");
+                            string strInterfaceType = GetPropertyValue(objManagementObject, "InterfaceType");
+                            string strMediaType = GetPropertyValue(objManagementObject, "MediaType");
+                            string strDeviceID = GetPropertyValue(objManagementObject, "DeviceID");
+                            string strSerialNumber = GetPropertyValue(objManagementObject, "SerialNumber");
+                            string strBytesPerSector = GetPropertyValue(objManagementObject, "BytesPerSector");
+                            string strSectorsPerTrack = GetPropertyValue(objManagementObject, "SectorsPerTrack");
+                            string strSignature = GetPropertyValue(objManagementObject, "Signature");
+                            string strSize = GetPropertyValue(objManagementObject, "Size");
+                            string strTotalCylinders = GetPropertyValue(objManagementObject, "TotalCylinders");
+                            string strTotalHeads = GetPropertyValue(objManagementObject, "TotalHeads");
+                            string strTotalSectors = GetPropertyValue(objManagementObject, "TotalSectors");
+                            string strTotalTracks = GetPropertyValue(objManagementObject, "TotalTracks");
+                            string strTracksPerCylinder = GetPropertyValue(objManagementObject, "TracksPerCylinder");
 
                             DiskDrive_Manufacturer = "Not Retrieved";
                             DiskDrive_Model = strModel;
@@ -904,7 +904,7 @@ namespace App.Ui.Binding
         /// Logical disk group. The query requires C: with DriveType 3 and MediaType 12. If no such
         /// drive is found, the whole machine profile fails.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_5()
+        private bool QueryLogicalDisk()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -924,12 +924,12 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         bRecordPresent = true;
-                        string strDeviceID = DisposeValue(objManagementObject, "DeviceID");
-                        string strDriveType = DisposeValue(objManagementObject, "DriveType");
-                        string strFileSystem = DisposeValue(objManagementObject, "FileSystem");
-                        string strMediaType = DisposeValue(objManagementObject, "MediaType");
-                        string strName = DisposeValue(objManagementObject, "Name");
-                        string strVolumeSerialNumber = DisposeValue(objManagementObject, "VolumeSerialNumber");
+                        string strDeviceID = GetPropertyValue(objManagementObject, "DeviceID");
+                        string strDriveType = GetPropertyValue(objManagementObject, "DriveType");
+                        string strFileSystem = GetPropertyValue(objManagementObject, "FileSystem");
+                        string strMediaType = GetPropertyValue(objManagementObject, "MediaType");
+                        string strName = GetPropertyValue(objManagementObject, "Name");
+                        string strVolumeSerialNumber = GetPropertyValue(objManagementObject, "VolumeSerialNumber");
 
                         // The description is fixed text, not read from WMI.
                         LogicalDisk_Description = "Local Fixed Disk";
@@ -969,7 +969,7 @@ namespace App.Ui.Binding
         /// Network adapter group. The first adapter that passes the filter is used, so enumeration
         /// order decides which adapter is profiled.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_6()
+        private bool QueryNetworkAdapter()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -992,9 +992,9 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         strManufacturer = "";
-                        strPhysicalAdapter = DisposeValue(objManagementObject, "PhysicalAdapter");
-                        strPNPDeviceID = DisposeValue(objManagementObject, "PNPDeviceID");
-                        strMACAddress = DisposeValue(objManagementObject, "MACAddress");
+                        strPhysicalAdapter = GetPropertyValue(objManagementObject, "PhysicalAdapter");
+                        strPNPDeviceID = GetPropertyValue(objManagementObject, "PNPDeviceID");
+                        strMACAddress = GetPropertyValue(objManagementObject, "MACAddress");
 
                         // Adapters whose PNPDeviceID starts with ROOT\, compared
                         // case-insensitively, are excluded. An adapter that reports
@@ -1007,10 +1007,10 @@ namespace App.Ui.Binding
                                 ))
                         {
                             bRecordPresent = true;
-                            string strAdapterType = DisposeValue(objManagementObject, "AdapterType");
-                            string strAdapterTypeID = DisposeValue(objManagementObject, "AdapterTypeId");
-                            string strDeviceID = DisposeValue(objManagementObject, "DeviceID");
-                            string strServiceName = DisposeValue(objManagementObject, "ServiceName");
+                            string strAdapterType = GetPropertyValue(objManagementObject, "AdapterType");
+                            string strAdapterTypeID = GetPropertyValue(objManagementObject, "AdapterTypeId");
+                            string strDeviceID = GetPropertyValue(objManagementObject, "DeviceID");
+                            string strServiceName = GetPropertyValue(objManagementObject, "ServiceName");
 
                             NIC_AdapterType = strAdapterType;
                             NIC_AdapterTypeID = strAdapterTypeID;
@@ -1052,7 +1052,7 @@ namespace App.Ui.Binding
         /// <summary>
         /// Operating system group. Only an instance whose SystemDrive is C: is accepted.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_7()
+        private bool QueryOperatingSystem()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -1072,18 +1072,18 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         bRecordPresent = true;
-                        string strCountryCode = DisposeValue(objManagementObject, "CountryCode");
-                        string strLocale = DisposeValue(objManagementObject, "Locale");
-                        string strManufacturer = DisposeValue(objManagementObject, "Manufacturer");
-                        string strName = DisposeValue(objManagementObject, "Name");
-                        string strOSArchitecture = DisposeValue(objManagementObject, "OSArchitecture");
-                        string strOSLanguage = DisposeValue(objManagementObject, "OSLanguage");
-                        string strOSProductSuite = DisposeValue(objManagementObject, "OSProductSuite");
-                        string strOSType = DisposeValue(objManagementObject, "OSType");
-                        string strRegisteredUser = DisposeValue(objManagementObject, "RegisteredUser");
-                        string strSerialNumber = DisposeValue(objManagementObject, "SerialNumber");
-                        string strSystemDrive = DisposeValue(objManagementObject, "SystemDrive");
-                        string strInstallDate = DisposeValue(objManagementObject, "InstallDate");
+                        string strCountryCode = GetPropertyValue(objManagementObject, "CountryCode");
+                        string strLocale = GetPropertyValue(objManagementObject, "Locale");
+                        string strManufacturer = GetPropertyValue(objManagementObject, "Manufacturer");
+                        string strName = GetPropertyValue(objManagementObject, "Name");
+                        string strOSArchitecture = GetPropertyValue(objManagementObject, "OSArchitecture");
+                        string strOSLanguage = GetPropertyValue(objManagementObject, "OSLanguage");
+                        string strOSProductSuite = GetPropertyValue(objManagementObject, "OSProductSuite");
+                        string strOSType = GetPropertyValue(objManagementObject, "OSType");
+                        string strRegisteredUser = GetPropertyValue(objManagementObject, "RegisteredUser");
+                        string strSerialNumber = GetPropertyValue(objManagementObject, "SerialNumber");
+                        string strSystemDrive = GetPropertyValue(objManagementObject, "SystemDrive");
+                        string strInstallDate = GetPropertyValue(objManagementObject, "InstallDate");
 
                         OS_CountryCode = strCountryCode;
                         OS_Locale = strLocale;
@@ -1126,7 +1126,7 @@ namespace App.Ui.Binding
         /// <summary>
         /// Computer system group. The first instance is used. None found is a failure.
         /// </summary>
-        private bool GetMachineProfile_MachineProfileGroup_8()
+        private bool QueryComputerSystem()
         {
             strLastError = "";
             bool bRecordPresent = false;
@@ -1144,21 +1144,21 @@ namespace App.Ui.Binding
                     foreach (ManagementObject objManagementObject in objManagementObjectSearcher.Get())
                     {
                         bRecordPresent = true;
-                        string strCurrentTimeZone = DisposeValue(objManagementObject, "CurrentTimeZone");
-                        string strDescription = DisposeValue(objManagementObject, "Description");
-                        string strDNSHostName = DisposeValue(objManagementObject, "DNSHostName");
-                        string strDomain = DisposeValue(objManagementObject, "Domain");
-                        string strManufacturer = DisposeValue(objManagementObject, "Manufacturer");
-                        string strModel = DisposeValue(objManagementObject, "Model");
-                        string strName = DisposeValue(objManagementObject, "Name");
-                        string strNumberOfLogicalProcessors = DisposeValue(objManagementObject, "NumberOfLogicalProcessors");
-                        string strNumberOfProcessors = DisposeValue(objManagementObject, "NumberOfProcessors");
-                        string strPrimaryOwnerContact = DisposeValue(objManagementObject, "PrimaryOwnerContact");
-                        string strPrimaryOwnerName = DisposeValue(objManagementObject, "PrimaryOwnerName");
-                        string strSystemType = DisposeValue(objManagementObject, "SystemType");
-                        string strTotalPhysicalMemory = DisposeValue(objManagementObject, "TotalPhysicalMemory");
-                        string strUserName = DisposeValue(objManagementObject, "UserName");
-                        string strWorkgroup = DisposeValue(objManagementObject, "Workgroup");
+                        string strCurrentTimeZone = GetPropertyValue(objManagementObject, "CurrentTimeZone");
+                        string strDescription = GetPropertyValue(objManagementObject, "Description");
+                        string strDNSHostName = GetPropertyValue(objManagementObject, "DNSHostName");
+                        string strDomain = GetPropertyValue(objManagementObject, "Domain");
+                        string strManufacturer = GetPropertyValue(objManagementObject, "Manufacturer");
+                        string strModel = GetPropertyValue(objManagementObject, "Model");
+                        string strName = GetPropertyValue(objManagementObject, "Name");
+                        string strNumberOfLogicalProcessors = GetPropertyValue(objManagementObject, "NumberOfLogicalProcessors");
+                        string strNumberOfProcessors = GetPropertyValue(objManagementObject, "NumberOfProcessors");
+                        string strPrimaryOwnerContact = GetPropertyValue(objManagementObject, "PrimaryOwnerContact");
+                        string strPrimaryOwnerName = GetPropertyValue(objManagementObject, "PrimaryOwnerName");
+                        string strSystemType = GetPropertyValue(objManagementObject, "SystemType");
+                        string strTotalPhysicalMemory = GetPropertyValue(objManagementObject, "TotalPhysicalMemory");
+                        string strUserName = GetPropertyValue(objManagementObject, "UserName");
+                        string strWorkgroup = GetPropertyValue(objManagementObject, "Workgroup");
 
                         CS_CurrentTimeZone = strCurrentTimeZone;
                         CS_Description = strDescription;
@@ -1205,14 +1205,14 @@ namespace App.Ui.Binding
         #region Public Methods
 
         /// <summary>
-        /// Serialises every property as indexed entries for LoadSecurityProfile to read back. It
+        /// Serialises every property as indexed entries for ImportProfile to read back. It
         /// returns "" and sets LastError until a profile has been loaded by either load method.
         /// </summary>
-        public string GetSecurityProfile()
+        public string ExportProfile()
         {
             strLastError = "";
 
-            // The same loaded check guards GetMachineProfile, so neither output is produced from
+            // The same loaded check guards ComputeProfileHash, so neither output is produced from
             // the constructor's empty values.
             if (!boolIsProfileLoaded)
             {
@@ -1223,113 +1223,113 @@ namespace App.Ui.Binding
             string strResult;
             StringBuilder sb = new StringBuilder();
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Bios_Name, Bios_Name, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Bios_Manufacturer, Bios_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Bios_ReleaseDate, Bios_ReleaseDate, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Bios_SerialNumber, Bios_SerialNumber, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Bios_Version, Bios_Version, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Bios_Name, Bios_Name, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Bios_Manufacturer, Bios_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Bios_ReleaseDate, Bios_ReleaseDate, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Bios_SerialNumber, Bios_SerialNumber, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Bios_Version, Bios_Version, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Baseboard_Manufacturer, Baseboard_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Baseboard_Product, Baseboard_Product, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Baseboard_Manufacturer, Baseboard_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Baseboard_Product, Baseboard_Product, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_Name, Processor_Name, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_Description, Processor_Description, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_Manufacturer, Processor_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_Architecture, Processor_Architecture, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_DeviceID, Processor_DeviceID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_ProcessorID, Processor_ProcessorID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_ProcessorType, Processor_ProcessorType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_UniqueID, Processor_UniqueID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_NumberOfCores, Processor_NumberOfCores, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_NumberOfLogicalProcessors, Processor_NumberOfLogicalProcessors, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.Processor_MaxClockSpeed, Processor_MaxClockSpeed, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_Name, Processor_Name, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_Description, Processor_Description, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_Manufacturer, Processor_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_Architecture, Processor_Architecture, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_DeviceID, Processor_DeviceID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_ProcessorID, Processor_ProcessorID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_ProcessorType, Processor_ProcessorType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_UniqueID, Processor_UniqueID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_NumberOfCores, Processor_NumberOfCores, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_NumberOfLogicalProcessors, Processor_NumberOfLogicalProcessors, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.Processor_MaxClockSpeed, Processor_MaxClockSpeed, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_Manufacturer, DiskDrive_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_Model, DiskDrive_Model, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_InterfaceType, DiskDrive_InterfaceType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_MediaType, DiskDrive_MediaType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_DeviceID, DiskDrive_DeviceID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_SerialNumber, DiskDrive_SerialNumber, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_BytesPerSector, DiskDrive_BytesPerSector, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_SectorsPerTrack, DiskDrive_SectorsPerTrack, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_Signature, DiskDrive_Signature, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_Size, DiskDrive_Size, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_TotalCylinders, DiskDrive_TotalCylinders, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_TotalHeads, DiskDrive_TotalHeads, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_TotalSectors, DiskDrive_TotalSectors, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_TotalTracks, DiskDrive_TotalTracks, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.DiskDrive_TracksPerCylinder, DiskDrive_TracksPerCylinder, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_Manufacturer, DiskDrive_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_Model, DiskDrive_Model, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_InterfaceType, DiskDrive_InterfaceType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_MediaType, DiskDrive_MediaType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_DeviceID, DiskDrive_DeviceID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_SerialNumber, DiskDrive_SerialNumber, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_BytesPerSector, DiskDrive_BytesPerSector, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_SectorsPerTrack, DiskDrive_SectorsPerTrack, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_Signature, DiskDrive_Signature, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_Size, DiskDrive_Size, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_TotalCylinders, DiskDrive_TotalCylinders, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_TotalHeads, DiskDrive_TotalHeads, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_TotalSectors, DiskDrive_TotalSectors, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_TotalTracks, DiskDrive_TotalTracks, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.DiskDrive_TracksPerCylinder, DiskDrive_TracksPerCylinder, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_Name, LogicalDisk_Name, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_Description, LogicalDisk_Description, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_DeviceID, LogicalDisk_DeviceID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_DriveType, LogicalDisk_DriveType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_FileSystem, LogicalDisk_FileSystem, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_MediaType, LogicalDisk_MediaType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.LogicalDisk_VolumeSerialNumber, LogicalDisk_VolumeSerialNumber, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_Name, LogicalDisk_Name, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_Description, LogicalDisk_Description, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_DeviceID, LogicalDisk_DeviceID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_DriveType, LogicalDisk_DriveType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_FileSystem, LogicalDisk_FileSystem, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_MediaType, LogicalDisk_MediaType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.LogicalDisk_VolumeSerialNumber, LogicalDisk_VolumeSerialNumber, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_Manufacturer, NIC_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_AdapterType, NIC_AdapterType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_AdapterTypeID, NIC_AdapterTypeID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_DeviceID, NIC_DeviceID, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_MACAddress, NIC_MACAddress, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_PhysicalAdapter, NIC_PhysicalAdapter, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_ProductName, NIC_ProductName, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.NIC_ServiceName, NIC_ServiceName, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_Manufacturer, NIC_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_AdapterType, NIC_AdapterType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_AdapterTypeID, NIC_AdapterTypeID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_DeviceID, NIC_DeviceID, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_MACAddress, NIC_MACAddress, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_PhysicalAdapter, NIC_PhysicalAdapter, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_ProductName, NIC_ProductName, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.NIC_ServiceName, NIC_ServiceName, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_Name, OS_Name, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_Manufacturer, OS_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_CountryCode, OS_CountryCode, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_Locale, OS_Locale, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_OSArchitecture, OS_OSArchitecture, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_OSLanguage, OS_OSLanguage, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_OSProductSuite, OS_OSProductSuite, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_OSType, OS_OSType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_RegisteredUser, OS_RegisteredUser, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_SerialNumber, OS_SerialNumber, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_SystemDrive, OS_SystemDrive, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.OS_InstallDate, OS_InstallDate, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_Name, OS_Name, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_Manufacturer, OS_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_CountryCode, OS_CountryCode, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_Locale, OS_Locale, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_OSArchitecture, OS_OSArchitecture, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_OSLanguage, OS_OSLanguage, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_OSProductSuite, OS_OSProductSuite, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_OSType, OS_OSType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_RegisteredUser, OS_RegisteredUser, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_SerialNumber, OS_SerialNumber, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_SystemDrive, OS_SystemDrive, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.OS_InstallDate, OS_InstallDate, false));
 
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_CurrentTimeZone, CS_CurrentTimeZone, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_Description, CS_Description, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_DNSHostName, CS_DNSHostName, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_Domain, CS_Domain, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_Manufacturer, CS_Manufacturer, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_Model, CS_Model, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_Name, CS_Name, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_NumberOfProcessors, CS_NumberOfProcessors, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_NumberOfLogicalProcessors, CS_NumberOfLogicalProcessors, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_PrimaryOwnerContact, CS_PrimaryOwnerContact, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_PrimaryOwnerName, CS_PrimaryOwnerName, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_SystemType, CS_SystemType, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_TotalPhysicalMemory, CS_TotalPhysicalMemory, false));
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_UserName, CS_UserName, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_CurrentTimeZone, CS_CurrentTimeZone, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_Description, CS_Description, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_DNSHostName, CS_DNSHostName, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_Domain, CS_Domain, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_Manufacturer, CS_Manufacturer, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_Model, CS_Model, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_Name, CS_Name, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_NumberOfProcessors, CS_NumberOfProcessors, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_NumberOfLogicalProcessors, CS_NumberOfLogicalProcessors, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_PrimaryOwnerContact, CS_PrimaryOwnerContact, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_PrimaryOwnerName, CS_PrimaryOwnerName, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_SystemType, CS_SystemType, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_TotalPhysicalMemory, CS_TotalPhysicalMemory, false));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_UserName, CS_UserName, false));
             // Only the final entry passes true, so the string has no trailing group separator. A
             // new entry appended after this one must take over the true, and the old last entry
             // must switch to false.
-            sb.Append(IndexEncode(Enum_MachineProfileGroups.CS_Workgroup, CS_Workgroup, true));
+            sb.Append(FormatElement(Enum_MachineProfileGroups.CS_Workgroup, CS_Workgroup, true));
 
             strResult = sb.ToString();
             // The substitution runs over the whole string, so the structural separators also
             // become the literal tokens. The saved text then contains no separator characters at
-            // all, and LoadSecurityProfile must run FSGSDecode before splitting.
-            strResult = FSGSEncode(strResult);
+            // all, and ImportProfile must run UnescapeSeparators before splitting.
+            strResult = EscapeSeparators(strResult);
             return strResult;
         }
 
         /// <summary>
-        /// Restores properties from a string produced by GetSecurityProfile. It sets
+        /// Restores properties from a string produced by ExportProfile. It sets
         /// IsProfileLoaded only if every recognised entry was applied.
         /// </summary>
-        public bool LoadSecurityProfile(string pStr)
+        public bool ImportProfile(string pStr)
         {
             strLastError = "";
             boolIsProfileLoaded = false;
 
-            string S = FSGSDecode(pStr);
+            string S = UnescapeSeparators(pStr);
 
             // Split with a char array breaks on each character of the separator string, not on the
-            // whole string. pStr must not be null, because the Replace calls in FSGSDecode would
+            // whole string. pStr must not be null, because the Replace calls in UnescapeSeparators would
             // throw.
             string[] strArrayFromGS = S.Split(AppHelpers.GetGsCharacter().ToCharArray());
 
@@ -1345,7 +1345,7 @@ namespace App.Ui.Binding
                 // it was.
                 if (strArrayFromFS.Length == 2)
                 {
-                    // The number written by IndexEncode is turned back into the enum value. Any
+                    // The number written by FormatElement is turned back into the enum value. Any
                     // index that does not map to a member falls back to M_UNKNOWN and rejects the
                     // whole load.
                     Enum_MachineProfileGroups machineProfileGroup_Selected = AppHelpers.ToEnumValue<Enum_MachineProfileGroups>(AppHelpers.ParseWholeNumber(strArrayFromFS[0]), Enum_MachineProfileGroups.M_UNKNOWN);
@@ -1359,7 +1359,7 @@ namespace App.Ui.Binding
                         return false;
                     }
 
-                    if (!SetProfileValue(machineProfileGroup_Selected, strValue))
+                    if (!SetElement(machineProfileGroup_Selected, strValue))
                     {
                         return false;
                     }
@@ -1377,49 +1377,49 @@ namespace App.Ui.Binding
         /// LastError. Groups that already succeeded keep the values they wrote. IsProfileLoaded
         /// becomes true only after all eight groups succeed.
         /// </summary>
-        public bool LoadMachineProfile()
+        public bool LoadProfile()
         {
             strLastError = "";
             // The flag is cleared before querying, so a failed reload never leaves an older
             // profile marked as loaded.
             boolIsProfileLoaded = false;
 
-            if (!GetMachineProfile_MachineProfileGroup_1())
+            if (!QueryBios())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_2())
+            if (!QueryBaseboard())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_3())
+            if (!QueryProcessor())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_4())
+            if (!QueryDiskDrive())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_5())
+            if (!QueryLogicalDisk())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_6())
+            if (!QueryNetworkAdapter())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_7())
+            if (!QueryOperatingSystem())
             {
                 return false;
             }
 
-            if (!GetMachineProfile_MachineProfileGroup_8())
+            if (!QueryComputerSystem())
             {
                 return false;
             }
@@ -1432,7 +1432,7 @@ namespace App.Ui.Binding
         /// Builds the encoded fingerprint from a subset of the loaded values. It returns "" and
         /// sets LastError until a profile has been loaded.
         /// </summary>
-        public string GetMachineProfile()
+        public string ComputeProfileHash()
         {
             CYBETIA.License.License.EmptyValue = "";
             strLastError = "";
