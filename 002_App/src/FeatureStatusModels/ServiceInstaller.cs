@@ -18,7 +18,7 @@ namespace FeatureStatusModels
 		public static extern IntPtr CreateService(IntPtr hSCManager, string lpServiceName, 
 			string lpDisplayName, int dwDesiredAccess, int dwServiceType, int dwStartType, 
 			int dwErrorControl, string lpBinaryPathName, string lpLoadOrderGroup, int lpdwTagId, 
-			string lpDependencies, string lp, string lpPassword);
+			string lpDependencies, string lpServiceStartName, string lpPassword);
 
 		[DllImport("advapi32.dll", EntryPoint="CloseServiceHandle")]
 		public static extern void CloseServiceHandle(IntPtr hSCObject);

@@ -14,24 +14,24 @@ namespace App.ErrorCodes
 		private string lastError = "";
 
 		[DllImport("advapi32.dll")]
-		public static extern IntPtr OpenSCManager(string lpMachineName, string lpSCDB, int scParameter);
+		public static extern IntPtr OpenSCManager(string lpMachineName, string lpDatabaseName, int dwDesiredAccess);
 
 		[DllImport("Advapi32.dll")]
-		public static extern IntPtr CreateService(IntPtr SC_HANDLE, string lpSvcName, string lpDisplayName,
-			int dwDesiredAccess, int dwServiceType, int dwStartType, int dwErrorControl, string lpPathName,
+		public static extern IntPtr CreateService(IntPtr hSCManager, string lpServiceName, string lpDisplayName,
+			int dwDesiredAccess, int dwServiceType, int dwStartType, int dwErrorControl, string lpBinaryPathName,
 			string lpLoadOrderGroup, int lpdwTagId, string lpDependencies, string lpServiceStartName, string lpPassword);
 
 		[DllImport("advapi32.dll")]
-		public static extern void CloseServiceHandle(IntPtr SCHANDLE);
+		public static extern void CloseServiceHandle(IntPtr hSCObject);
 
 		[DllImport("advapi32.dll")]
-		public static extern int StartService(IntPtr SVHANDLE, int dwNumServiceArgs, string lpServiceArgVectors);
+		public static extern int StartService(IntPtr hService, int dwNumServiceArgs, string lpServiceArgVectors);
 
 		[DllImport("advapi32.dll", SetLastError = true)]
-		public static extern IntPtr OpenService(IntPtr SCHANDLE, string lpSvcName, int dwNumServiceArgs);
+		public static extern IntPtr OpenService(IntPtr hSCManager, string lpServiceName, int dwDesiredAccess);
 
 		[DllImport("advapi32.dll")]
-		public static extern int DeleteService(IntPtr SVHANDLE);
+		public static extern int DeleteService(IntPtr hService);
 
 		[DllImport("kernel32.dll")]
 		public static extern int GetLastError();
