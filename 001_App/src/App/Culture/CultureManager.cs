@@ -22,7 +22,7 @@ namespace App.Culture
 
 		private static CultureSettings userCulture;
 
-		private static ArrayList fontAwareItems;
+		private static ArrayList binders;
 
 		/// <summary>
 		/// Every level starts as the system culture, so the fallbacks only apply after a level is
@@ -35,7 +35,7 @@ namespace App.Culture
 			storeCulture = CultureHelper.SystemCulture;
 			stationCulture = CultureHelper.SystemCulture;
 			userCulture = CultureHelper.SystemCulture;
-			fontAwareItems = new ArrayList();
+			binders = new ArrayList();
 		}
 
 		public static CultureSettings SystemCulture
@@ -142,17 +142,17 @@ namespace App.Culture
 		/// Exceptions from each binder are swallowed, so one failing binder does not stop the
 		/// others from refreshing.
 		/// </summary>
-		private static void RefreshFontAwareItems()
+		private static void RefreshBinders()
 		{
-			if (fontAwareItems == null)
+			if (binders == null)
 			{
 				return;
 			}
-			if (fontAwareItems.Count == 0)
+			if (binders.Count == 0)
 			{
 				return;
 			}
-			foreach (object item in fontAwareItems)
+			foreach (object item in binders)
 			{
 				if (item is ControlFontBinder)
 				{
@@ -181,23 +181,23 @@ namespace App.Culture
 			new ResourceProvider(resourceInitializerType);
 		}
 
-		public static void RegisterFontAware(ControlFontBinder itemManager)
+		public static void RegisterBinder(ControlFontBinder binder)
 		{
-			if (fontAwareItems == null)
+			if (binders == null)
 			{
-				fontAwareItems = new ArrayList();
+				binders = new ArrayList();
 			}
-			if (!fontAwareItems.Contains(itemManager))
+			if (!binders.Contains(binder))
 			{
-				fontAwareItems.Add(itemManager);
+				binders.Add(binder);
 			}
 		}
 
-		public static void UnregisterFontAware(ControlFontBinder itemManager)
+		public static void UnregisterBinder(ControlFontBinder binder)
 		{
-			if (fontAwareItems != null)
+			if (binders != null)
 			{
-				fontAwareItems.Remove(itemManager);
+				binders.Remove(binder);
 			}
 		}
 
@@ -210,7 +210,7 @@ namespace App.Culture
 			previousCulture = currentCulture;
 			currentCulture = storeCulture;
 			CultureHelper.ApplyCulture(currentCulture);
-			RefreshFontAwareItems();
+			RefreshBinders();
 		}
 
 		public static void UseStationCulture()
@@ -218,7 +218,7 @@ namespace App.Culture
 			previousCulture = currentCulture;
 			currentCulture = stationCulture;
 			CultureHelper.ApplyCulture(currentCulture);
-			RefreshFontAwareItems();
+			RefreshBinders();
 		}
 
 		public static void UseUserCulture()
@@ -226,7 +226,7 @@ namespace App.Culture
 			previousCulture = currentCulture;
 			currentCulture = userCulture;
 			CultureHelper.ApplyCulture(currentCulture);
-			RefreshFontAwareItems();
+			RefreshBinders();
 		}
 
 		/// <summary>
@@ -238,7 +238,7 @@ namespace App.Culture
 			currentCulture = previousCulture;
 			previousCulture = culture;
 			CultureHelper.ApplyCulture(currentCulture);
-			RefreshFontAwareItems();
+			RefreshBinders();
 		}
 
 		public static string GetString(string resourceKey)

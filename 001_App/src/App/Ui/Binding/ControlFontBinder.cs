@@ -8,7 +8,7 @@ namespace App.Ui.Binding
 	/// <summary>
 	/// Remembers bound targets, each once, so that a culture or font change can be pushed to
 	/// them. A control is dropped again when it is disposed.
-	/// CultureManager reaches a binder only after it is passed to RegisterFontAware.
+	/// CultureManager reaches a binder only after it is passed to RegisterBinder.
 	/// </summary>
 	internal sealed class ControlFontBinder
 	{
