@@ -998,20 +998,20 @@ namespace CYBETIA.Client
 			//
 			// Input
 			//
-			String text1 = AppHelpers.PromptForText("Enter Port Number To Be Removed:", "Remove Http Namespace Reservation", port.ToString());
+			String port_text = AppHelpers.PromptForText("Enter Port Number To Be Removed:", "Remove Http Namespace Reservation", port.ToString());
 			//
 			// Input Is Number
 			//
-			if (AppHelpers.ParseWholeNumber(text1) > 0)
+			if (AppHelpers.ParseWholeNumber(port_text) > 0)
 			{
 				//
 				// Update
 				//
-				LicenseManager.RemoveUrlAcl(AppHelpers.ParseWholeNumber(text1));
+				LicenseManager.RemoveUrlAcl(AppHelpers.ParseWholeNumber(port_text));
 				//
 				// Report
 				//
-				MessageBox.Show("Http Namespace Reservation Removal Request for Port " + text1 + " Was Performed", "Remove Performed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show("Http Namespace Reservation Removal Request for Port " + port_text + " Was Performed", "Remove Performed", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 		}
 
@@ -1036,26 +1036,26 @@ namespace CYBETIA.Client
 			//
 			// Input
 			//
-			String text1 = AppHelpers.PromptForText("Enter Port Number To Be Added:", "Add Http Namespace Reservation", port.ToString());
+			String port_text = AppHelpers.PromptForText("Enter Port Number To Be Added:", "Add Http Namespace Reservation", port.ToString());
 			//
 			// Input Is Number
 			//
-			if (AppHelpers.ParseWholeNumber(text1) > 0)
+			if (AppHelpers.ParseWholeNumber(port_text) > 0)
 			{
-				String text2 = AppHelpers.PromptForText("Enter Domain or Computer Name:", "Add Http Namespace Reservation", SystemInformation.UserDomainName);
-				if (text2.Trim().Length > 0)
+				String domain_name = AppHelpers.PromptForText("Enter Domain or Computer Name:", "Add Http Namespace Reservation", SystemInformation.UserDomainName);
+				if (domain_name.Trim().Length > 0)
 				{
-					String text3 = AppHelpers.PromptForText("Enter Administrative User Name:", "Add Http Namespace Reservation", SystemInformation.UserName);
-					if (text3.Trim().Length > 0)
+					String user_name = AppHelpers.PromptForText("Enter Administrative User Name:", "Add Http Namespace Reservation", SystemInformation.UserName);
+					if (user_name.Trim().Length > 0)
 					{
 						//
 						// Update
 						//
-						LicenseManager.AddUrlAcl(AppHelpers.ParseWholeNumber(text1), text2.Trim(), text3.Trim());
+						LicenseManager.AddUrlAcl(AppHelpers.ParseWholeNumber(port_text), domain_name.Trim(), user_name.Trim());
 						//
 						// Report
 						//
-						MessageBox.Show("Http Namespace Reservation Addition Request for Port " + text1 + " Was Performed", "Addition Performed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+						MessageBox.Show("Http Namespace Reservation Addition Request for Port " + port_text + " Was Performed", "Addition Performed", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					}
 				}
 			}
@@ -1086,15 +1086,15 @@ namespace CYBETIA.Client
 			//
 			// Open Port
 			//
-			String text1 = AppHelpers.PromptForText("Enter CYBETIA End Point Service Port Number (1-65000)", "Enter Server Port", "15010");
+			String port_text = AppHelpers.PromptForText("Enter CYBETIA End Point Service Port Number (1-65000)", "Enter Server Port", "15010");
 			//
 			// Validate Input
 			//
-			if (!AppHelpers.IsNumeric(text1))
+			if (!AppHelpers.IsNumeric(port_text))
 			{
 				MessageBox.Show("Port Number Entered Not Valid", "Invalid Input", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
-			else if ((port = AppHelpers.ParseWholeNumber(text1)) <= 0 || port > 65000)
+			else if ((port = AppHelpers.ParseWholeNumber(port_text)) <= 0 || port > 65000)
 			{
 				// port was assigned from the input in the condition above. Accepted values are 1
 				// to 65000 inclusive, and nothing is saved on rejection.
@@ -1105,9 +1105,9 @@ namespace CYBETIA.Client
 				//
 				// Serial
 				//
-				String str_desc = "";
-				if (!LicenseManager.SaveServiceSettings(use_https, port, ref str_desc))
-					MessageBox.Show("Cannot Save Settings: " + str_desc, "Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				String save_error = "";
+				if (!LicenseManager.SaveServiceSettings(use_https, port, ref save_error))
+					MessageBox.Show("Cannot Save Settings: " + save_error, "Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				else
 					MessageBox.Show("Save Settings Successful", "Save Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
@@ -1422,16 +1422,16 @@ namespace CYBETIA.Client
 			//
 			// Info
 			//
-			ServiceInstaller cls = new ServiceInstaller();
-			bool b_ok = false;
-			if (!cls.IsServiceRunning(service_name, ref b_ok))
+			ServiceInstaller installer = new ServiceInstaller();
+			bool running = false;
+			if (!installer.IsServiceRunning(service_name, ref running))
 			{
 				is_running = false;
 				return false;
 			}
 			else
 			{
-				is_running = b_ok;
+				is_running = running;
 				return true;
 			}
 		}
@@ -1444,13 +1444,13 @@ namespace CYBETIA.Client
 			//
 			// Install Service
 			//
-			ServiceInstaller cls = new ServiceInstaller();
+			ServiceInstaller installer = new ServiceInstaller();
 			// The service executable is expected in a "Services" subfolder of the application
 			// path.
 			String custom_path = AppHelpers.GetExecutableFolder(true) + @"Services\" + executable_name;
-			if (!cls.InstallService(custom_path, service_name, service_name))
+			if (!installer.InstallService(custom_path, service_name, service_name))
 			{
-				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Location: '" + service_name + "' from Executable '" + custom_path + "')", "Install Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(installer.LastError + "\r\n\r\n(Fault Location: '" + service_name + "' from Executable '" + custom_path + "')", "Install Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
 			else
@@ -1468,10 +1468,10 @@ namespace CYBETIA.Client
 			//
 			// Uninstall Service
 			//
-			ServiceInstaller cls = new ServiceInstaller();
-			if (!cls.UninstallService(service_name))
+			ServiceInstaller installer = new ServiceInstaller();
+			if (!installer.UninstallService(service_name))
 			{
-				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Uninstall Services Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(installer.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Uninstall Services Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
 			else
@@ -1489,10 +1489,10 @@ namespace CYBETIA.Client
 			//
 			// Start Service
 			//
-			ServiceInstaller cls = new ServiceInstaller();
-			if (!cls.StartNamedService(service_name))
+			ServiceInstaller installer = new ServiceInstaller();
+			if (!installer.StartNamedService(service_name))
 			{
-				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Start Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(installer.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Start Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
 			else
@@ -1507,10 +1507,10 @@ namespace CYBETIA.Client
 		// Stop Service
 		//
 		{
-			ServiceInstaller cls = new ServiceInstaller();
-			if (!cls.StopService(service_name))
+			ServiceInstaller installer = new ServiceInstaller();
+			if (!installer.StopService(service_name))
 			{
-				MessageBox.Show(cls.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Stop Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(installer.LastError + "\r\n\r\n(Fault Source: '" + service_name + "')", "Stop Service Failed", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
 			else
