@@ -1,5 +1,5 @@
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using CYBETIA.Client;
 using System;
 using System.Collections.Generic;

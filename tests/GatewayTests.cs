@@ -1,6 +1,6 @@
 using App.Diagnostics;
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using CultureLookup;
 using System;
 using System.Diagnostics;

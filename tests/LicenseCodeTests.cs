@@ -1,6 +1,6 @@
 using App.Diagnostics;
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using Microsoft.Win32;
 using System;
 using System.Globalization;

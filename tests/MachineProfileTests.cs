@@ -1,4 +1,4 @@
-using App.Payments;
+using App.Licensing;
 using Xunit;
 
 namespace CYBETIA.Tests

@@ -1,5 +1,5 @@
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using System;
 using System.IO;
 using System.Linq;

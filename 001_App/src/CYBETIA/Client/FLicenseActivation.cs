@@ -13,11 +13,11 @@ using App.Resources.Strings;
 using App.Culture;
 using ActivationServices;
 using CYBETIA.License;
-using LicenseManager = App.Payments.LicenseManager;
+using LicenseManager = App.Licensing.LicenseManager;
 using App.CardBrands;
 using App.Diagnostics;
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using CultureLookup;
 
 namespace CYBETIA.Client

@@ -16,7 +16,7 @@ using CYBETIA.License;
 using App.CardBrands;
 using App.Diagnostics;
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using CultureLookup;
 using FeatureStatusModels;
 

@@ -2202,7 +2202,7 @@ namespace App.CardBrands
 
 		public string ComputeProfileHash()
 		{
-			CYBETIA.License.License.EmptyValue="";
+			CYBETIA.License.License.LastMachineProfile="";
 			lastError="";
 			// The profile must first come from LoadProfile or ImportProfile. Otherwise the result
 			// is empty and LastError says why.
@@ -2267,7 +2267,7 @@ namespace App.CardBrands
 			// serial number followed by the MAC address. A change to either value therefore
 			// affects the result twice: once in the text and once in the key.
 			string separatedData=AppHelpers.DecodeWithKey(AppHelpers.ReverseString(sMachineProfile), LogicalDisk_VolumeSerialNumber+NIC_MACAddress);
-			CYBETIA.License.License.EmptyValue=sMachineProfile;
+			CYBETIA.License.License.LastMachineProfile=sMachineProfile;
 			return separatedData;
 		}
 	}

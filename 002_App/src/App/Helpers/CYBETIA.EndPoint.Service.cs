@@ -86,7 +86,7 @@ namespace App.Lookup
     }
 }
 
-namespace App.Payments
+namespace App.Licensing
 {
     using ActivationServices;
     using CYBETIA.License;

@@ -4778,7 +4778,7 @@ namespace CYBETIA.License
 
         #region Shared Members
 
-        public static string EmptyValue = "";
+        public static string LastMachineProfile = "";
 
         private static MachineProfile sharedMachineProfile = null;      // class for producing machine profile
 

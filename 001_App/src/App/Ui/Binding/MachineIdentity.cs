@@ -1434,7 +1434,7 @@ namespace App.Ui.Binding
         /// </summary>
         public string ComputeProfileHash()
         {
-            CYBETIA.License.License.EmptyValue = "";
+            CYBETIA.License.License.LastMachineProfile = "";
             strLastError = "";
 
             if (!boolIsProfileLoaded)
@@ -1506,7 +1506,7 @@ namespace App.Ui.Binding
             // DecodeWithKey.
             string strResult2 = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(strResult), LogicalDisk_VolumeSerialNumber + NIC_MACAddress);
 
-            CYBETIA.License.License.EmptyValue = strResult;
+            CYBETIA.License.License.LastMachineProfile = strResult;
             return strResult2;
         }
 

@@ -1,7 +1,7 @@
 using CYBETIA.License;
 using App.Diagnostics;
 using App.Helpers;
-using App.Payments;
+using App.Licensing;
 using FeatureStatusModels;
 using Hosting;
 using System;
