@@ -155,10 +155,10 @@ namespace App.Licensing
         {
             ClearLastError();
             string code = LicenseManager.licenseCode;
-            string file = serialNumber + ".lic";
+            string licenseFileName = serialNumber + ".lic";
             string applicationLicenseFolder = AppHelpers.ApplicationLicenseFolder;
-            string text = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(productCode + editionCode + versionCode + buildCode), versionCode + buildCode + productCode);
-            License license = new License(code, file, applicationLicenseFolder, productCode, editionCode, versionCode, buildCode, text);
+            string productHash = AppHelpers.DecodeWithKey(AppHelpers.ReverseString(productCode + editionCode + versionCode + buildCode), versionCode + buildCode + productCode);
+            License license = new License(code, licenseFileName, applicationLicenseFolder, productCode, editionCode, versionCode, buildCode, productHash);
             License result;
             if (!license.Initialized)
             {
@@ -238,8 +238,8 @@ namespace App.Licensing
                     {
                         if (license.LicenseSuspended)
                         {
-                            string text = license.LicenseSuspendedMessage.Trim();
-                            if (text.Length > 0)
+                            string suspendedMessage = license.LicenseSuspendedMessage.Trim();
+                            if (suspendedMessage.Length > 0)
                             {
                                 try
                                 {
@@ -268,28 +268,28 @@ namespace App.Licensing
             int result;
             try
             {
-                int num = 0;
+                int recoveredCount = 0;
                 if (failedLicenses == null)
                 {
-                    result = num;
+                    result = recoveredCount;
                     return result;
                 }
                 if (failedLicenses.Count <= 0)
                 {
-                    result = num;
+                    result = recoveredCount;
                     return result;
                 }
                 MachineProfile profile = new MachineProfile();
-                string productId = string.Empty;
+                string profileHash = string.Empty;
                 if (!profile.LoadProfile())
                 {
-                    result = num;
+                    result = recoveredCount;
                     return result;
                 }
-                productId = profile.ComputeProfileHash();
-                if (productId.Trim().Length == 0)
+                profileHash = profile.ComputeProfileHash();
+                if (profileHash.Trim().Length == 0)
                 {
-                    result = num;
+                    result = recoveredCount;
                     return result;
                 }
                 using (List<ValidationResult>.Enumerator enumerator = failedLicenses.GetEnumerator())
@@ -297,8 +297,8 @@ namespace App.Licensing
                     while (enumerator.MoveNext())
                     {
                         ValidationResult current = enumerator.Current;
-                        string text = current.SerialNumber.Trim();
-                        if (text.Length == 0)
+                        string serialNumber = current.SerialNumber.Trim();
+                        if (serialNumber.Length == 0)
                         {
                             continue;
                         }
@@ -307,25 +307,25 @@ namespace App.Licensing
                         {
                             continue;
                         }
-                        string jsonString = license.CreateSerialInquiry(text, productId);
-                        if (jsonString.Trim().Length == 0)
+                        string inquiryPayload = license.CreateSerialInquiry(serialNumber, profileHash);
+                        if (inquiryPayload.Trim().Length == 0)
                         {
                             continue;
                         }
-                        LicenseResponse response = LicenseGateway.ActivateLicense(jsonString);
+                        LicenseResponse response = LicenseGateway.ActivateLicense(inquiryPayload);
                         if (!response.Success)
                         {
                             if (ErrorCodeMatcher.HasErrorCode(response.LastError))
                             {
                                 try
                                 {
-                                    AppHelpers.TryDeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, text + ".lic"));
+                                    AppHelpers.TryDeleteFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, serialNumber + ".lic"));
                                 } catch
                                 {
                                 }
                                 for (int index = 0; index < LicenseManager.LicenseList.Count; index++)
                                 {
-                                    if (LicenseManager.LicenseList[index].SerialNumber.ToUpper() == text.ToUpper())
+                                    if (LicenseManager.LicenseList[index].SerialNumber.ToUpper() == serialNumber.ToUpper())
                                     {
                                         LicenseManager.LicenseList.RemoveAt(index);
                                         break;
@@ -340,13 +340,13 @@ namespace App.Licensing
                                 if (info != null)
                                 {
                                     license = null;
-                                    license = LicenseManager.ActivateLicense(text, info.ProductCode, info.EditionCode, info.VersionCode, info.BuildCode);
+                                    license = LicenseManager.ActivateLicense(serialNumber, info.ProductCode, info.EditionCode, info.VersionCode, info.BuildCode);
                                     if (license != null)
                                     {
-                                        string payload = license.CreateActivation(text, info.LicenseeCompanyName, info.LicenseeUserName, info.LicenseeUserTitle, info.LicenseeAddress1, info.LicenseeAddress2, info.LicenseeCity, info.LicenseeState, info.LicenseePostalCode, info.LicenseeCountry, info.LicenseeTelephone);
+                                        string payload = license.CreateActivation(serialNumber, info.LicenseeCompanyName, info.LicenseeUserName, info.LicenseeUserTitle, info.LicenseeAddress1, info.LicenseeAddress2, info.LicenseeCity, info.LicenseeState, info.LicenseePostalCode, info.LicenseeCountry, info.LicenseeTelephone);
                                         if (payload.Trim().Length > 0)
                                         {
-                                            string path = Path.Combine(AppHelpers.ApplicationLicenseFolder, text + ".lic");
+                                            string path = Path.Combine(AppHelpers.ApplicationLicenseFolder, serialNumber + ".lic");
                                             try
                                             {
                                                 File.Move(path, path + ".old");
@@ -398,7 +398,7 @@ namespace App.Licensing
                                                 {
                                                     LicenseManager.LicenseList.Add(license);
                                                 }
-                                                num++;
+                                                recoveredCount++;
                                             }
                                         }
                                     }
@@ -407,7 +407,7 @@ namespace App.Licensing
                         }
                     }
                 }
-                result = num;
+                result = recoveredCount;
                 return result;
             } catch
             {
@@ -421,13 +421,13 @@ namespace App.Licensing
             bool result;
             try
             {
-                List<string> list = LicenseManager.GetLicenseFilePaths();
-                if (list == null)
+                List<string> licensePaths = LicenseManager.GetLicenseFilePaths();
+                if (licensePaths == null)
                 {
                     result = false;
                     return result;
                 }
-                if (list.Count == 0)
+                if (licensePaths.Count == 0)
                 {
                     result = true;
                     return result;
@@ -437,13 +437,13 @@ namespace App.Licensing
                     LicenseManager.licenseList.Clear();
                     LicenseManager.licenseList = null;
                 }
-                LicenseManager.licenseList = LicenseManager.LoadLicensesFromPaths(list, ref errors);
+                LicenseManager.licenseList = LicenseManager.LoadLicensesFromPaths(licensePaths, ref errors);
                 if (errors != null && errors.Count > 0)
                 {
                     if (recover)
                     {
-                        int num = LicenseManager.RecoverLicenses(errors);
-                        if (num == errors.Count)
+                        int recoveredCount = LicenseManager.RecoverLicenses(errors);
+                        if (recoveredCount == errors.Count)
                         {
                             errors.Clear();
                             result = true;
@@ -494,15 +494,15 @@ namespace App.Licensing
                 result = false;
             } else if (license.LaunchLicense())
             {
-                int num = 0;
-                while (num < LicenseManager.LicenseList.Count)
+                int index = 0;
+                while (index < LicenseManager.LicenseList.Count)
                 {
-                    if (!(LicenseManager.LicenseList[num].SerialNumber.ToUpper() == license.SerialNumber.ToUpper()))
+                    if (!(LicenseManager.LicenseList[index].SerialNumber.ToUpper() == license.SerialNumber.ToUpper()))
                     {
-                        num++;
+                        index++;
                         continue;
                     }
-                    LicenseManager.LicenseList[num] = license;
+                    LicenseManager.LicenseList[index] = license;
                     break;
                 }
                 LicenseManager.lastError = "";
@@ -519,15 +519,15 @@ namespace App.Licensing
         {
             if (license != null && LicenseManager.LicenseList.Count > 0)
             {
-                int num = 0;
-                while (num < LicenseManager.LicenseList.Count)
+                int index = 0;
+                while (index < LicenseManager.LicenseList.Count)
                 {
-                    if (!(LicenseManager.LicenseList[num].SerialNumber.ToUpper() == license.SerialNumber.ToUpper()))
+                    if (!(LicenseManager.LicenseList[index].SerialNumber.ToUpper() == license.SerialNumber.ToUpper()))
                     {
-                        num++;
+                        index++;
                         continue;
                     }
-                    LicenseManager.LicenseList[num] = license;
+                    LicenseManager.LicenseList[index] = license;
                     break;
                 }
             }
@@ -536,26 +536,26 @@ namespace App.Licensing
         public static bool ReadServiceSettings(ref bool useHttps, ref int port)
         {
             string path = Path.Combine(AppHelpers.ApplicationConfigurationFolder, "CYBETIASettings.dat");
-            string text = "";
-            string text2 = AppHelpers.ReadTextFile(path, ref text);
+            string readError = "";
+            string settings = AppHelpers.ReadTextFile(path, ref readError);
             bool result;
-            if (text2.Trim().Length == 0)
+            if (settings.Trim().Length == 0)
             {
                 useHttps = false;
                 port = 15010;
                 result = false;
             } else
             {
-                string[] array = text2.Split(",".ToCharArray());
-                if (array.Length != 2)
+                string[] parts = settings.Split(",".ToCharArray());
+                if (parts.Length != 2)
                 {
                     useHttps = false;
                     port = 15010;
                     result = false;
                 } else
                 {
-                    useHttps = AppHelpers.ParseBool(array[0]);
-                    port = AppHelpers.ParseWholeNumber(array[1]);
+                    useHttps = AppHelpers.ParseBool(parts[0]);
+                    port = AppHelpers.ParseWholeNumber(parts[1]);
                     if (port <= 0 || port > 65000)
                     {
                         port = 15010;
@@ -569,28 +569,28 @@ namespace App.Licensing
         public static bool SaveServiceSettings(bool useHttps, int port, ref string error)
         {
             string path = Path.Combine(AppHelpers.ApplicationConfigurationFolder, "CYBETIASettings.dat");
-            string contents = (!useHttps) ? false.ToString() : true.ToString();
+            string contents = useHttps.ToString();
             contents = contents + "," + port.ToString();
             return AppHelpers.WriteTextFile(path, contents, false, ref error);
         }
 
         public static void WriteEventLog(string title, string detail, bool isInformation)
         {
-            string text = "";
-            string str = "Info";
+            string entry = "";
+            string level = "Info";
             if (!isInformation)
             {
-                str = "Alert";
+                level = "Alert";
             }
-            text = text + "*** [" + str.ToUpper() + " - " + title + "] " + DateTime.Now.ToString("yyyy-MM-dd hh:mm tt") + " ***\r\n";
-            text = text + "    Event ID: " + ((!isInformation) ? "0" : "1") + "\r\n";
-            text = text + "    Detail: " + detail + "\r\n\r\n";
-            string text2 = "";
-            if (!AppHelpers.WriteToEventLog("Application", "Welnoren DRM", text, (!isInformation) ? EventLogEntryType.Warning : EventLogEntryType.Information, isInformation ? 1 : 0, ref text2))
+            entry = entry + "*** [" + level.ToUpper() + " - " + title + "] " + DateTime.Now.ToString("yyyy-MM-dd hh:mm tt") + " ***\r\n";
+            entry = entry + "    Event ID: " + ((!isInformation) ? "0" : "1") + "\r\n";
+            entry = entry + "    Detail: " + detail + "\r\n\r\n";
+            string writeError = "";
+            if (!AppHelpers.WriteToEventLog("Application", "Welnoren DRM", entry, (!isInformation) ? EventLogEntryType.Warning : EventLogEntryType.Information, isInformation ? 1 : 0, ref writeError))
             {
-                if (!AppHelpers.WriteTextFile(Path.Combine(AppHelpers.ApplicationLogFolder, "CYBETIALog_" + DateTime.Now.ToString("yyyy-MM-dd") + ".log"), text, true, ref text2))
+                if (!AppHelpers.WriteTextFile(Path.Combine(AppHelpers.ApplicationLogFolder, "CYBETIALog_" + DateTime.Now.ToString("yyyy-MM-dd") + ".log"), entry, true, ref writeError))
                 {
-                    AppHelpers.AppendEventLog("CYBETIA DRM", "WriteServiceTraceLogToDisk Failed", text2);
+                    AppHelpers.AppendEventLog("CYBETIA DRM", "WriteServiceTraceLogToDisk Failed", writeError);
                 }
             }
         }
@@ -622,18 +622,18 @@ namespace App.Licensing
             License license = LicenseManager.LoadLicense();
             if (license != null)
             {
-                string name = CultureInfo.CurrentCulture.Name;
-                string name2;
+                string cultureName = CultureInfo.CurrentCulture.Name;
+                string specificCulture;
                 try
                 {
-                    name2 = CultureInfo.CreateSpecificCulture(name).Name;
+                    specificCulture = CultureInfo.CreateSpecificCulture(cultureName).Name;
                 } catch
                 {
-                    name2 = name;
+                    specificCulture = cultureName;
                 }
-                string text = AppHelpers.EncryptText(license.MachineProfile.ComputeProfileHash(), "", name2);
-                string text2 = "";
-                AppHelpers.WriteTextFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, "Machine.key"), text, false, ref text2);
+                string encryptedCulture = AppHelpers.EncryptText(license.MachineProfile.ComputeProfileHash(), "", specificCulture);
+                string writeError = "";
+                AppHelpers.WriteTextFile(Path.Combine(AppHelpers.ApplicationLicenseFolder, "Machine.key"), encryptedCulture, false, ref writeError);
             }
         }
     }
