@@ -362,20 +362,20 @@ namespace Common
 		public static Country GetRegion(string cultureName)
 		{
 			// The whole "-" string is the separator set, so the split is on the hyphen alone.
-			string[] array = cultureName.Split("-".ToCharArray());
-			string text = "";
+			string[] parts = cultureName.Split("-".ToCharArray());
+			string regionCode = "";
 			// A code with no hyphen, including the empty string, splits into one element. It keeps
-			// text empty and falls to the Neutral case.
-			if (array.Length > 1)
+			// regionCode empty and falls to the Neutral case.
+			if (parts.Length > 1)
 			{
 				// The last element is used, not index 1, so three-part codes such as "sr-Cyrl-BA"
 				// resolve to "BA". A trailing hyphen, as in "en-", leaves an empty last element
 				// and also gives Neutral.
-				text = array[array.Length - 1];
+				regionCode = parts[parts.Length - 1];
 			}
 			// A string switch compares ordinally and is case-sensitive. "en-us" therefore reaches
 			// default and returns Unknown rather than UnitedStates.
-			switch (text)
+			switch (regionCode)
 			{
 			case "":
 				return Country.Neutral;

@@ -358,21 +358,20 @@ namespace CultureLookup
         {
             // A null cultureName throws NullReferenceException here. An empty name yields one
             // empty part, which ends as the neutral result below.
-            string[] array = cultureName.Split("-".ToCharArray());
-            string text = "";
+            string[] parts = cultureName.Split("-".ToCharArray());
+            string regionCode = "";
             // A name with no hyphen, such as "fr", counts as having no region. The language code
             // is never read as a country, and the result is Neutral.
-            if (array.Length > 1)
+            if (parts.Length > 1)
             {
                 // The last part is taken so that script subtags are skipped: "sr-Latn-BA" gives
                 // "BA". A trailing hyphen, as in "en-", leaves an empty last part and so gives
                 // Neutral.
-                text = array[array.Length - 1];
+                regionCode = parts[parts.Length - 1];
             }
-            string text2 = text;
             // Matching is exact and case-sensitive. "en-us" gives "us", matches no case and falls
             // to Unknown.
-            switch (text2)
+            switch (regionCode)
             {
                 // No region at all gives Neutral ("Neutral"). This is kept apart from an
                 // unrecognised region, which gives Unknown.

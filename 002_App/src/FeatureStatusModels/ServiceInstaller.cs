@@ -252,10 +252,10 @@ namespace FeatureStatusModels
 						if(SvHandle.ToInt64() != 0)
 						{
 							//Deleting the Service
-							int c = DeleteService(SvHandle);
+							int deleted = DeleteService(SvHandle);
 							CloseServiceHandle(SvHandle);
 							// A non-zero result means the service was marked for deletion.
-							if(c != 0)
+							if(deleted != 0)
 							{
 								CloseServiceHandle(SCHandle);
 								return true;

@@ -64,29 +64,29 @@ namespace App.ErrorCodes
 			int dwStartType = 2;
 			try
 			{
-				IntPtr intPtr = OpenSCManager(null, null, scParameter);
-				if (intPtr.ToInt64() != 0L)
+				IntPtr SCHandle = OpenSCManager(null, null, scParameter);
+				if (SCHandle.ToInt64() != 0L)
 				{
 					// Null group, dependencies, account and password give no load order group, no
 					// dependencies, and the LocalSystem account.
-					IntPtr intPtr2 = CreateService(intPtr, serviceName, serviceDesc, dwDesiredAccess, dwServiceType, dwStartType, dwErrorControl, servicePath, null, 0, null, null, null);
-					if (intPtr2.ToInt64() == 0L)
+					IntPtr SvHandle = CreateService(SCHandle, serviceName, serviceDesc, dwDesiredAccess, dwServiceType, dwStartType, dwErrorControl, servicePath, null, 0, null, null, null);
+					if (SvHandle.ToInt64() == 0L)
 					{
 						lastError = "Install Service Failed: Service Handle was Zero";
-						CloseServiceHandle(intPtr);
+						CloseServiceHandle(SCHandle);
 						return false;
 					}
 					// If the start fails, the service stays installed even though false is
 					// returned.
-					int num = StartService(intPtr2, 0, null);
-					CloseServiceHandle(intPtr2);
-					if (num == 0)
+					int started = StartService(SvHandle, 0, null);
+					CloseServiceHandle(SvHandle);
+					if (started == 0)
 					{
 						lastError = "Install Service Failed: Could Not Start Service";
-						CloseServiceHandle(intPtr);
+						CloseServiceHandle(SCHandle);
 						return false;
 					}
-					CloseServiceHandle(intPtr);
+					CloseServiceHandle(SCHandle);
 					return true;
 				}
 				lastError = "Install Service Failed: Service Controller was not opened successfully";
@@ -210,34 +210,34 @@ namespace App.ErrorCodes
 				return false;
 			}
 			// GENERIC_WRITE access (0x40000000) on the local service control manager.
-			IntPtr intPtr = OpenSCManager(null, null, 1073741824);
-			if (intPtr != IntPtr.Zero)
+			IntPtr SCHandle = OpenSCManager(null, null, 1073741824);
+			if (SCHandle != IntPtr.Zero)
 			{
-				if (intPtr.ToInt64() != 0L)
+				if (SCHandle.ToInt64() != 0L)
 				{
 					// 65536 is the DELETE access right, the only right DeleteService needs.
-					IntPtr intPtr2 = OpenService(intPtr, serviceController.ServiceName, 65536);
-					if (intPtr2 != IntPtr.Zero)
+					IntPtr SvHandle = OpenService(SCHandle, serviceController.ServiceName, 65536);
+					if (SvHandle != IntPtr.Zero)
 					{
-						if (intPtr2.ToInt64() != 0L)
+						if (SvHandle.ToInt64() != 0L)
 						{
-							int num = DeleteService(intPtr2);
-							CloseServiceHandle(intPtr2);
-							if (num != 0)
+							int deleted = DeleteService(SvHandle);
+							CloseServiceHandle(SvHandle);
+							if (deleted != 0)
 							{
-								CloseServiceHandle(intPtr);
+								CloseServiceHandle(SCHandle);
 								return true;
 							}
-							CloseServiceHandle(intPtr);
+							CloseServiceHandle(SCHandle);
 							lastError = "Uninstall Service Failed: Delete Service Return Value was Zero";
 							return false;
 						}
 						lastError = "Uninstall Service Failed: Service Handle is Zero";
-						CloseServiceHandle(intPtr);
+						CloseServiceHandle(SCHandle);
 						return false;
 					}
 					lastError = "Uninstall Service Failed: OpenService Resulted in IntPtr.Zero";
-					CloseServiceHandle(intPtr);
+					CloseServiceHandle(SCHandle);
 					return false;
 				}
 				lastError = "Uninstall Service Failed: Service Handle is Zero";
