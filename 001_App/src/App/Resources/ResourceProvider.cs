@@ -70,18 +70,18 @@ namespace App.Resources
 		/// </summary>
 		public Bitmap GetBitmap(string resourceKey)
 		{
-			object @object = resourceManager.GetObject(resourceKey);
-			if (@object == null)
+			object imgObj = resourceManager.GetObject(resourceKey);
+			if (imgObj == null)
 			{
 				return null;
 			}
-			if (@object is Icon)
+			if (imgObj is Icon)
 			{
-				return ((Icon)@object).ToBitmap();
+				return ((Icon)imgObj).ToBitmap();
 			}
-			if (@object is Bitmap)
+			if (imgObj is Bitmap)
 			{
-				return (Bitmap)@object;
+				return (Bitmap)imgObj;
 			}
 			return null;
 		}
@@ -91,14 +91,14 @@ namespace App.Resources
 		/// </summary>
 		public Icon GetIcon(string resourceKey)
 		{
-			object @object = resourceManager.GetObject(resourceKey);
-			if (@object == null)
+			object imgObj = resourceManager.GetObject(resourceKey);
+			if (imgObj == null)
 			{
 				return null;
 			}
-			if (@object is Icon)
+			if (imgObj is Icon)
 			{
-				return (Icon)@object;
+				return (Icon)imgObj;
 			}
 			return null;
 		}

@@ -63,14 +63,14 @@ namespace App.Security
 		{
 			// Resolves through ResourceCultureCollection, which means ResourceStore.Current, not
 			// necessarily this instance. Token values fill <@1>, <@2> and so on in array order.
-			ResourceTooltip aDSR = new ResourceTooltip(resKey);
+			ResourceTooltip resItem = new ResourceTooltip(resKey);
 
 			foreach(object obj in tokenValues)
 			{
-				aDSR.AddReplacement(obj);
+				resItem.AddReplacement(obj);
 			}
 
-			return aDSR.GetResourceText();
+			return resItem.GetResourceText();
 		}
 
 		public object GetObject(string resKey)
