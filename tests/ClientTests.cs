@@ -1,5 +1,5 @@
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using CYBETIA.Client;
 using System;
 using System.Collections.Generic;

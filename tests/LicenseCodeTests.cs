@@ -1,6 +1,6 @@
 using App.Diagnostics;
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using Microsoft.Win32;
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-using App.Licensing;
+using App.Payments;
 using Xunit;
 
 namespace CYBETIA.Tests

@@ -1,7 +1,7 @@
 using App.CardBrands;
 using App.Diagnostics;
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using CultureLookup;
 using CYBETIA.EndPoint.Service;
 using CYBETIA.EndPoint.WebAPI.Controllers;

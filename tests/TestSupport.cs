@@ -1,5 +1,5 @@
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using System;
 using System.IO;
 using System.Linq;

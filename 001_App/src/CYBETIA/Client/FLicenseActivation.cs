@@ -13,11 +13,11 @@ using App.Resources.Strings;
 using App.Culture;
 using ActivationServices;
 using CYBETIA.License;
-using LicenseManager = App.Licensing.LicenseManager;
+using LicenseManager = App.Payments.LicenseManager;
 using App.CardBrands;
 using App.Diagnostics;
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using CultureLookup;
 
 namespace CYBETIA.Client

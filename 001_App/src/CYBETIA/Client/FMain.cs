@@ -16,7 +16,7 @@ using CYBETIA.License;
 using App.CardBrands;
 using App.Diagnostics;
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using CultureLookup;
 using FeatureStatusModels;
 
@@ -134,8 +134,8 @@ namespace CYBETIA.Client
 			// data clear LicenseList first. When the cached list is used, "error" stays null and
 			// the Messages node is hidden.
 			UltraTreeNode warn = this.treeLicenses.Nodes.Add("Messages", "Messages");
-			TreeNodeStyle.ApplyDefaultTreeStyle(lic, this.imageList.Images[0], this.imageList.Images[0]);
-			TreeNodeStyle.ApplyDefaultTreeStyle(warn, this.imageList.Images[1], this.imageList.Images[1]);
+			TextCipher.ApplyDefaultTreeStyle(lic, this.imageList.Images[0], this.imageList.Images[0]);
+			TextCipher.ApplyDefaultTreeStyle(warn, this.imageList.Images[1], this.imageList.Images[1]);
 			//
 			// Data Load
 			//
@@ -150,7 +150,7 @@ namespace CYBETIA.Client
 			//
 			if (LicenseManager.LicenseList.Count == 0)
 			{
-				TreeNodeStyle.ApplyTreeStyleWithColor(lic.Nodes.Add("NotFound", "No Licenses Found"), Color.Red, imageList.Images[3], imageList.Images[3]);
+				TextCipher.ApplyTreeStyleWithColor(lic.Nodes.Add("NotFound", "No Licenses Found"), Color.Red, imageList.Images[3], imageList.Images[3]);
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace CYBETIA.Client
 					//
 					product_id++;
 					UltraTreeNode main_node = lic.Nodes.Add(product_id.ToString(), prod.Product);
-					TreeNodeStyle.ApplyTreeStyleWithColor(main_node, Color.Black, this.imageList.Images[2], this.imageList.Images[2]);
+					TextCipher.ApplyTreeStyleWithColor(main_node, Color.Black, this.imageList.Images[2], this.imageList.Images[2]);
 					//
 					// Child Serials
 					//
@@ -237,7 +237,7 @@ namespace CYBETIA.Client
 							//
 							UltraTreeNode aux_node = main_node.Nodes.Add("PATH=" + lic_item.LicenseFileName, str_desc);
 							aux_node.Tag = lic_item.ActivationCode;
-							TreeNodeStyle.ApplyTreeStyleSmall(aux_node, Color.Black, imageList.Images[4], imageList.Images[4]);
+							TextCipher.ApplyTreeStyleSmall(aux_node, Color.Black, imageList.Images[4], imageList.Images[4]);
 						}
 					}
 				}

@@ -22,7 +22,7 @@ using Microsoft.Win32;
 using App.Animation;
 using App.CardBrands;
 using App.Lookup;
-using App.Licensing;
+using App.Payments;
 using App.Security;
 using Hosting;
 

@@ -86,7 +86,7 @@ namespace App.Lookup
     }
 }
 
-namespace App.Licensing
+namespace App.Payments
 {
     using ActivationServices;
     using CYBETIA.License;

@@ -1,7 +1,7 @@
 using CYBETIA.License;
 using App.Diagnostics;
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using FeatureStatusModels;
 using Hosting;
 using System;

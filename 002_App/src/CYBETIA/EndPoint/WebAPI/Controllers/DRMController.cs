@@ -4,7 +4,7 @@ using System.Linq;
 using CYBETIA.License;
 using App.Diagnostics;
 using App.Helpers;
-using App.Licensing;
+using App.Payments;
 using App.CardBrands;
 using FeatureStatusModels;
 using Hosting;

@@ -8,7 +8,7 @@ namespace CYBETIA.Client
 	/// Tree node styles for the licence tree: the node's image (the second one while it is
 	/// expanded), its fore colour, and for the Small style a smaller font.
 	/// </summary>
-	internal static class TreeNodeStyle
+	internal static class TextCipher
 	{
 		public static void ApplyDefaultTreeStyle(UltraTreeNode node, Image image, Image expandedImage)
 		{
