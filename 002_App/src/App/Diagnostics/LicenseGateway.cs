@@ -85,7 +85,7 @@ namespace App.Diagnostics
             var document = new LicenseDocument();
             document.StartDocument();
             document.StartElement("Payload");
-            document.WriteElement("GatewayAction", AppHelpers.ObjectToString(AppHelpers.ToIntValue((int)action)));
+            document.WriteElement("GatewayAction", ((int)action).ToString());
             document.WriteElement("EncryptedData", encryptedData);
             document.WriteElement("PayloadVersion", PayloadVersion);
             document.EndElement();

@@ -1965,7 +1965,7 @@ namespace App.Helpers
             {
                 if (value == null) { return ""; }
 
-                return ParseDateTime((object)value).ToString("hh:mm tt");
+                return ParseDateTime(value).ToString("hh:mm tt");
             }
 
             public static System.Drawing.Color ToColorFromArgb(Int32 argb)
