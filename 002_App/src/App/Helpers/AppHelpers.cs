@@ -3597,19 +3597,19 @@ namespace App.Helpers
             /// </summary>
             public static String PromptForInput(String prompt, String caption, String defaultValue, Boolean isPassword)
             {
-                Hosting.InputBoxDialog _inputBox = new Hosting.InputBoxDialog();
+                Hosting.InputBoxDialog dialog = new Hosting.InputBoxDialog();
 
-                _inputBox.FormPrompt = prompt;
-                _inputBox.FormCaption = caption;
-                _inputBox.DefaultValue = defaultValue;
+                dialog.FormPrompt = prompt;
+                dialog.FormCaption = caption;
+                dialog.DefaultValue = defaultValue;
 
                 if (isPassword)
-                { _inputBox.SetPasswordChar('*'); }
+                { dialog.SetPasswordChar('*'); }
 
-                _inputBox.ShowDialog();
+                dialog.ShowDialog();
 
-                String response = _inputBox.InputResponse;
-                _inputBox.Close();
+                String response = dialog.InputResponse;
+                dialog.Close();
 
                 return response;
             }
@@ -4529,10 +4529,10 @@ namespace App.Helpers
                     if (interfaces.Length > 0)
                     {
 
-                        foreach (NetworkInterface _net in interfaces)
+                        foreach (NetworkInterface networkInterface in interfaces)
                         {
 
-                            switch (_net.NetworkInterfaceType)
+                            switch (networkInterface.NetworkInterfaceType)
                             {
                                 case NetworkInterfaceType.Ethernet:
                                 case NetworkInterfaceType.Ethernet3Megabit:
@@ -4541,22 +4541,22 @@ namespace App.Helpers
                                 case NetworkInterfaceType.Wireless80211:
                                 case NetworkInterfaceType.GigabitEthernet:
 
-                                    if (_net.OperationalStatus == OperationalStatus.Up)
+                                    if (networkInterface.OperationalStatus == OperationalStatus.Up)
                                     {
-                                        UnicastIPAddressInformationCollection addBlock = _net.GetIPProperties().UnicastAddresses;
+                                        UnicastIPAddressInformationCollection unicastAddresses = networkInterface.GetIPProperties().UnicastAddresses;
 
-                                        if (addBlock != null)
+                                        if (unicastAddresses != null)
                                         {
-                                            if (addBlock.Count > 0)
+                                            if (unicastAddresses.Count > 0)
                                             {
 
-                                                foreach (UnicastIPAddressInformation _add in addBlock)
+                                                foreach (UnicastIPAddressInformation address in unicastAddresses)
                                                 {
 
-                                                    if (_add.IPv4Mask.ToString() != "0.0.0.0")
+                                                    if (address.IPv4Mask.ToString() != "0.0.0.0")
                                                     {
 
-                                                        mask = _add.IPv4Mask.ToString();
+                                                        mask = address.IPv4Mask.ToString();
                                                         break;
 
                                                     }

@@ -86,9 +86,9 @@ namespace App.Helpers
 				// Setting a key through a property turns null into "", so keys set this way are
 				// never null.
 				if(value == null)
-				{	resKey = "";;}
+				{	resKey = "";}
 				else
-				{	resKey = value;;}
+				{	resKey = value;}
 			}
 		}
 		public string ResKeyNormalPicture
@@ -98,9 +98,9 @@ namespace App.Helpers
 			set
 			{
 				if(value == null)
-				{	normalPictureKey = "";;}
+				{	normalPictureKey = "";}
 				else
-				{	normalPictureKey = value;;}
+				{	normalPictureKey = value;}
 			}
 		}
 		public string ResKeyDisabledPicture
@@ -110,9 +110,9 @@ namespace App.Helpers
 			set
 			{
 				if(value == null)
-				{	disabledPictureKey = "";;}
+				{	disabledPictureKey = "";}
 				else
-				{	disabledPictureKey = value;;}
+				{	disabledPictureKey = value;}
 			}
 		}
 
@@ -123,9 +123,9 @@ namespace App.Helpers
 			set
 			{
 				if(value == null)
-				{	toolTipTitleKey = "";;}
+				{	toolTipTitleKey = "";}
 				else
-				{	toolTipTitleKey = value;;}
+				{	toolTipTitleKey = value;}
 			}
 		}
 		public string ResKeyToolTipText
@@ -135,9 +135,9 @@ namespace App.Helpers
 			set
 			{
 				if(value == null)
-				{	toolTipTextKey = "";;}
+				{	toolTipTextKey = "";}
 				else
-				{	toolTipTextKey = value;;}
+				{	toolTipTextKey = value;}
 			}
 		}
 
